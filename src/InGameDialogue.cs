@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class InGameDialogue : ScriptableObject
+{
+	public InGameDialogueData[] dataArray;
+	[SerializeField]
+	public string SheetName = string.Empty;
+
+	[SerializeField]
+	public string WorksheetName = string.Empty;
+
+	/// <summary>
+	/// Runs when the asset loads, so readers always get an array, possibly empty.
+	/// </summary>
+	private void OnEnable()
+	{
+		if (this.dataArray == null)
+		{
+			this.dataArray = new InGameDialogueData[0];
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// Closes the main-menu prompt through InGameUIController.
+/// </summary>
+public class MainMenuPop_Cancel : GameStart_Button
+{
+    public GameObject _InGameUIController;
+
+    public override void ButtonClickUp()
+    {
+        base.ButtonClickUp();
+        UISceneManager.instens.btnSoundCall();
+        _InGameUIController.GetComponent<InGameUIController>().MainMenuOff();
+
+    }
+}

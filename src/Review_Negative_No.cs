@@ -1,0 +1,18 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// Dismisses the review request.
+/// </summary>
+public class Review_Negative_No : GameStart_Button {
+    public GameObject _InGameUIController;
+	
+	public override void ButtonClickUp()
+	{
+		base.ButtonClickUp();
+        UISceneManager.instens.offCallReview();
+
+    }
+	
+}

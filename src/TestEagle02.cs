@@ -1,0 +1,120 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// 대기상태 : 날지않음, 광역공격O
+/// 1. 타겟포인트를 돌며 날갯짓 선회 회전 : 타겟 공전 맴도는 이동형식
+/// 2. 이동거리가 40m이상일경우 추적
+/// 3. 타겟포인트가 플레이어쪽으로 전환
+/// 4. 플레이어와 오브젝트의 거리가 40m미만 및 각도 감소
+/// 5. 플레이어의 발끝으로 날아가 공격
+/// 6. 해당 발끝쪽으로 신속하게 이동
+/// 7. 앞쪽 가 돌진 공격
+/// 8. 오브젝트 3M이내 안쪽근처
+/// 9. 정해진시간 광역공격 준비
+/// </summary>
+public class TestEagle02 : MonoBehaviour
+{
+    public Transform wing;
+    public Transform target;
+
+    public Transform rotateObject;
+    public Transform rotateCenter;
+
+    public Transform player;
+    public Transform playerFollow;
+
+    public Transform wayPoint;
+
+    public bool targetIs = false;
+
+    public float rotateSpeed = 0f;
+    public float rotateSpeedDelay = 1f;
+    public float rotateType = 1f;
+    public bool rotateObjectSetting = false;
+    public bool wayPointCheck = false;
+
+    public bool playerMoveIs;
+
+    Tweener tween;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        rotateObject.RotateAround(rotateCenter.position, rotateCenter.up, 30f * rotateType * Time.deltaTime);
+        target.LookAt(rotateObject);
+        target.position += target.forward * Time.deltaTime * rotateSpeed;
+
+        if (targetIs)  // 상태정의
+        {
+            // Same entry setup as TestEagle01 but without waypoint or playerFollow.
+            if (rotateObjectSetting)
+            {
+                rotateObjectSetting = false;
+                rotateSpeed = 5f;
+
+                if (tween != null)
+                    tween.Pause();
+                tween = DOTween.To(x => rotateSpeedDelay = x, 0f, 10f, 4f).SetEase(Ease.InCubic);
+
+            }
+
+            if (rotateSpeed > 0f)
+            {
+                rotateSpeed -= Time.deltaTime * rotateSpeedDelay;
+            }
+            else
+            {
+                rotateSpeed = 0f;
+            }
+
+            // Heads straight at the player at a constant 5 on top of the decaying orbit drift.
+            target.LookAt(player);
+            target.position += target.forward * Time.deltaTime * 5f;
+        }
+        else
+        {
+            if (!rotateObjectSetting)
+            {
+                rotateObjectSetting = true;
+                rotateSpeed = 5f;
+                rotateType *= -1;
+                rotateCenter.position = player.position;
+                rotateObject.position = player.position + wing.forward * 20f;
+            }
+
+            if (Vector3.Distance(wing.position, player.position) > 22f)
+            {
+                Debug.Log("플레이어가 일정범위 이상 벌어짐");
+                targetIs = true;
+            }
+
+            if (rotateSpeed < 10f)
+            {
+                rotateSpeed += Time.deltaTime;
+            }
+            else
+            {
+                rotateSpeed = 10f;
+            }
+        }
+
+        wing.LookAt(Vector3.Lerp(wing.position, target.position, Time.deltaTime));
+        wing.position = Vector3.Lerp(wing.position, target.position, Time.deltaTime * 4f);
+
+        if (playerMoveIs)
+        {
+            player.Translate(player.forward * Time.deltaTime * 4f);
+        }
+        else
+        {
+            // Pursuit only lasts while the player moves.
+            targetIs = false;
+        }
+    }
+}

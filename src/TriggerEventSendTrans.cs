@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class TriggerEventSendTrans : TriggerEventBase
+{
+    public void OnTriggerEnter(Collider other)
+    {
+        visibleEnter.Invoke(other.transform);
+    }
+
+    public void OnTriggerStay(Collider other)
+    {
+        visibleStay.Invoke(other.transform);
+
+    }
+
+    public void OnTriggerExit(Collider other)
+    {
+        // Exit also fires the stay event, so listeners cannot tell exit from stay.
+        visibleStay.Invoke(other.transform);
+    }
+}
