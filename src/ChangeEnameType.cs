@@ -1,7 +1,7 @@
 /// <summary>
-/// none is last, so a default-initialised field holds reCall.
+/// reCall is first, so a default-initialised field holds reCall.
 /// </summary>
 public enum ChangeEnameType
 {
-    reCall,oneMore,none
+    reCall,oneMore,none,doOnce
 }

@@ -29,7 +29,7 @@ public class FModSoundMute : MonoBehaviour, I_Init
 
         for(int i = 0; i < targetList.Count; i++)
         {
-            cydaNia.getChildsComponent<StudioEventEmitter>(targetList[i], fmodEmitterList);
+            solidTooth.getChildsComponent<StudioEventEmitter>(targetList[i], fmodEmitterList);
         }
 
 

@@ -6,11 +6,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 
-public interface GetPlayerTran {
-    Transform getPlayerIKTran(PlayerIK iK);
-    Transform getPlayerIKTranModel(PlayerBody iK);
-}
-
 public class GameManager : MonoBehaviour, GetPlayerTran {
     [HideInInspector]
     public delegate void timeStope ();

@@ -263,8 +263,8 @@ public class MainMenuController : MonoBehaviour, I_Init
     /// </summary>
     IEnumerator focusLoginCheck()
     {
-        yield return cydaNia.WaitFrame;
-        yield return cydaNia.WaitFrame;
+        yield return solidTooth.WaitFrame;
+        yield return solidTooth.WaitFrame;
 
         if (!UISceneManager.platformManager.IsAuthenticated())
         {

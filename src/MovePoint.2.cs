@@ -25,7 +25,8 @@ public enum JoyState
     MoveBox,
     RotateBox,
     Item,
-    ItemThrow
+    ItemThrow,
+    nonJoy
 }
 
 public class MovePoint : GameObjectParent
@@ -331,7 +332,7 @@ public class MovePoint : GameObjectParent
             }
             // The layer mask is chosen by the current state, so each state can only hit its own
             // layers. maskList has to have an entry for every PointState value in use.
-            if (Physics.Raycast(pointRay.origin, pointRay.direction, out pointHit, 1000, MoveMask.maskList[(int)pointState].value))
+            if (Physics.Raycast(pointRay.origin, pointRay.direction, out pointHit, 1000, MoveMask.maskList[pointState].value))
             {
                 transform.position = pointHit.point;
                 // Uses the first GameObjectParent with outline renderers. Objects without one get
@@ -422,7 +423,7 @@ public class MovePoint : GameObjectParent
                         {
                             return;
                         }
-                        if (Physics.Raycast(pointRay.origin, pointRay.direction, out pointHit, 1000, MoveMask.maskList[(int)pointState].value))
+                        if (Physics.Raycast(pointRay.origin, pointRay.direction, out pointHit, 1000, MoveMask.maskList[pointState].value))
                         {
                             transform.position = pointHit.point;
                             checkMoveState(pointHit.transform,true);
@@ -529,7 +530,7 @@ public class MovePoint : GameObjectParent
             // the UI cursor and not the stick direction.
             pointRay = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(cursor.transform.position));
 
-            if (Physics.Raycast(pointRay.origin, pointRay.direction, out pointHit, 1000, MoveMask.maskList[(int)pointState].value))
+            if (Physics.Raycast(pointRay.origin, pointRay.direction, out pointHit, 1000, MoveMask.maskList[pointState].value))
             {
                 ctrlPlayer.agent.lookAtYSynk(pointHit.point);
                  GameObjectParent[] parents = pointHit.transform.GetComponents<GameObjectParent>();
@@ -722,7 +723,7 @@ public class MovePoint : GameObjectParent
         // in the current state's mask.
         if(other.tag!=null && !other.tag.Equals("Untagged") && !other.tag.Equals("PLAYER"))
         {
-            if ((MoveMask.maskList[(int)pointState].value
+            if ((MoveMask.maskList[pointState].value
                 & (1 << other.gameObject.layer)) == (1<<other.gameObject.layer))
             {
                 if (other.GetComponent(typeof(GameObjectParent)) != null)
@@ -1510,7 +1511,7 @@ public class MovePoint : GameObjectParent
     /// 기믹이 제어하긴 하지만 나중에 지저분해질때 확장성을 위해 타입트도입
     /// 1은 rotateGimmic
     /// </summary>
-    public void setGimmic<T>(int kind ,T obj,JoyState joyType , bool joyLock)
+    public void setGimmic<T>(int kind ,T obj,JoyState joyType , bool joyLock = false)
     {
         switch (kind)
         {

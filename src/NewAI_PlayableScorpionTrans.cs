@@ -1,4 +1,5 @@
 using UnityEngine;
+using SolidLibray;
 
 /// <summary>
 /// Scorpion the player rides: taps set a walk target, items tagged "SItem" become a strike target,

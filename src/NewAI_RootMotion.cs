@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using SolidLibray;
 
 /// <summary>
 /// Base for creatures that move by driving Animator parameters instead of setting the position.

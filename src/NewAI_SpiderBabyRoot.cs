@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using SolidLibray;
 
 /// <summary>
 /// Baby spider: Idle → Move (chase or patrol) → Attack wind-up → Jump at the target. A patrol point

@@ -105,7 +105,7 @@ public class PermissionChecker : MonoBehaviour
 			{
 				Debug.Log("안드로이드 퍼미션 요청");
 
-				cydaNia.ToCountryCodeSetLanguage(Application.systemLanguage);
+				solidTooth.ToCountryCodeSetLanguage(Application.systemLanguage);
 
 				StartCoroutine(permissionFadeOut());
 			}
@@ -207,7 +207,7 @@ public class PermissionChecker : MonoBehaviour
 	{
 		List<I_Init> list = new List<I_Init>();
 
-		cydaNia.getChildsComponent(transform, list);
+		solidTooth.getChildsComponent(transform, list);
 		for (int i = 0; i < list.Count; i++)
 		{
 			if (list[i] != null)

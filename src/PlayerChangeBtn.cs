@@ -163,7 +163,7 @@ public class PlayerChangeBtn : MonoBehaviour
     private void Update()
     {
         //진행불가시 잠금 처리
-        if (MovePoint.instens.PointState != MovePointState.standBy || Time.timeScale <= 0.5f)
+        if (MovePoint.instens.PointState != PointState.Player || Time.timeScale <= 0.5f)
         {
             isChangeLock = true;
             btnImage.enabled = false;

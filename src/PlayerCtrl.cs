@@ -177,7 +177,7 @@ public class PlayerCtrl : GameObjectParent, TrapCatch, SMove
     /// seconds, and positive gives head look-at within range metres or a hand release over range
     /// seconds.
     /// </summary>
-    public void setFocus(Transform target , string name, float range)
+    public void setFocus(Transform target , string name, float range = 4.5f)
     {        
         Transform Ik = findFocusIk(name);
         if (target != null)

@@ -391,7 +391,7 @@ public class SEventMoveBox : ActionEvent, SMove
             returngetNowBlock = (int)(pos.z / unitM) - realMinBlock;
             rest = (pos.z % unitM) % rememberPos.z;
         }
-        if (cydaNia.absFloat(rest) > 0.015f && cydaNia.absFloat(rest - (axisCheck.x ? rememberPos.x : rememberPos.z)) > 0.015f)
+        if (solidTooth.absFloat(rest) > 0.015f && solidTooth.absFloat(rest - (axisCheck.x ? rememberPos.x : rememberPos.z)) > 0.015f)
         {
         }
         else
@@ -399,7 +399,7 @@ public class SEventMoveBox : ActionEvent, SMove
             rest = 0;
         }
 
-        return returngetNowBlock + cydaNia.absFloat(rest);
+        return returngetNowBlock + solidTooth.absFloat(rest);
     }
 
     public void moveReset()

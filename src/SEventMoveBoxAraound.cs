@@ -95,7 +95,7 @@ public class BoxChildSet
                 weight = weightZ;
             }
             Debug.Log("위치 보정을 해야한다는걸 알겠음");
-            bool directionCheck = cydaNia.directionFloat(goPoint - nowPoint) > 0;
+            bool directionCheck = solidTooth.directionFloat(goPoint - nowPoint) > 0;
 
 
             Dictionary<int, BoxChildSet>.KeyCollection key = block.Keys;

@@ -2,21 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-[System.Serializable]
-public class ReaderPack{
-    public bool callMonologue;
-    public bool callIntro;
-    public bool callScript;
-    public bool callTutorial;
-
-    public string codeMonologue;
-    public string codeIntro;
-    public string codeScript;
-    public string codeTutorial;
-
-    public ActionEvent action;
-}
-
 public class ScriptReaderManagerPrevious : MonoBehaviour
 {
     //독백

@@ -87,7 +87,7 @@ public class TestEagle01 : MonoBehaviour
 
             // Within 3 units of the waypoint the target locks onto the player, flips orbit
             // direction once, and stays locked until pursuit restarts.
-            if (cydaNia.absFloat(Vector3.Distance(wing.position, wayPoint.position)) < 3 || wayPointCheck)
+            if (solidTooth.absFloat(Vector3.Distance(wing.position, wayPoint.position)) < 3 || wayPointCheck)
             {
                 target.LookAt(player);
 

@@ -83,7 +83,7 @@ public class TestEagle03 : MonoBehaviour
 
             // Within 3 units of the waypoint the target locks onto the player and flips orbit
             // direction once.
-            if (cydaNia.absFloat(Vector3.Distance(wing.position, wayPoint.position)) < 3 || wayPointCheck)
+            if (solidTooth.absFloat(Vector3.Distance(wing.position, wayPoint.position)) < 3 || wayPointCheck)
             {
                 target.LookAt(player);
 

@@ -12,7 +12,7 @@ public class TriggerEventBase : MonoBehaviour
     /// <summary>
     /// Replaces all three callbacks at once, so passing null clears one.
     /// </summary>
-    public void setTriggerESE(System.Action<Transform> enter, System.Action<Transform> stay, System.Action<Transform> exit) {
+    public void setTriggerESE(System.Action<Transform> enter, System.Action<Transform> stay = null, System.Action<Transform> exit = null) {
         visibleEnter = enter;
         visibleStay = stay;
         visibleExit = exit;

@@ -7,21 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Serialized font slots assigned in the inspector; UISceneManager exposes one instance through its
-/// public fonts field.
-/// </summary>
-[System.Serializable]
-public class LanguageFontDictionary
-{
-    public Font normalFont;
-    public Font boldFont;
-    public Font hardSansFont;
-    public Font basicFont;
-    public Font TMPNomalFont;
-    public Font TMPBoldFont;
-}
-
-/// <summary>
 /// Persistent UI hub: the first instance survives scene loads and any later copy destroys itself in
 /// Awake, so scenes may each contain one without duplicating it.
 /// </summary>

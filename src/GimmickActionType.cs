@@ -1,0 +1,4 @@
+public enum GimmickActionType
+{
+    none, gimmickActiveOn, gimmickActiveOff, gimmickSelectOn, gimmickSelectOff, gimmickAction, gimmickLookOn, gimmickReady, gimmickEnd, camRotate
+}

@@ -1,0 +1,4 @@
+public enum GizmoStyle
+{
+    Sphere, Box, LineWorld, LineLocal, LineSphere
+}

@@ -1,0 +1,5 @@
+public interface ISpeedChanger
+{
+    void speedSet(float speed);
+    void speedAdd(float speed);
+}

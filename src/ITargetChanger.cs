@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ITargetChanger
+{
+    void setTargetTran(Transform target);
+}

@@ -1,0 +1,4 @@
+public interface I_AIStateChange
+{
+    void changeState(string stateName);
+}

@@ -1,0 +1,5 @@
+public interface I_BalanceTagDelay
+{
+    void setBalanceTagDelay(string tag, float delay);
+    float getValue(string tag);
+}

@@ -1,0 +1,4 @@
+public interface I_Init
+{
+    void init();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface I_LookAtSet
+{
+    void lookAtTran(Transform lookAtTran, ActionEvent action);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface I_PatrolSet
+{
+    void changePatrolTarget(Transform patrolTran, ActionEvent patrolAction);
+}

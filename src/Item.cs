@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Item
+{
+    string getTag();
+    Transform getTransform();
+}

@@ -1,0 +1,4 @@
+public interface JoyPadInput
+{
+    JoyState inputJoyBtn(BtnType btn, JoyState nowJoyState);
+}

@@ -1,0 +1,4 @@
+public enum LandingType
+{
+    LandAll, ScareAll, InstantLand, destroyBirds
+}

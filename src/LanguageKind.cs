@@ -1,0 +1,4 @@
+public enum LanguageKind
+{
+    KOR, JAP
+}

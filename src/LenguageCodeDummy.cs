@@ -1,0 +1,4 @@
+public enum LenguageCodeDummy
+{
+    KOR, USA, CHN
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface MoveGimmic
+{
+    void moveBoxPosInput(Transform movePointTran);
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A marker: nothing is called through it.
+/// </summary>
+public interface MoveRotateGimmick
+{
+}

@@ -1,0 +1,4 @@
+public enum MoveStyle
+{
+    none, moveBox, moveButton
+}

@@ -1,0 +1,4 @@
+public enum NextActionStyle
+{
+    none, rotation, recall, all, dont
+}

@@ -1,0 +1,4 @@
+public enum ParameterType
+{
+    Trigger, Bool, Float, Int, Speed, Time, ModelMesh, FloatReversalTime
+}

@@ -1,0 +1,4 @@
+public enum PlayerBody
+{
+    Head, LeftHand, RightHand, Spine, Hip, PlayerPivot
+}

@@ -1,0 +1,4 @@
+public interface ResetActionTAG
+{
+    void sendTag(string tag);
+}

@@ -1,0 +1,4 @@
+public enum SObjectType
+{
+    None, Move, MoveBox, AniRotate
+}

@@ -1,0 +1,4 @@
+public enum SoundType
+{
+    BGM, Effect, SubEffect, PrivateEffect
+}

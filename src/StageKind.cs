@@ -1,0 +1,4 @@
+public enum StageKind
+{
+    TUTORIAL, JUNGLE
+}

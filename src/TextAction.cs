@@ -1,0 +1,4 @@
+public enum TextAction
+{
+    None, Fade01
+}

@@ -1,0 +1,4 @@
+public enum TextTypeDummy
+{
+    Monologue, Intro, Script, UI
+}

@@ -1,0 +1,5 @@
+public interface ThrowItem
+{
+    EventObject getEventObject();
+    void throwing(EventObjectItem item);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface TrapCatch
+{
+    void trapCatchAction(GameOverType tag, Transform dirForceTran = null);
+}

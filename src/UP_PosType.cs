@@ -1,0 +1,4 @@
+public enum UP_PosType
+{
+    none, OneHand, TwoHand, CrossHand
+}

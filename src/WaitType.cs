@@ -1,0 +1,4 @@
+public enum WaitType
+{
+    False, CallBlock, FalseAndAction
+}

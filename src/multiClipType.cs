@@ -1,0 +1,4 @@
+public enum multiClipType
+{
+    None, All, Random, Rotate, RandomRotate
+}
