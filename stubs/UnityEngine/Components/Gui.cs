@@ -105,6 +105,18 @@ namespace UnityEngine
     {
         static GUISkin s_Skin;
 
+        static GUI()
+        {
+            Host.Resetting += () =>
+            {
+                s_Skin = null;
+                color = Color.white;
+                backgroundColor = Color.white;
+                contentColor = Color.white;
+                enabled = true;
+            };
+        }
+
         /// <summary>The shared skin; made on first use and kept (its styles are changed in place by callers).</summary>
         public static GUISkin skin
         {
@@ -179,6 +191,15 @@ namespace UnityEngine
     /// <summary>Editor gizmos: no-ops that keep the color and matrix set.</summary>
     public class Gizmos
     {
+        static Gizmos()
+        {
+            Host.Resetting += () =>
+            {
+                color = Color.white;
+                matrix = Matrix4x4.identity;
+            };
+        }
+
         public static Color color { get; set; } = Color.white;
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 

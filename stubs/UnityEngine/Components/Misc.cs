@@ -13,6 +13,15 @@ namespace UnityEngine
 
     public class Cursor
     {
+        static Cursor()
+        {
+            Host.Resetting += () =>
+            {
+                lockState = CursorLockMode.None;
+                visible = true;
+            };
+        }
+
         public static CursorLockMode lockState { get; set; } = CursorLockMode.None;
         public static bool visible { get; set; } = true;
     }

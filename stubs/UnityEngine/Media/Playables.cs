@@ -107,7 +107,6 @@ namespace UnityEngine.Playables
 
         public void Stop()
         {
-            bool wasPlaying = m_State == PlayState.Playing;
             m_State = PlayState.Paused;
             m_Time = initialTime;
             Action<PlayableDirector> h = stopped;

@@ -149,6 +149,11 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem s_Current;
 
+        static EventSystem()
+        {
+            Host.Resetting += () => { s_Current = null; };
+        }
+
         GameObject m_Selected;
         bool m_Selecting;
 
@@ -314,7 +319,6 @@ namespace UnityEngine.UI
             List<Graphic> drawn = new List<Graphic>();
             Collect(transform, true, true, drawn);
 
-            int depth = drawn.Count;
             for (int i = drawn.Count - 1; i >= 0; i--)
             {
                 Graphic g = drawn[i];
