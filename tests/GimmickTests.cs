@@ -1,0 +1,164 @@
+using UnityEngine;
+using Xunit;
+
+public class GimmickTests : GameTest
+{
+    /// <summary>An action node that counts its calls (what a scene's chain would do next).</summary>
+    public class Probe : ActionEvent
+    {
+        public int Calls;
+
+        public override void action()
+        {
+            Calls++;
+            base.action();
+        }
+    }
+
+    static Probe StoryAction(EventObject gimmick, string slot)
+    {
+        var probe = gimmick.gameObject.AddComponent<Probe>();
+        GimmickActionSet set = Get<GimmickActionSet>(gimmick.GetComponent<StoryManagerBase>(), "eventActionSet");
+        typeof(GimmickActionSet).GetField(slot).SetValue(set, probe);
+        return probe;
+    }
+
+    /// <summary>Sets an enum field by member name (for enums internal to the game).</summary>
+    static void SetEnum(object target, string field, string member)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, System.Enum.Parse(info.FieldType, member));
+                return;
+            }
+        }
+    }
+
+    /// <summary>An inactive gimmick with a collider: set its fields, then activate it.</summary>
+    static T Gimmick<T>(string name, Vector3 position, string tag = "Untagged") where T : EventObject
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.position = position;
+        go.tag = tag;
+        go.AddComponent<BoxCollider>();
+        return go.AddComponent<T>();
+    }
+
+    static void Click(Stage stage, Vector3 world)
+    {
+        Host.MousePosition = stage.ScreenPoint(world);
+        Host.PressMouseButton(0);
+    }
+
+    [Fact]
+    public void Job37_PushedPieceSnapsOntoItsEndPointAndTheAnswerFiresItsAction()
+    {
+        Stage stage = StageBuilder.Build();
+        var piece = Gimmick<EventObjectMoveGimmick>("Piece", new Vector3(0f, 0f, 3f), "MOVEGIMMICK");
+        var stand = new GameObject("Trigger");
+        stand.transform.SetParent(piece.transform, false);
+        stand.transform.localPosition = new Vector3(0f, 0f, -1f);
+        stand.AddComponent<EventTriggerBase>();
+        Set(piece, "pointState", PointState.MoveGimmick);
+        Set(piece, "useXYZ", new XYZ { z = true });
+        Set(piece, "moveUnit", 0.5f);
+        piece.gameObject.SetActive(true);
+        Probe solved = StoryAction(piece, "gimmickAction");
+        var end = new GameObject("End");
+        end.transform.position = new Vector3(0f, 0f, 6f);
+        end.layer = 2;
+        end.AddComponent<BoxCollider>().isTrigger = true;
+        var trigger = end.AddComponent<EventTriggerMoveEnd>();
+        Set(trigger, "moveEndPos", new[] { new MoveEndPoint { endPoint = end.transform, endGimmick = piece.transform } });
+        Host.Step();
+
+        Click(stage, new Vector3(0f, 0.5f, 3f));
+        Frames(3f);
+        Assert.Equal(PointState.MoveGimmick, stage.MovePoint.PointState);
+        Click(stage, new Vector3(0f, 0f, 6f));
+        Frames(2f);
+        Assert.Equal(6f, piece.transform.position.z, 1);
+        end.SendMessage("OnTriggerEnter", piece.GetComponent<Collider>());
+        Frames(3f);
+
+        Assert.Equal(PointState.Player, stage.MovePoint.PointState);
+        Assert.Equal(new Vector3(0f, 0f, 6f), piece.transform.position);
+        Assert.Equal(1, solved.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job38_DraggedDialSnapsToTheNearestStepAndAllStepsMatchingSolvesIt()
+    {
+        Stage stage = StageBuilder.Build();
+        var dial = Gimmick<EventObjectRotateParant>("Dial", new Vector3(0f, 0f, 3f));
+        var turned = Gimmick<EventObjectRotateBox>("Ring0", Vector3.zero);
+        var still = Gimmick<EventObjectRotateBox>("Ring1", Vector3.zero);
+        turned.transform.SetParent(dial.transform, false);
+        still.transform.SetParent(dial.transform, false);
+        turned.transform.localEulerAngles = new Vector3(0f, 270f, 0f);
+        Set(turned, "rotateRock", new XYZ { y = true });
+        Set(dial, "rotateObj", new[] { turned, still });
+        var handle = Gimmick<EventObjectButton>("Handle", new Vector3(0f, 0f, 2f));
+        Set(handle, "nextGimmick", turned);
+        Set(handle, "playerCtrl", stage.PlayerCtrl);
+        turned.gameObject.SetActive(true);
+        still.gameObject.SetActive(true);
+        dial.gameObject.SetActive(true);
+        handle.gameObject.SetActive(true);
+        Probe solved = StoryAction(dial, "gimmickAction");
+        Host.Step();
+        turned.nextGimmickReady(handle);
+
+        Vector3 mouse = stage.ScreenPoint(new Vector3(2f, 0f, -2f));
+        Host.MousePosition = mouse;
+        Host.SetMouseButton(0, true);
+        for (int i = 0; i < 19; i++)
+        {
+            Host.Step();
+            mouse.x -= Screen.width * 0.025f;
+            Host.MousePosition = mouse;
+        }
+        Host.Step();
+        Host.SetMouseButton(0, false);
+        Frames(3f);
+
+        Assert.Equal(0, turned.angleNum);
+        Assert.Equal(0f, turned.transform.localEulerAngles.y, 3);
+        Assert.Equal(1, solved.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job44_PressureButtonSinksWhileABoxStandsOnItAndFiresItsAction()
+    {
+        StageBuilder.Build();
+        Host.Step();
+        var button = Gimmick<EventObjectButton>("Button", Vector3.zero);
+        var model = new GameObject("Model");
+        model.transform.SetParent(button.transform, false);
+        SetEnum(button, "buttonType", "allDown");
+        Set(button, "model", model.transform);
+        Set(button, "movePos", new Vector3(0f, -0.2f, 0f));
+        Set(button, "delayTime", 0.5f);
+        button.gameObject.SetActive(true);
+        Probe pressed = StoryAction(button, "gimmickAction");
+        Probe released = StoryAction(button, "activeOff");
+        var box = new GameObject("Box").AddComponent<BoxCollider>();
+
+        button.SendMessage("OnTriggerEnter", box);
+        Frames(1f);
+        Assert.Equal(-0.2f, model.transform.position.y, 3);
+        Assert.Equal(1, pressed.Calls);
+
+        button.SendMessage("OnTriggerExit", box);
+        Frames(1f);
+        Assert.Equal(0f, model.transform.position.y, 3);
+        Assert.Equal(1, released.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
+}
