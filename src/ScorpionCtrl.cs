@@ -101,7 +101,9 @@ public class ScorpionCtrl : RideParent, ISpeedChanger
 
     public override void setMovePointRide()
     {
-        MovePoint.instens.setRide(this);
+        // Only the player's mount takes the taps; enemy scorpions share this class.
+        if (isPlayer)
+            MovePoint.instens.setRide(this);
     }
 
     public override void SetDestination(Vector3 targetPos)
