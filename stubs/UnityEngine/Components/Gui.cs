@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIContent) and Gizmos. Nothing is drawn: buttons are never pressed and fields return their input.
+// Stand-in for the Unity engine (UnityEngine): the immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIContent) and Gizmos. Nothing is drawn: buttons and text fields answer only the test hooks GUILayout.Click/Type.
 using System;
 
 namespace UnityEngine
@@ -155,6 +155,20 @@ namespace UnityEngine
 
     public class GUILayout
     {
+        // Test hooks: the host's mouse and keyboard for the immediate-mode GUI. A pending click presses the first
+        // button drawn with that text in the next OnGUI pass; pending text is what the next text field drawn returns.
+        static readonly System.Collections.Generic.List<string> s_Clicks = new System.Collections.Generic.List<string>();
+        static readonly System.Collections.Generic.Queue<string> s_Typed = new System.Collections.Generic.Queue<string>();
+
+        static GUILayout()
+        {
+            Host.Resetting += EndPass;
+        }
+
+        internal static void Click(string text) { s_Clicks.Add(text); }
+        internal static void Type(string text) { s_Typed.Enqueue(text); }
+        internal static void EndPass() { s_Clicks.Clear(); s_Typed.Clear(); }
+
         public static GUILayoutOption Width(float width) { return new GUILayoutOption("Width", width); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption("Height", height); }
         public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption("MinWidth", minWidth); }
@@ -166,11 +180,11 @@ namespace UnityEngine
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
         public static void Label(GUIContent content, params GUILayoutOption[] options) { }
         public static void Box(string text, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) { return false; }
-        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
+        public static bool Button(string text, params GUILayoutOption[] options) { return s_Clicks.Remove(text); }
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return s_Clicks.Remove(text); }
+        public static bool Button(GUIContent content, params GUILayoutOption[] options) { return s_Clicks.Remove(content.text); }
+        public static string TextField(string text, params GUILayoutOption[] options) { return s_Typed.Count > 0 ? s_Typed.Dequeue() : text; }
+        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return s_Typed.Count > 0 ? s_Typed.Dequeue() : text; }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
         public static void Space(float pixels) { }

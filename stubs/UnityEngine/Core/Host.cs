@@ -7,7 +7,7 @@ namespace UnityEngine
     /// <summary>
     /// Drives the stand-in engine. One frame (Step): Start for behaviours not started yet, FixedUpdate steps
     /// (fixedDeltaTime 0.02 of scaled time; WaitForFixedUpdate resumes after each), Update, due Invokes, coroutines
-    /// (yield null / WaitForSeconds / custom / nested), the Tick event (tweens), EngineTick of components, LateUpdate,
+    /// (yield null / WaitForSeconds / custom / nested), the Tick event (tweens), EngineTick of components, LateUpdate, OnGUI,
     /// WaitForEndOfFrame coroutines, scene loads, then the frame's destroys.
     /// Exceptions thrown by game code in messages and coroutines are printed with Debug.LogException and recorded in
     /// <see cref="Exceptions"/>; the loop goes on.
@@ -69,6 +69,8 @@ namespace UnityEngine
                 RaiseTick();
                 RunEngineTicks();
                 ForEachBehaviour("LateUpdate", true);
+                ForEachBehaviour("OnGUI", true);
+                GUILayout.EndPass();
                 CoroutineRunner.RunKind(CoroutineRunner.WaitKind.EndOfFrame);
                 SceneManagement.SceneManager.EndOfFrame();
                 RunDestroys();
