@@ -13,11 +13,6 @@ public class LoadingControl : MonoBehaviour {
 
     public int currentImage  = 0;
 
-    private void Start()
-    {
-        StartCoroutine("ImageLoading");
-
-    }
     private void OnEnable()
     {
         StartCoroutine("ImageLoading");
