@@ -251,7 +251,8 @@ public class EventObjectItem : EventObject , GetIsCheck
             return;
         }
         throwing = true;
-        MovePoint.instens.Invoke("resetPlayer", 0.2f);
+        // Invoke by name cannot reach resetPlayer, whose only forms take parameters.
+        StartCoroutine(resetPlayerDelay(0.2f));
         transform.SetParent(null);
         rigid = gameObject.AddComponent<Rigidbody>();
         // A small upward push now, then after 0.07 seconds a larger push forward and up along the
@@ -260,6 +261,12 @@ public class EventObjectItem : EventObject , GetIsCheck
         rigid.drag = 1;
 
         StartCoroutine(rigidRemove());
+    }
+
+    IEnumerator resetPlayerDelay(float sec)
+    {
+        yield return new WaitForSeconds(sec);
+        MovePoint.instens.resetPlayer();
     }
 
     IEnumerator rigidRemove()

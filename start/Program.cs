@@ -19,15 +19,21 @@ public static class Program
         FirstScene.Register();
         SceneManager.LoadScene(0);
         Console.WriteLine("Keys: Enter clicks the middle of the screen, Escape goes back, any other key is passed on as it is.");
+        string scene = null;
         for (int frame = 0; (frames < 0 || frame < frames) && !Host.QuitRequested; frame++)
         {
             char key;
-            // Keys piped in are taken one every three seconds of game time, as a person would press them.
-            if ((!Console.IsInputRedirected || frame % 90 == 89) && keys.TryDequeue(out key))
+            // Keys piped in are taken one every four seconds of game time, as a person would press them.
+            if ((!Console.IsInputRedirected || frame % 120 == 119) && keys.TryDequeue(out key))
             {
                 Press(key);
             }
             Host.Step(1f / 30f);
+            if (SceneManager.GetActiveScene().name != scene)
+            {
+                scene = SceneManager.GetActiveScene().name;
+                Console.WriteLine("[scene " + scene + " loaded]");
+            }
             if (frames < 0)
             {
                 Thread.Sleep(33);

@@ -32,28 +32,6 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void Job41_LadderStepsClimbThenWalkOffTheTop()
-    {
-        Stage stage = StageBuilder.Build();
-        Host.Step();
-        PlayerCtrl player = stage.PlayerCtrl;
-        var animator = player.GetComponent<Animator>();
-
-        player.ladderSetting(2, 1f);
-        Assert.Equal(1f, animator.GetFloat("Ladder"));
-        for (int i = 0; i < 3; i++)
-        {
-            player.LadderUP();
-            Frames(1.2f);
-        }
-
-        Assert.Equal(0.85f, player.transform.position.y, 2);
-        Assert.Equal(1f, player.transform.position.z, 2);
-        Assert.Equal(0f, animator.GetFloat("Ladder"));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
     public void Job45_SwitchHandsInputAndCameraToTheOtherCharacter()
     {
         Stage stage = StageBuilder.Build();

@@ -52,7 +52,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Animator. There is no state machine: Play/CrossFade set the current state, whose normalized time advances by
-    /// speed * deltaTime / length each frame. The host may describe states with SetStateTag / SetStateLength.
+    /// speed * deltaTime / length each frame (times the state's speed parameter, if it has one). The host may describe
+    /// states with SetStateTag / SetStateLength / SetStateSpeedParameter.
     /// A state hash is StringToHash of the state's short name; "Base Layer.&lt;name&gt;" also matches IsName.
     /// </summary>
     public class Animator : Behaviour
@@ -65,6 +66,7 @@ namespace UnityEngine
         Dictionary<int, bool> m_Bools;
         Dictionary<int, string> m_StateTags;
         Dictionary<int, float> m_StateLengths;
+        Dictionary<int, string> m_StateSpeedParameters;
 
         int m_StateHash;
         float m_NormalizedTime;
@@ -114,6 +116,7 @@ namespace UnityEngine
             m_Bools = m_Bools != null ? new Dictionary<int, bool>(m_Bools) : new Dictionary<int, bool>();
             m_StateTags = m_StateTags != null ? new Dictionary<int, string>(m_StateTags) : new Dictionary<int, string>();
             m_StateLengths = m_StateLengths != null ? new Dictionary<int, float>(m_StateLengths) : new Dictionary<int, float>();
+            m_StateSpeedParameters = m_StateSpeedParameters != null ? new Dictionary<int, string>(m_StateSpeedParameters) : new Dictionary<int, string>();
             m_Owner = this;
         }
 
@@ -227,6 +230,13 @@ namespace UnityEngine
         {
             Own();
             m_StateLengths[StringToHash(state)] = length;
+        }
+
+        /// <summary>Host side: the state's speed is multiplied by the float parameter (Unity's "Multiplier" parameter).</summary>
+        internal void SetStateSpeedParameter(string state, string parameter)
+        {
+            Own();
+            m_StateSpeedParameters[StringToHash(state)] = parameter;
         }
 
         /// <summary>Host side: the current state's short name, or null if only its hash is known.</summary>
@@ -373,7 +383,9 @@ namespace UnityEngine
         void Advance(float deltaTime)
         {
             float len = StateLength(m_StateHash);
-            m_NormalizedTime += speed * deltaTime / len;
+            string multiplier;
+            float stateSpeed = m_StateSpeedParameters.TryGetValue(m_StateHash, out multiplier) ? GetFloat(multiplier) : 1f;
+            m_NormalizedTime += speed * stateSpeed * deltaTime / len;
         }
 
         internal override void EngineTick(float deltaTime, float unscaledDeltaTime)
