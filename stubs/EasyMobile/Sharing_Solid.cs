@@ -35,10 +35,10 @@ namespace EasyMobile
             return path;
         }
 
-        /// <summary>Saves the texture to a temporary file and hands it to the (printing) share stand-in.</summary>
+        /// <summary>Saves the texture to a file in the save folder and hands it to the (printing) share stand-in.</summary>
         public static void ShareTexture2D(Texture2D screenshot, string fileName, string title, string message)
         {
-            string path = SaveScreenshot(screenshot, fileName, Path.Combine(Path.GetTempPath(), "EasyMobileShare"));
+            string path = SaveScreenshot(screenshot, fileName, Path.Combine(Application.persistentDataPath, "Share"));
             if (path == null)
             {
                 return;
