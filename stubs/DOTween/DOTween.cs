@@ -11,12 +11,6 @@ namespace DG.Tweening
             FloatTweener t = new FloatTweener(startValue, endValue, x => setter(x));
             return t.Begin(duration, null);
         }
-
-        /// <summary>How many tweens are running now (not paused, not complete, not killed).</summary>
-        public static int TotalPlayingTweens()
-        {
-            return DOTweenFrameRunner.CountPlaying();
-        }
     }
 
     /// <summary>
@@ -41,19 +35,6 @@ namespace DG.Tweening
                 t.inRunner = true;
                 running.Add(t);
             }
-        }
-
-        internal static int CountPlaying()
-        {
-            int n = 0;
-            for (int i = 0; i < running.Count; i++)
-            {
-                if (running[i].Running && !running[i].TargetGone)
-                {
-                    n++;
-                }
-            }
-            return n;
         }
 
         static void OnTick(float scaledDeltaTime, float unscaledDeltaTime)

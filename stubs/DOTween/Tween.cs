@@ -32,12 +32,6 @@ namespace DG.Tweening
             return !killed && playing && !complete;
         }
 
-        /// <summary>True once the tween reached its end.</summary>
-        public bool IsComplete()
-        {
-            return complete;
-        }
-
         /// <summary>False once the tween was killed (its target destroyed or the world reset).</summary>
         public bool IsActive()
         {
@@ -47,11 +41,6 @@ namespace DG.Tweening
         public float Duration(bool includeLoops = true)
         {
             return duration;
-        }
-
-        public float Elapsed(bool includeLoops = true)
-        {
-            return elapsed;
         }
 
         public float ElapsedPercentage(bool includeLoops = true)

@@ -1,5 +1,5 @@
 // Stand-in for UniAndroidPermission (UniAndroidPermission, AndroidPermission): Android run-time
-// permissions. Nothing is granted until granted; a request is answered as a test chooses (default: allow).
+// permissions. Nothing is granted until requested; a request is allowed.
 using System;
 using System.Collections.Generic;
 
@@ -10,48 +10,12 @@ public enum AndroidPermission
 
 public static class UniAndroidPermission
 {
-    /// <summary>How the user answers a permission request (for tests).</summary>
-    internal enum Answer
-    {
-        Allow,
-        Deny,
-        DenyAndNeverAskAgain
-    }
-
     static readonly HashSet<AndroidPermission> granted = new HashSet<AndroidPermission>();
-    static Answer nextAnswer = Answer.Allow;
 
     static UniAndroidPermission()
     {
-        UnityEngine.Host.Resetting += () =>
-        {
-            granted.Clear();
-            nextAnswer = Answer.Allow;
-            RequestCount = 0;
-        };
+        UnityEngine.Host.Resetting += granted.Clear;
     }
-
-    /// <summary>For tests: grants or takes back a permission.</summary>
-    internal static void SetPermitted(AndroidPermission permission, bool isGranted)
-    {
-        if (isGranted)
-        {
-            granted.Add(permission);
-        }
-        else
-        {
-            granted.Remove(permission);
-        }
-    }
-
-    /// <summary>For tests: how the user answers the next requests.</summary>
-    internal static void SetAnswer(Answer answer)
-    {
-        nextAnswer = answer;
-    }
-
-    /// <summary>For tests: how many requests were made.</summary>
-    internal static int RequestCount { get; private set; }
 
     public static bool IsPermitted(AndroidPermission permission)
     {
@@ -60,25 +24,10 @@ public static class UniAndroidPermission
 
     public static void RequestPermission(AndroidPermission permission, Action onAllow = null, Action onDeny = null, Action onDenyAndNeverAskAgain = null)
     {
-        RequestCount++;
-        if (granted.Contains(permission) || nextAnswer == Answer.Allow)
+        granted.Add(permission);
+        if (onAllow != null)
         {
-            granted.Add(permission);
-            if (onAllow != null)
-            {
-                onAllow();
-            }
-        }
-        else if (nextAnswer == Answer.Deny)
-        {
-            if (onDeny != null)
-            {
-                onDeny();
-            }
-        }
-        else if (onDenyAndNeverAskAgain != null)
-        {
-            onDenyAndNeverAskAgain();
+            onAllow();
         }
     }
 }

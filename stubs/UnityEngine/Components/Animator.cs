@@ -39,14 +39,11 @@ namespace UnityEngine
             return Animator.StringToHash(tag) == m_TagHash;
         }
 
-        public int fullPathHash { get { return m_FullPathHash; } }
         public int nameHash { get { return m_FullPathHash; } }
-        public int shortNameHash { get { return m_Hash; } }
         public int tagHash { get { return m_TagHash; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public float length { get { return m_Length; } }
         public float speed { get { return m_Speed; } }
-        public float speedMultiplier { get { return 1f; } }
         public bool loop { get { return m_Loop; } }
     }
 
@@ -75,10 +72,6 @@ namespace UnityEngine
         public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Vector3 deltaPosition { get; internal set; }
-        public Quaternion deltaRotation { get; internal set; } = Quaternion.identity;
-        public bool hasRootMotion { get { return false; } }
-        public int layerCount { get { return 1; } }
-        public bool isInitialized { get { return true; } }
 
         public Vector3 rootPosition
         {
@@ -354,26 +347,6 @@ namespace UnityEngine
             return info;
         }
 
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo();
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        public Transform GetBoneTransform(HumanBodyBones humanBoneId)
-        {
-            return null;
-        }
-
-        public void Rebind()
-        {
-            m_NormalizedTime = 0f;
-        }
-
         /// <summary>Advances the current state by deltaTime (scaled by speed).</summary>
         public void Update(float deltaTime)
         {
@@ -394,18 +367,6 @@ namespace UnityEngine
         }
     }
 
-    public enum HumanBodyBones
-    {
-        Hips = 0,
-        Spine = 7,
-        Chest = 8,
-        Neck = 9,
-        Head = 10,
-        LeftHand = 17,
-        RightHand = 18,
-        LastBone = 55
-    }
-
     public enum AnimatorUpdateMode
     {
         Normal = 0,
@@ -418,8 +379,6 @@ namespace UnityEngine
     {
         string m_Clip;
         bool m_Playing;
-
-        public bool playAutomatically { get; set; } = true;
 
         public bool isPlaying
         {

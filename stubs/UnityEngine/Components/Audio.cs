@@ -11,7 +11,6 @@ namespace UnityEngine
         public int channels { get; private set; }
         public int frequency { get; private set; }
         public float length { get; private set; }
-        public bool loadInBackground { get { return false; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -45,7 +44,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
         public int priority { get; set; } = 128;
 
         List<float> OneShots
@@ -78,12 +76,6 @@ namespace UnityEngine
             m_Paused = false;
             m_Delay = 0f;
             m_Time = 0f;
-        }
-
-        public void PlayDelayed(float delay)
-        {
-            Play();
-            m_Delay = Math.Max(0f, delay);
         }
 
         public void Stop()

@@ -4,15 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     /// <summary>
     /// A camera. Screen points are pixels of Screen.width x Screen.height; the viewport rect picks the part of the
     /// screen this camera covers. WorldToScreenPoint and ScreenPointToRay use the same plain perspective (or
@@ -45,8 +36,6 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture { get; set; }
 
@@ -60,11 +49,6 @@ namespace UnityEngine
                 return h > 0 ? (float)pixelWidth / h : 1f;
             }
             set { m_Aspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
         }
 
         public int pixelWidth
@@ -134,10 +118,6 @@ namespace UnityEngine
             return list;
         }
 
-        public void Render()
-        {
-        }
-
         // --- projection -----------------------------------------------------------------------
 
         float TanHalfFov
@@ -177,28 +157,6 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             return ViewportToScreenPoint(WorldToViewportPoint(position));
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            float x = (position.x - 0.5f) * 2f;
-            float y = (position.y - 0.5f) * 2f;
-            Vector3 local;
-            if (orthographic)
-            {
-                local = new Vector3(x * orthographicSize * aspect, y * orthographicSize, position.z);
-            }
-            else
-            {
-                float t = TanHalfFov;
-                local = new Vector3(x * t * aspect * position.z, y * t * position.z, position.z);
-            }
-            return transform.position + transform.TransformDirection(local);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
         }
 
         public Ray ViewportPointToRay(Vector3 position)

@@ -119,11 +119,6 @@ namespace UnityEngine
             }
             return sb.ToString();
         }
-
-        public static string UnEscapeURL(string s)
-        {
-            return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
-        }
     }
 
     /// <summary>The Java bridge object. Only Android builds reach it; here every call fails.</summary>

@@ -114,11 +114,6 @@ namespace UnityEngine
         {
         }
 
-        public bool IsAlive()
-        {
-            return m_Playing;
-        }
-
         ParticleSystem[] Targets(bool withChildren)
         {
             if (!withChildren)

@@ -129,8 +129,6 @@ namespace UnityEngine
             }
         }
 
-        public int renderQueue { get; set; } = 2000;
-
         public bool HasProperty(string nameID)
         {
             if (nameID == null) return false;
@@ -154,18 +152,6 @@ namespace UnityEngine
             return floats.TryGetValue(nameID, out f) ? f : 0f;
         }
 
-        public void SetInt(string nameID, int value) { floats[nameID] = value; }
-
-        public int GetInt(string nameID) { return (int)GetFloat(nameID); }
-
-        public void SetVector(string nameID, Vector4 value) { vectors[nameID] = value; }
-
-        public Vector4 GetVector(string nameID)
-        {
-            Vector4 v;
-            return vectors.TryGetValue(nameID, out v) ? v : new Vector4(0f, 0f, 0f, 0f);
-        }
-
         public void SetTexture(string nameID, Texture value) { textures[nameID] = value; }
 
         public Texture GetTexture(string nameID)
@@ -175,10 +161,6 @@ namespace UnityEngine
         }
 
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-
-        public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
     /// <summary>Base of the renderers: enabled flag and materials. The first read of material/materials gives this renderer its own copies, as Unity does.</summary>
@@ -287,8 +269,6 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public Mesh sharedMesh { get; set; }
-        public Transform rootBone { get; set; }
-        public Transform[] bones { get; set; } = new Transform[0];
     }
 
     /// <summary>Mesh data: the arrays set are kept; RecalculateNormals computes per-vertex normals from the triangles.</summary>
@@ -357,10 +337,6 @@ namespace UnityEngine
                 n[i] = n[i].normalized;
             }
             m_Normals = n;
-        }
-
-        public void RecalculateBounds()
-        {
         }
     }
 
@@ -554,9 +530,7 @@ namespace UnityEngine
     {
         public LightType type { get; set; } = LightType.Point;
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
-        public float spotAngle { get; set; } = 30f;
     }
 
     /// <summary>A projector. Its material is a blank placeholder until one is set.</summary>

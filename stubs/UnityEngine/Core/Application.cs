@@ -75,8 +75,6 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool runInBackground { get; set; }
-
         public static SystemLanguage systemLanguage
         {
             get { return s_SystemLanguage; }

@@ -397,24 +397,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in Host.s_Objects)
-            {
-                if (!go.IsDestroyed && go.activeInHierarchy && go.m_Tag == tag)
-                {
-                    result.Add(go);
-                }
-            }
-            return result.ToArray();
-        }
-
         /// <summary>An active GameObject by name; a name with '/' is a path from a root object.</summary>
         public static GameObject Find(string name)
         {

@@ -6,21 +6,13 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public int fingerId { get; set; }
-
         public Vector2 position { get; set; }
-
-        public Vector2 rawPosition { get; set; }
 
         public Vector2 deltaPosition { get; set; }
 
         public float deltaTime { get; set; }
 
-        public int tapCount { get; set; }
-
         public TouchPhase phase { get; set; }
-
-        public float pressure { get; set; }
     }
 
     /// <summary>
@@ -191,10 +183,6 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public static bool multiTouchEnabled { get; set; } = true;
-
-        public static bool simulateMouseWithTouches { get; set; } = true;
-
         public static Touch GetTouch(int index)
         {
             if (index < 0 || index >= s_Touches.Length)
@@ -210,11 +198,6 @@ namespace UnityEngine
             return 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
-        {
-            return 0f;
-        }
-
         public static bool GetButton(string buttonName)
         {
             return false;
@@ -223,15 +206,6 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName)
         {
             return false;
-        }
-
-        public static bool GetButtonUp(string buttonName)
-        {
-            return false;
-        }
-
-        public static void ResetInputAxes()
-        {
         }
     }
 }

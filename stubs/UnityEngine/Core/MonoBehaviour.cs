@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): MonoBehaviour (coroutines, Invoke by name, print).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -13,8 +12,6 @@ namespace UnityEngine
         internal bool m_OnEnableCalled;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
         internal readonly List<InvokeEntry> m_Invokes = new List<InvokeEntry>();
-
-        public bool useGUILayout { get; set; } = true;
 
         public static void print(object message)
         {
@@ -120,22 +117,12 @@ namespace UnityEngine
             }
         }
 
-        public void StopAllCoroutines()
-        {
-            CoroutineRunner.StopAll(this);
-        }
-
         // ---- Invoke ------------------------------------------------------------------------------------
 
         /// <summary>Calls the named method (any access level, no parameters) after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time)
         {
             m_Invokes.Add(new InvokeEntry(methodName, Time.s_Time + time, -1f));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            m_Invokes.Add(new InvokeEntry(methodName, Time.s_Time + time, Math.Max(0f, repeatRate)));
         }
 
         public void CancelInvoke()

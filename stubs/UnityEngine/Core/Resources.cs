@@ -93,17 +93,6 @@ namespace UnityEngine
             return new T[0];
         }
 
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         // ---- JSON filling ------------------------------------------------------------------------------
 
         /// <summary>Fills the target's fields from a JSON object text (see the class comment for the format).</summary>

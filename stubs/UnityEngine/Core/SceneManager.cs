@@ -54,11 +54,6 @@ namespace UnityEngine.SceneManagement
             get { return GetRootGameObjects().Length; }
         }
 
-        public bool IsValid()
-        {
-            return Data != null;
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             List<GameObject> roots = new List<GameObject>();
@@ -245,26 +240,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return new Scene(s_Active);
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            SceneData d = GetData(scene.m_Handle);
-            if (d == null || !d.IsLoaded || d.Handle == DontDestroyOnLoadHandle)
-            {
-                return false;
-            }
-            s_Active = d.Handle;
-            return true;
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            if (index < 0 || index >= s_Loaded.Count)
-            {
-                throw new ArgumentException("Index out of range");
-            }
-            return new Scene(s_Loaded[index].Handle);
         }
 
         public static Scene GetSceneByName(string name)

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static bool fullScreen { get; set; } = true;
 
-        public static int sleepTimeout { get; set; }
-
         public static Resolution currentResolution
         {
             get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; }

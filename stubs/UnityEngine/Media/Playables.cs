@@ -118,10 +118,6 @@ namespace UnityEngine.Playables
         {
         }
 
-        public void RebuildGraph()
-        {
-        }
-
         internal override void EngineTick(float deltaTime, float unscaledDeltaTime)
         {
             if (m_State != PlayState.Playing) return;

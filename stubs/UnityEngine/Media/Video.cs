@@ -45,7 +45,6 @@ namespace UnityEngine.Video
         public float playbackSpeed { get; set; } = 1f;
         public string url { get; set; } = string.Empty;
         public RenderTexture targetTexture { get; set; }
-        public Camera targetCamera { get; set; }
 
         public event EventHandler loopPointReached;
         public event EventHandler prepareCompleted;

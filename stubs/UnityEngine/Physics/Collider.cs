@@ -22,8 +22,6 @@ namespace UnityEngine
             set { m_IsTrigger = value; }
         }
 
-        public float contactOffset { get; set; } = 0.01f;
-
         public Rigidbody attachedRigidbody
         {
             get { return GetComponentInParent<Rigidbody>(); }
@@ -38,11 +36,6 @@ namespace UnityEngine
         public Vector3 ClosestPoint(Vector3 position)
         {
             return ClosestPointOnShape(position);
-        }
-
-        public Vector3 ClosestPointOnBounds(Vector3 position)
-        {
-            return bounds.ClosestPoint(position);
         }
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

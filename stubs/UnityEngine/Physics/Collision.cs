@@ -80,11 +80,5 @@ namespace UnityEngine
 
         public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
         public ContactPoint[] contacts { get { return (ContactPoint[])m_Contacts.Clone(); } }
-        public int contactCount { get { return m_Contacts.Length; } }
-
-        public ContactPoint GetContact(int index)
-        {
-            return m_Contacts[index];
-        }
     }
 }

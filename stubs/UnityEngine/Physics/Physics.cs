@@ -119,18 +119,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            foreach (Collider c in Candidates(layerMask, queryTriggerInteraction))
-            {
-                if (c.OverlapsSphere(position, radius))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         // The box is taken axis-aligned around its rotated corners.
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {

@@ -34,14 +34,6 @@ namespace UnityEngine
         Extrapolate = 2
     }
 
-    public enum CollisionDetectionMode
-    {
-        Discrete = 0,
-        Continuous = 1,
-        ContinuousDynamic = 2,
-        ContinuousSpeculative = 3
-    }
-
     public class Rigidbody : Component
     {
         private Vector3 m_Velocity;
@@ -51,7 +43,6 @@ namespace UnityEngine
         private float m_AngularDrag = 0.05f;
         private bool m_UseGravity = true;
         private bool m_IsKinematic;
-        private bool m_Sleeping;
         private RigidbodyConstraints m_Constraints = RigidbodyConstraints.None;
 
         public Vector3 velocity
@@ -60,7 +51,6 @@ namespace UnityEngine
             set
             {
                 m_Velocity = value;
-                m_Sleeping = false;
             }
         }
 
@@ -70,7 +60,6 @@ namespace UnityEngine
             set
             {
                 m_AngularVelocity = value;
-                m_Sleeping = false;
             }
         }
 
@@ -120,11 +109,8 @@ namespace UnityEngine
             }
         }
 
-        public bool detectCollisions { get; set; } = true;
         public float maxAngularVelocity { get; set; } = 7f;
-        public Vector3 centerOfMass { get; set; }
         public RigidbodyInterpolation interpolation { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
 
         public Vector3 position
         {
@@ -138,19 +124,9 @@ namespace UnityEngine
             set { transform.rotation = value; }
         }
 
-        public Vector3 worldCenterOfMass
-        {
-            get { return transform.TransformPoint(centerOfMass); }
-        }
-
         public void MovePosition(Vector3 position)
         {
             transform.position = position;
-        }
-
-        public void MoveRotation(Quaternion rot)
-        {
-            transform.rotation = rot;
         }
 
         public void AddForce(Vector3 force)
@@ -176,18 +152,6 @@ namespace UnityEngine
             }
             Vector3 dv = VelocityChange(force, mode);
             m_Velocity = Freeze(m_Velocity + dv, RigidbodyConstraints.FreezePositionX, RigidbodyConstraints.FreezePositionY, RigidbodyConstraints.FreezePositionZ);
-            m_Sleeping = false;
-        }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(transform.TransformDirection(force), mode);
-        }
-
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
-        {
-            AddForce(force, mode);
-            AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
         }
 
         public void AddTorque(Vector3 torque)
@@ -213,29 +177,16 @@ namespace UnityEngine
             {
                 m_AngularVelocity = m_AngularVelocity.normalized * maxAngularVelocity;
             }
-            m_Sleeping = false;
-        }
-
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-        {
-            AddTorque(transform.TransformDirection(torque), mode);
         }
 
         public void Sleep()
         {
-            m_Sleeping = true;
             m_Velocity = Vector3.zero;
             m_AngularVelocity = Vector3.zero;
         }
 
         public void WakeUp()
         {
-            m_Sleeping = false;
-        }
-
-        public bool IsSleeping()
-        {
-            return m_Sleeping;
         }
 
         private Vector3 VelocityChange(Vector3 amount, ForceMode mode)

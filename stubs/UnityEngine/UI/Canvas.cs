@@ -15,13 +15,7 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
         public Camera worldCamera { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
-        public bool pixelPerfect { get; set; }
 
         /// <summary>True when no parent object holds a Canvas.</summary>
         public bool isRootCanvas
@@ -53,10 +47,6 @@ namespace UnityEngine
                 return root;
             }
         }
-
-        public static void ForceUpdateCanvases()
-        {
-        }
     }
 
     /// <summary>Alpha and interaction flags for a UI subtree. blocksRaycasts=false hides the subtree from GraphicRaycaster.</summary>
@@ -70,7 +60,6 @@ namespace UnityEngine
             set { m_Alpha = value < 0f ? 0f : (value > 1f ? 1f : value); }
         }
 
-        public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
@@ -82,12 +71,6 @@ namespace UnityEngine
     /// </summary>
     public class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
         public enum Edge
         {
             Left = 0,
@@ -185,30 +168,6 @@ namespace UnityEngine
         public Rect rect
         {
             get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal)
-            {
-                m_SizeDelta = new Vector2(size, m_SizeDelta.y);
-            }
-            else
-            {
-                m_SizeDelta = new Vector2(m_SizeDelta.x, size);
-            }
-        }
-
-        /// <summary>The four corners in world space (bottom-left, top-left, top-right, bottom-right).</summary>
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            if (fourCornersArray == null || fourCornersArray.Length < 4) return;
-            Rect r = ScreenRect();
-            float z = position.z;
-            fourCornersArray[0] = new Vector3(r.x, r.y, z);
-            fourCornersArray[1] = new Vector3(r.x, r.y + r.height, z);
-            fourCornersArray[2] = new Vector3(r.x + r.width, r.y + r.height, z);
-            fourCornersArray[3] = new Vector3(r.x + r.width, r.y, z);
         }
 
         /// <summary>The rectangle on screen: centred on the world position, sized sizeDelta * lossyScale.</summary>

@@ -9,10 +9,6 @@ namespace UnityEngine.EventSystems
     /// <summary>Base of the UI components.</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 }
 
@@ -53,32 +49,10 @@ namespace UnityEngine.UI
                 return null;
             }
         }
-
-        /// <summary>Sets the alpha at once (there is no renderer to fade).</summary>
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            Color c = m_Color;
-            m_Color = new Color(c.r, c.g, c.b, alpha);
-        }
-
-        /// <summary>Sets the color at once (there is no renderer to fade).</summary>
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            m_Color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, m_Color.a);
-        }
-
-        public virtual void SetAllDirty()
-        {
-        }
-
-        public virtual void SetNativeSize()
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
@@ -89,15 +63,6 @@ namespace UnityEngine.UI
             Sliced = 1,
             Tiled = 2,
             Filled = 3
-        }
-
-        public enum FillMethod
-        {
-            Horizontal = 0,
-            Vertical = 1,
-            Radial90 = 2,
-            Radial180 = 3,
-            Radial360 = 4
         }
 
         float m_FillAmount = 1f;
@@ -112,10 +77,6 @@ namespace UnityEngine.UI
         }
 
         public Type type { get; set; } = Type.Simple;
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get; set; }
 
         public float fillAmount
         {
@@ -143,39 +104,11 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; } = FontStyle.Normal;
         public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
-        public float lineSpacing { get; set; } = 1f;
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
     }
 
-    /// <summary>Something the user can press; interactable unless turned off here or by a parent CanvasGroup.</summary>
+    /// <summary>Something the user can press.</summary>
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-
-        public virtual bool IsInteractable()
-        {
-            if (!interactable) return false;
-            Transform t = transform;
-            while (t != null)
-            {
-                CanvasGroup[] groups = t.GetComponents<CanvasGroup>();
-                if (groups != null)
-                {
-                    foreach (CanvasGroup g in groups)
-                    {
-                        if (g != null && g.enabled && !g.interactable) return false;
-                        if (g != null && g.enabled && g.ignoreParentGroups) return true;
-                    }
-                }
-                t = t.parent;
-            }
-            return true;
-        }
-
         public virtual void Select()
         {
             EventSystem es = EventSystem.current;
@@ -214,15 +147,6 @@ namespace UnityEngine.UI
                 m_Owner = this;
             }
         }
-
-        /// <summary>A click as the event system would deliver it: onClick runs when active and interactable.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                onClick.Invoke();
-            }
-        }
     }
 
     public class ScrollRect : UIBehaviour
@@ -232,8 +156,6 @@ namespace UnityEngine.UI
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public bool inertia { get; set; } = true;
-        public float decelerationRate { get; set; } = 0.135f;
-        public float scrollSensitivity { get; set; } = 1f;
         public Vector2 velocity { get; set; }
 
         float m_Horizontal;
@@ -259,11 +181,6 @@ namespace UnityEngine.UI
                 m_Horizontal = value.x;
                 m_Vertical = value.y;
             }
-        }
-
-        public void StopMovement()
-        {
-            velocity = new Vector2(0f, 0f);
         }
     }
 }
