@@ -32,12 +32,6 @@ namespace DG.Tweening
             return !killed && playing && !complete;
         }
 
-        /// <summary>False once the tween was killed (its target destroyed or the world reset).</summary>
-        public bool IsActive()
-        {
-            return !killed;
-        }
-
         public float Duration(bool includeLoops = true)
         {
             return duration;
