@@ -48,12 +48,6 @@ public class GimmickTests : GameTest
         return go.AddComponent<T>();
     }
 
-    static void Click(Stage stage, Vector3 world)
-    {
-        Host.MousePosition = stage.ScreenPoint(world);
-        Host.PressMouseButton(0);
-    }
-
     [Fact]
     public void Job37_PushedPieceSnapsOntoItsEndPointAndTheAnswerFiresItsAction()
     {
@@ -76,10 +70,10 @@ public class GimmickTests : GameTest
         Set(trigger, "moveEndPos", new[] { new MoveEndPoint { endPoint = end.transform, endGimmick = piece.transform } });
         Host.Step();
 
-        Click(stage, new Vector3(0f, 0.5f, 3f));
+        stage.Click(new Vector3(0f, 0.5f, 3f));
         Frames(3f);
         Assert.Equal(PointState.MoveGimmick, stage.MovePoint.PointState);
-        Click(stage, new Vector3(0f, 0f, 6f));
+        stage.Click(new Vector3(0f, 0f, 6f));
         Frames(2f);
         Assert.Equal(6f, piece.transform.position.z, 1);
         end.SendMessage("OnTriggerEnter", piece.GetComponent<Collider>());

@@ -5,7 +5,7 @@ using Xunit;
 public class GrabRideTests : GameTest
 {
     /// <summary>An inactive object with a collider (set its fields, then activate it).</summary>
-    static GameObject Body(string name, Vector3 position, string tag)
+    internal static GameObject Body(string name, Vector3 position, string tag)
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -16,7 +16,7 @@ public class GrabRideTests : GameTest
     }
 
     /// <summary>Fills an SEventObject's action slots as the inspector does: ("selectOn", action) sets isSelectOn and selectOnAction.</summary>
-    static void Slots(SEventObject sEvent, params (string flag, string slot, ActionEvent action)[] slots)
+    internal static void Slots(SEventObject sEvent, params (string flag, string slot, ActionEvent action)[] slots)
     {
         FieldInfo field = typeof(SEventObject).GetField("isActionCheck", BindingFlags.Instance | BindingFlags.NonPublic);
         object check = field.GetValue(sEvent) ?? System.Activator.CreateInstance(field.FieldType, true);
@@ -26,12 +26,6 @@ public class GrabRideTests : GameTest
             field.FieldType.GetField(slot).SetValue(check, action);
         }
         field.SetValue(sEvent, check);
-    }
-
-    static void Click(Stage stage, Vector3 world)
-    {
-        Host.MousePosition = stage.ScreenPoint(world);
-        Host.PressMouseButton(0);
     }
 
     [Fact]
@@ -56,7 +50,7 @@ public class GrabRideTests : GameTest
         leverObject.SetActive(true);
         Host.Step();
 
-        Click(stage, new Vector3(0f, 0.5f, 3f));
+        stage.Click(new Vector3(0f, 0.5f, 3f));
         Frames(0.2f);
         Assert.Equal(PointState.SItem, stage.MovePoint.getPointState());
         Vector3 mouse = stage.ScreenPoint(new Vector3(3f, 0f, -2f));
@@ -99,12 +93,12 @@ public class GrabRideTests : GameTest
         typeof(GimmickActionSet).GetField("gimmickEnd").SetValue(Get<GimmickActionSet>(item.storyManager, "eventActionSet"), thrown);
         Host.Step();
 
-        Click(stage, new Vector3(0f, 0.5f, 3f));
+        stage.Click(new Vector3(0f, 0.5f, 3f));
         Frames(4f);
         Assert.Same(stage.PlayerCtrl.transform, rock.transform.parent);
         Assert.Equal(PointState.ItemGimmick, stage.MovePoint.getPointState());
 
-        Click(stage, villager.transform.position);
+        stage.Click(villager.transform.position);
         Frames(1.5f);
         Rigidbody body = rock.GetComponent<Rigidbody>();
         Assert.Null(rock.transform.parent);
@@ -140,7 +134,7 @@ public class GrabRideTests : GameTest
         ladderObject.SetActive(true);
         Host.Step();
 
-        Click(stage, new Vector3(0f, 1f, 3f));
+        stage.Click(new Vector3(0f, 1f, 3f));
         Frames(3f);
         PlayerCtrl player = stage.PlayerCtrl;
         Assert.Equal(PointState.SItem, stage.MovePoint.getPointState());
@@ -173,7 +167,7 @@ public class GrabRideTests : GameTest
         Assert.Same(scorpion, stage.MovePoint.getRide());
 
         Vector3 target = new Vector3(4f, 0f, -3f);
-        Click(stage, target);
+        stage.Click(target);
         Frames(4f);
 
         Assert.True(Vector3.Distance(target, mount.transform.position) < 0.1f);
@@ -199,7 +193,7 @@ public class GrabRideTests : GameTest
         mountUp.action();
         Host.Step();
         Assert.Equal(PointState.Ride, stage.MovePoint.getPointState());
-        Click(stage, new Vector3(4f, 0f, -3f));
+        stage.Click(new Vector3(4f, 0f, -3f));
         Frames(3f);
 
         Assert.True(Vector3.Distance(new Vector3(4f, 0f, -3f), mount.transform.position) <= 1.1f);

@@ -5,30 +5,6 @@ using Xunit;
 
 public class GrabThrowTests : GameTest
 {
-    /// <summary>An inactive object with a collider (set its fields, then activate it).</summary>
-    static GameObject Body(string name, Vector3 position, string tag)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        go.transform.position = position;
-        go.tag = tag;
-        go.AddComponent<BoxCollider>();
-        return go;
-    }
-
-    /// <summary>Fills an SEventObject's action slots as the inspector does: ("isSelectOn", "selectOnAction", action).</summary>
-    static void Slots(SEventObject sEvent, ActionEvent action, params (string flag, string slot)[] slots)
-    {
-        FieldInfo field = typeof(SEventObject).GetField("isActionCheck", BindingFlags.Instance | BindingFlags.NonPublic);
-        object check = field.GetValue(sEvent) ?? System.Activator.CreateInstance(field.FieldType, true);
-        foreach (var (flag, slot) in slots)
-        {
-            field.FieldType.GetField(flag).SetValue(check, true);
-            field.FieldType.GetField(slot).SetValue(check, action);
-        }
-        field.SetValue(sEvent, check);
-    }
-
     /// <summary>An ActionCallSObjectCallAction that sends type to sEvent, then runs next.</summary>
     static ActionCallSObjectCallAction Call(SEventObject sEvent, ActionType type, params ActionEvent[] next)
     {
@@ -39,18 +15,12 @@ public class GrabThrowTests : GameTest
         return call;
     }
 
-    static void Click(Stage stage, Vector3 world)
-    {
-        Host.MousePosition = stage.ScreenPoint(world);
-        Host.PressMouseButton(0);
-    }
-
     [Fact]
     public void Job40_GrabbedItemFliesOutAndBackThenIsThrownAtTheTappedTarget()
     {
         Stage stage = StageBuilder.Build();
         PlayerCtrl player = stage.PlayerCtrl;
-        GameObject banana = Body("Banana", new Vector3(0f, 0.5f, 3f), "SItem");
+        GameObject banana = GrabRideTests.Body("Banana", new Vector3(0f, 0.5f, 3f), "SItem");
         var sEvent = banana.AddComponent<SEventObject>();
         var grab = banana.AddComponent<SEventItemGrab>();
         var mover = banana.AddComponent<ActionMoving>();
@@ -69,10 +39,10 @@ public class GrabThrowTests : GameTest
             new ActionAniComponent { tag = "GrabOn", action = Call(sEvent, ActionType.ActiveOn) },
             new ActionAniComponent { tag = "GrabEnd", action = Call(sEvent, ActionType.Look) },
         });
-        Slots(sEvent, grab, ("isSelectOn", "selectOnAction"), ("isStartAction", "startAction"), ("isActiveOn", "activeOnAction"),
-            ("isLookAction", "lookAction"), ("isOption", "option"), ("isActiveOff", "activeOffAction"), ("isEndAction", "endAction"));
+        GrabRideTests.Slots(sEvent, ("isSelectOn", "selectOnAction", grab), ("isStartAction", "startAction", grab), ("isActiveOn", "activeOnAction", grab),
+            ("isLookAction", "lookAction", grab), ("isOption", "option", grab), ("isActiveOff", "activeOffAction", grab), ("isEndAction", "endAction", grab));
 
-        GameObject crow = Body("Crow", new Vector3(-3f, 0.5f, 4f), "NPC");
+        GameObject crow = GrabRideTests.Body("Crow", new Vector3(-3f, 0.5f, 4f), "NPC");
         var boomerang = crow.AddComponent<ActionThrowBoomerang>();
         boomerang.model = banana.transform;
         boomerang.target = crow.transform;
@@ -80,7 +50,7 @@ public class GrabThrowTests : GameTest
         boomerang.rangeMargin = new Vector3(0.3f, 0f, 0.3f);
         var back = crow.AddComponent<GimmickTests.Probe>();
         Set(boomerang, "wn", new ActionEvent[] { back });
-        GameObject basket = Body("Basket", new Vector3(3f, 0.5f, 5f), "NPC");
+        GameObject basket = GrabRideTests.Body("Basket", new Vector3(3f, 0.5f, 5f), "NPC");
         var throwIt = basket.AddComponent<ActionThrow>();
         Set(throwIt, "throwTran", banana.transform);
         Set(throwIt, "targetTran", basket.transform);
@@ -97,7 +67,7 @@ public class GrabThrowTests : GameTest
         Host.Step();
 
         // Tap the banana: the player walks to the focus centre, the grab starts and sends the grab trigger.
-        Click(stage, banana.transform.position);
+        stage.Click(banana.transform.position);
         Frames(3f);
         Assert.Equal(PointState.SItem, stage.MovePoint.getPointState());
         Assert.True(grabAni.GetBool("Grab"));
@@ -109,7 +79,7 @@ public class GrabThrowTests : GameTest
         Assert.Same(grab, player.getItem());
 
         Vector3 held = banana.transform.position;
-        Click(stage, crow.transform.position);
+        stage.Click(crow.transform.position);
         float nearest = float.MaxValue;
         for (int i = 0; i < 45; i++)
         {
@@ -120,7 +90,7 @@ public class GrabThrowTests : GameTest
         Assert.Equal(held, banana.transform.position);
         Assert.Equal(1, back.Calls);
 
-        Click(stage, basket.transform.position);
+        stage.Click(basket.transform.position);
         Frames(3f);
         Assert.True(Vector3.Distance(basket.transform.position, banana.transform.position) < 0.2f);
         Assert.Null(banana.transform.parent);
@@ -135,13 +105,13 @@ public class GrabThrowTests : GameTest
     public void Job40_ItemBroughtToTheAltarIsSetOnItsPivotAndStartsBothStories()
     {
         Stage stage = StageBuilder.Build();
-        GameObject rock = Body("Rock", new Vector3(0f, 0.25f, 3f), "TRIGGER_ON");
+        GameObject rock = GrabRideTests.Body("Rock", new Vector3(0f, 0.25f, 3f), "TRIGGER_ON");
         Stand(rock.transform, new Vector3(0f, -0.25f, -1f));
         var item = rock.AddComponent<EventObjectItem>();
         Set(item, "pointState", PointState.ItemGimmick);
         Set(item, "upType", UP_PosType.TwoHand);
         Set(item, "headFocusOff", true);
-        GameObject altarObject = Body("Altar", new Vector3(4f, 0.5f, 3f), "NPC");
+        GameObject altarObject = GrabRideTests.Body("Altar", new Vector3(4f, 0.5f, 3f), "NPC");
         Stand(altarObject.transform, new Vector3(-1.5f, -0.5f, 0f));
         var pivot = new GameObject("Pivot").transform;
         pivot.position = new Vector3(4f, 1f, 3f);
@@ -156,10 +126,10 @@ public class GrabThrowTests : GameTest
         typeof(GimmickActionSet).GetField("gimmickAction").SetValue(Get<GimmickActionSet>(altar.storyManager, "eventActionSet"), opened);
         Host.Step();
 
-        Click(stage, rock.transform.position);
+        stage.Click(rock.transform.position);
         Frames(4f);
         Assert.Equal(PointState.ItemGimmick, stage.MovePoint.getPointState());
-        Click(stage, altarObject.transform.position);
+        stage.Click(altarObject.transform.position);
         Frames(6f);
 
         Assert.Same(altarObject.transform, rock.transform.parent);
@@ -174,7 +144,7 @@ public class GrabThrowTests : GameTest
     public void Job42_TappedGorillaCallsThePlayerToItsSpotAndGetsHungryWithoutFood()
     {
         Stage stage = StageBuilder.Build();
-        GameObject body = Body("Gorilla", new Vector3(3f, 0.5f, 3f), "RIDE");
+        GameObject body = GrabRideTests.Body("Gorilla", new Vector3(3f, 0.5f, 3f), "RIDE");
         Animator animator = body.AddComponent<Animator>();
         var gorilla = body.AddComponent<AI_Gorilla>();
         var spot = new GameObject("FeedSpot").transform;
@@ -191,7 +161,7 @@ public class GrabThrowTests : GameTest
         body.SetActive(true);
         Host.Step();
 
-        Click(stage, body.transform.position);
+        stage.Click(body.transform.position);
         Frames(3f);
 
         Assert.True(Vector3.Distance(spot.position, stage.PlayerCtrl.transform.position) < 0.01f);

@@ -24,6 +24,13 @@ internal sealed class Stage
     {
         return Camera.WorldToScreenPoint(world);
     }
+
+    /// <summary>A tap on the screen point where world lies.</summary>
+    public void Click(Vector3 world)
+    {
+        Host.MousePosition = ScreenPoint(world);
+        Host.PressMouseButton(0);
+    }
 }
 
 /// <summary>
