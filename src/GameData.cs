@@ -147,12 +147,14 @@ public class GameData : ScriptableObject
     public void setMusic(bool value)
     {
         IsMusicMute = value;
+        FMODUnity.StudioEventEmitter.isMusic = value;
         ES2.Save<bool>(IsMusicMute, isMusic);
     }
 
     public void setEffect(bool value)
     {
         IsEffectMute = value;
+        FMODUnity.StudioEventEmitter.isEffect = value;
         ES2.Save<bool>(IsEffectMute, isEffect);
     }
 }

@@ -180,18 +180,22 @@ public class ScriptReaderManagerPrevious : MonoBehaviour
         switch(readType){
             case TextTypeDummy.Monologue :
             textView = monologueUIText;
+            readNum = readMonologueNum;
             break;
 
             case TextTypeDummy.Intro :
             textView = introUIText;
+            readNum = readIntroNum;
             break;
 
             case TextTypeDummy.Script :
             textView = scriptUIText;
+            readNum = readScriptNum;
             break;
 
             case TextTypeDummy.UI :
             textView = tutorialUIText;
+            readNum = readTutorialNum;
             break;
 
             default:

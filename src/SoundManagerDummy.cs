@@ -159,8 +159,8 @@ public class SoundManagerDummy : GameObjectParent
     }
     /// <summary>
     /// Plays the clips of a multiSet one after another on a single layer, waiting each clip's
-    /// length between plays. The loop indexes subSounds[layer] directly, so it throws
-    /// KeyNotFoundException once the layer has been removed.
+    /// length between plays. The first clip creates the layer; the loop ends once the layer has
+    /// been removed.
     /// </summary>
     private IEnumerator multiSetRotate(bool random
         , int layer
@@ -176,7 +176,7 @@ public class SoundManagerDummy : GameObjectParent
 
         if (audioSource != null)
         {
-            while (count < multiSet.rotateCount && subSounds[layer] != null)
+            while (count < multiSet.rotateCount && (count == 0 || subSounds.ContainsKey(layer)))
             {
                 if (random)
                 {
@@ -197,7 +197,7 @@ public class SoundManagerDummy : GameObjectParent
         }
         else
         {
-            while (count < multiSet.rotateCount && subSounds[layer] != null)
+            while (count < multiSet.rotateCount && (count == 0 || subSounds.ContainsKey(layer)))
             {
                 if (random)
                 {

@@ -223,6 +223,32 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void Job09_SwitchingSoundBackOnAfterAMutedBootPlaysTheEmittersInTheSameSession()
+    {
+        Seed(StageNum.Stage1, Language.ENG);
+        ES2.Save(true, GameData.isMusic);
+        ES2.Save(true, GameData.isEffect);
+        UISceneManager hub = Boot();
+        var menu = hub.GetComponentInChildren<MainMenuController>(true);
+        var buttonSound = Find(hub, "ButtonSound").GetComponent<FMODUnity.StudioEventEmitter>();
+        var music = Find(hub, "ButtonSound").AddComponent<FMODUnity.StudioEventEmitter>();
+        music.soundType = FMODUnity.FMODSoundType.BGM;
+        hub.GetComponent<FModSoundMute>().init();
+        hub.onMainMenu();
+        Host.Step();
+
+        menu.SFX_Control();
+        menu.BGM_Control();
+        hub.btnSoundCall();
+
+        Assert.False(ES2.Load<bool>(GameData.isEffect));
+        Assert.False(ES2.Load<bool>(GameData.isMusic));
+        Assert.True(buttonSound.PlayCount + buttonSound.OneShotCount > 0);
+        Assert.True(music.IsPlaying());
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job10_LanguagePreviewConfirmSavesCancelRestores()
     {
         UISceneManager hub = BootSaved();

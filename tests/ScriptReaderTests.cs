@@ -9,24 +9,36 @@ public class ScriptReaderTests : GameTest
 {
     static TextBaseData Row(int key, params string[] kor) => new TextBaseData { Key = key, KOR = kor };
 
-    [Fact]
-    public void Job50_ScriptReaderActionFeedsThePreviousReaderThroughGameManagerOneTurnPerCall()
+    /// <summary>A stage whose game manager reads through a previous-style reader with a two-turn monologue sheet.</summary>
+    static ScriptReaderManagerPrevious MonologueReader(out Text line, out Image back)
     {
         Stage stage = StageBuilder.Build();
         var reader = new GameObject("ScriptReader").AddComponent<ScriptReaderManagerPrevious>();
         var sheet = ScriptableObject.CreateInstance<TextBase>();
         sheet.dataArray = new[] { Row(1, "Where", "am I?"), Row(2, "Dark."), Row(-1), Row(3, "A door!"), Row(-1) };
-        var line = new GameObject("Line").AddComponent<Text>();
-        var back = new GameObject("Back").AddComponent<Image>();
+        line = new GameObject("Line").AddComponent<Text>();
+        back = new GameObject("Back").AddComponent<Image>();
         Set(reader, "monologueText", sheet);
         Set(reader, "monologueUIText", line);
         Set(reader, "imageView", back);
         Set(stage.GameManager, "scriptManager", reader);
+        return reader;
+    }
 
-        var done = new GameObject("done").AddComponent<ActionCallWait>();
+    static ActionCallScriptReader Call(ReaderPack pack)
+    {
         var call = new GameObject("call").AddComponent<ActionCallScriptReader>();
         Set(call, "readTyep", ScriptReaderType.againReader);
-        Set(call, "readerPack", new ReaderPack { callMonologue = true, action = done });
+        Set(call, "readerPack", pack);
+        return call;
+    }
+
+    [Fact]
+    public void Job50_ScriptReaderActionFeedsThePreviousReaderThroughGameManagerOneTurnPerCall()
+    {
+        ScriptReaderManagerPrevious reader = MonologueReader(out Text line, out Image back);
+        var done = new GameObject("done").AddComponent<ActionCallWait>();
+        ActionCallScriptReader call = Call(new ReaderPack { callMonologue = true, action = done });
         Host.Step();
 
         call.action();
@@ -46,6 +58,36 @@ public class ScriptReaderTests : GameTest
         Assert.Equal("A door!", line.text);
         reader.textClick();
         Assert.Equal(2, Get<int>(done, "callCount"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job50_AScriptPackReadAfterMonologuePacksShowsItsRowsFromItsOwnStart()
+    {
+        ScriptReaderManagerPrevious reader = MonologueReader(out _, out _);
+        var script = ScriptableObject.CreateInstance<TextBase>();
+        script.dataArray = new[] { Row(1, "Who's there?"), Row(2, "Me."), Row(-1) };
+        var scriptLine = new GameObject("ScriptLine").AddComponent<Text>();
+        Set(reader, "scriptText", script);
+        Set(reader, "scriptUIText", scriptLine);
+        ActionCallScriptReader monologue = Call(new ReaderPack { callMonologue = true });
+        var done = new GameObject("done").AddComponent<ActionCallWait>();
+        ActionCallScriptReader talk = Call(new ReaderPack { callScript = true, action = done });
+        Host.Step();
+        monologue.action();
+        for (int click = 0; click < 3; click++)
+        {
+            reader.textClick();
+        }
+        monologue.reset();
+        monologue.action();
+        reader.textClick();
+        reader.textClick();
+
+        talk.action();
+        reader.textClick();
+        Assert.Equal("Who's there?", scriptLine.text);
+        Assert.Equal(0, Get<int>(done, "callCount"));
         Assert.Empty(Host.Exceptions);
     }
 

@@ -187,4 +187,25 @@ public class SoundSaveTests : GameTest
         Assert.Equal(0f, bgm.volume);
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void Job63_RotatingMultiEffectOnANewLayerPlaysItsClipsInTurn()
+    {
+        var holder = new GameObject("SoundManager");
+        var sound = holder.AddComponent<SoundManagerDummy>();
+        AudioClip first = AudioClip.Create("first", 50, 1, 100, false);
+        AudioClip second = AudioClip.Create("second", 50, 1, 100, false);
+        var rotate = new GameObject("Rotate").AddComponent<ActionSoundSubEffectMulti>();
+        Set(rotate, "list", new List<SubEffectMultiCallSet> { new SubEffectMultiCallSet { layer = 3, type = multiClipType.Rotate, rotateCount = 2, clips = new[] { first, second }, changer = new ChangerFloat { end = 1f }, rePlay = true } });
+        Host.Step();
+
+        rotate.action();
+        Host.Step();
+        AudioSource layer = holder.GetComponents<AudioSource>()[2];
+        Assert.True(layer.isPlaying);
+        Assert.Same(first, layer.clip);
+        Frames(0.6f);
+        Assert.Same(second, layer.clip);
+        Assert.Empty(Host.Exceptions);
+    }
 }
