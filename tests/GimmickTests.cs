@@ -15,12 +15,12 @@ public class GimmickTests : GameTest
         }
     }
 
-    static Probe StoryAction(EventObject gimmick, string slot)
+    static T StoryAction<T>(EventObject gimmick, string slot) where T : ActionEvent
     {
-        var probe = gimmick.gameObject.AddComponent<Probe>();
+        var action = gimmick.gameObject.AddComponent<T>();
         GimmickActionSet set = Get<GimmickActionSet>(gimmick.GetComponent<StoryManagerBase>(), "eventActionSet");
-        typeof(GimmickActionSet).GetField(slot).SetValue(set, probe);
-        return probe;
+        typeof(GimmickActionSet).GetField(slot).SetValue(set, action);
+        return action;
     }
 
     /// <summary>Sets an enum field by member name (for enums internal to the game).</summary>
@@ -48,20 +48,36 @@ public class GimmickTests : GameTest
         return go.AddComponent<T>();
     }
 
+    /// <summary>An inactive gimmick (see Gimmick) that the player takes from a stand one unit before it (-z), putting the pointer in state.</summary>
+    static T Worked<T>(string name, Vector3 position, string tag, PointState state) where T : EventObject
+    {
+        T gimmick = Gimmick<T>(name, position, tag);
+        var stand = new GameObject("Trigger");
+        stand.transform.SetParent(gimmick.transform, false);
+        stand.transform.localPosition = new Vector3(0f, 0f, -1f);
+        stand.AddComponent<EventTriggerBase>();
+        Set(gimmick, "pointState", state);
+        return gimmick;
+    }
+
+    /// <summary>The player takes the move gimmick at (0, 0, 3) from its stand, then clicks where it is to go.</summary>
+    static void Push(Stage stage, Vector3 to)
+    {
+        stage.Click(new Vector3(0f, 0.5f, 3f));
+        Frames(3f);
+        Assert.Equal(PointState.MoveGimmick, stage.MovePoint.PointState);
+        stage.Click(to);
+    }
+
     [Fact]
     public void Job37_PushedPieceSnapsOntoItsEndPointAndTheAnswerFiresItsAction()
     {
         Stage stage = StageBuilder.Build();
-        var piece = Gimmick<EventObjectMoveGimmick>("Piece", new Vector3(0f, 0f, 3f), "MOVEGIMMICK");
-        var stand = new GameObject("Trigger");
-        stand.transform.SetParent(piece.transform, false);
-        stand.transform.localPosition = new Vector3(0f, 0f, -1f);
-        stand.AddComponent<EventTriggerBase>();
-        Set(piece, "pointState", PointState.MoveGimmick);
+        var piece = Worked<EventObjectMoveGimmick>("Piece", new Vector3(0f, 0f, 3f), "MOVEGIMMICK", PointState.MoveGimmick);
         Set(piece, "useXYZ", new XYZ { z = true });
         Set(piece, "moveUnit", 0.5f);
         piece.gameObject.SetActive(true);
-        Probe solved = StoryAction(piece, "gimmickAction");
+        Probe solved = StoryAction<Probe>(piece, "gimmickAction");
         var end = new GameObject("End");
         end.transform.position = new Vector3(0f, 0f, 6f);
         end.layer = 2;
@@ -70,10 +86,7 @@ public class GimmickTests : GameTest
         Set(trigger, "moveEndPos", new[] { new MoveEndPoint { endPoint = end.transform, endGimmick = piece.transform } });
         Host.Step();
 
-        stage.Click(new Vector3(0f, 0.5f, 3f));
-        Frames(3f);
-        Assert.Equal(PointState.MoveGimmick, stage.MovePoint.PointState);
-        stage.Click(new Vector3(0f, 0f, 6f));
+        Push(stage, new Vector3(0f, 0f, 6f));
         Frames(2f);
         Assert.Equal(6f, piece.transform.position.z, 1);
         end.SendMessage("OnTriggerEnter", piece.GetComponent<Collider>());
@@ -82,6 +95,25 @@ public class GimmickTests : GameTest
         Assert.Equal(PointState.Player, stage.MovePoint.PointState);
         Assert.Equal(new Vector3(0f, 0f, 6f), piece.transform.position);
         Assert.Equal(1, solved.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job37_PushedCrateSlidesToTheChosenPointCarryingThePlayer()
+    {
+        Stage stage = StageBuilder.Build();
+        var crate = Worked<EventObjectMoveBox>("Crate", new Vector3(0f, 0f, 3f), "MOVEGIMMICK", PointState.MoveGimmick);
+        Set(crate, "moveStyle", MoveStyle.moveBox);
+        Set(crate, "moveRock", new[] { true, true, false });
+        crate.gameObject.SetActive(true);
+        Host.Step();
+
+        Push(stage, new Vector3(0f, 0f, 8f));
+        Frames(4f);
+
+        Assert.False(crate.movingCheck);
+        Assert.Equal(8f, crate.transform.position.z, 3);
+        Assert.Same(crate.transform, stage.PlayerCtrl.transform.parent);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -104,7 +136,7 @@ public class GimmickTests : GameTest
         still.gameObject.SetActive(true);
         dial.gameObject.SetActive(true);
         handle.gameObject.SetActive(true);
-        Probe solved = StoryAction(dial, "gimmickAction");
+        Probe solved = StoryAction<Probe>(dial, "gimmickAction");
         Host.Step();
         turned.nextGimmickReady(handle);
 
@@ -128,6 +160,39 @@ public class GimmickTests : GameTest
     }
 
     [Fact]
+    public void Job38_CrankRidesDownThenHandsControlToItsDialWhichSnapsToAStep()
+    {
+        Stage stage = StageBuilder.Build();
+        var dial = Gimmick<EventObjectRotateParant>("Dial", new Vector3(3f, 0f, 3f));
+        var ring = Gimmick<EventObjectRotateBox>("Ring", Vector3.zero);
+        ring.transform.SetParent(dial.transform, false);
+        ring.transform.localEulerAngles = new Vector3(0f, 50f, 0f);
+        Set(dial, "rotateObj", new[] { ring });
+        var crank = Worked<EventObjectDownButton>("Crank", new Vector3(0f, 0f, 3f), "TRIGGER_ON", PointState.ButtonGimmick);
+        Set(crank, "moveRange", new Vector3(0f, -0.5f, 0f));
+        Set(crank, "nextGimmick", ring);
+        ring.gameObject.SetActive(true);
+        dial.gameObject.SetActive(true);
+        crank.gameObject.SetActive(true);
+        var unlock = StoryAction<ActionMoveLock>(ring, "gimmickReady");    // the scene's chain frees the input for the dial
+        Set(unlock, "isUseCheck", true);
+        Set(unlock, "onlyLook", true);
+        Host.Step();
+
+        stage.Click(new Vector3(0f, 0.5f, 3f));
+        Frames(5f);
+        Assert.InRange(crank.transform.position.y, -0.5f, -0.4f);            // stops within 0.1 of its range
+        Assert.Equal(PointState.RotateGimmick, stage.MovePoint.PointState);
+        Assert.Same(ring, stage.MovePoint.rotateGimmic);
+        stage.Click(new Vector3(-3f, 0f, -2f));                            // a tap: the dial settles on its nearest step
+        Frames(3f);
+
+        Assert.Equal(1, ring.angleNum);
+        Assert.Equal(90f, ring.transform.localEulerAngles.y, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job44_PressureButtonSinksWhileABoxStandsOnItAndFiresItsAction()
     {
         StageBuilder.Build();
@@ -140,8 +205,8 @@ public class GimmickTests : GameTest
         Set(button, "movePos", new Vector3(0f, -0.2f, 0f));
         Set(button, "delayTime", 0.5f);
         button.gameObject.SetActive(true);
-        Probe pressed = StoryAction(button, "gimmickAction");
-        Probe released = StoryAction(button, "activeOff");
+        Probe pressed = StoryAction<Probe>(button, "gimmickAction");
+        Probe released = StoryAction<Probe>(button, "activeOff");
         var box = new GameObject("Box").AddComponent<BoxCollider>();
 
         button.SendMessage("OnTriggerEnter", box);

@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): Tween and Tweener, the running tweens.
+// Stand-in for DOTween (DG.Tweening): Tween and Tweener, the running tweens, and TweenExtensions, the calls on a tween handle.
 using System;
 
 namespace DG.Tweening
@@ -25,26 +25,6 @@ namespace DG.Tweening
 
         internal UnityEngine.Object target;
         internal bool hasTarget;
-
-        /// <summary>True while the tween is running: not paused, not complete, not killed.</summary>
-        public bool IsPlaying()
-        {
-            return !killed && playing && !complete;
-        }
-
-        public float Duration(bool includeLoops = true)
-        {
-            return duration;
-        }
-
-        public float ElapsedPercentage(bool includeLoops = true)
-        {
-            if (duration <= 0f)
-            {
-                return complete ? 1f : 0f;
-            }
-            return Math.Min(1f, elapsed / duration);
-        }
 
         internal bool Running
         {
@@ -119,12 +99,6 @@ namespace DG.Tweening
             return this;
         }
 
-        public Tweener Pause()
-        {
-            playing = false;
-            return this;
-        }
-
         public Tweener Play()
         {
             if (!killed && !complete)
@@ -133,34 +107,6 @@ namespace DG.Tweening
                 DOTweenFrameRunner.Add(this);
             }
             return this;
-        }
-
-        /// <summary>
-        /// Sends the tween to the given time (seconds, clamped to 0..duration) and writes that value.
-        /// Afterwards it plays if andPlay is true, otherwise it stays paused.
-        /// </summary>
-        public void Goto(float to, bool andPlay = false)
-        {
-            if (killed)
-            {
-                return;
-            }
-            if (to < 0f)
-            {
-                to = 0f;
-            }
-            elapsed = to >= duration ? duration : to;
-            complete = elapsed >= duration;
-            ApplyElapsed();
-            if (killed)
-            {
-                return;
-            }
-            playing = andPlay;
-            if (Running)
-            {
-                DOTweenFrameRunner.Add(this);
-            }
         }
 
         /// <summary>
@@ -199,6 +145,94 @@ namespace DG.Tweening
             hasTarget = !ReferenceEquals(target, null);
             DOTweenFrameRunner.Add(this);
             return this;
+        }
+    }
+
+    /// <summary>
+    /// The calls on a tween handle. As in DOTween they are extension methods, so they also take an empty
+    /// (null) handle: then they log a warning, do nothing and return a neutral value (the null, false, 0).
+    /// </summary>
+    public static class TweenExtensions
+    {
+        /// <summary>Stops the tween where it is; Goto(..., true) plays it again.</summary>
+        public static T Pause<T>(this T t) where T : Tween
+        {
+            if (!IsEmpty(t, "Pause"))
+            {
+                t.playing = false;
+            }
+            return t;
+        }
+
+        /// <summary>
+        /// Sends the tween to the given time (seconds, clamped to 0..duration) and writes that value.
+        /// Afterwards it plays if andPlay is true, otherwise it stays paused.
+        /// </summary>
+        public static void Goto(this Tween t, float to, bool andPlay = false)
+        {
+            if (IsEmpty(t, "Goto") || t.killed)
+            {
+                return;
+            }
+            if (to < 0f)
+            {
+                to = 0f;
+            }
+            t.elapsed = to >= t.duration ? t.duration : to;
+            t.complete = t.elapsed >= t.duration;
+            t.ApplyElapsed();
+            if (t.killed)
+            {
+                return;
+            }
+            t.playing = andPlay;
+            if (t.Running)
+            {
+                DOTweenFrameRunner.Add(t);
+            }
+        }
+
+        /// <summary>True while the tween is running: not paused, not complete, not killed.</summary>
+        public static bool IsPlaying(this Tween t)
+        {
+            if (IsEmpty(t, "IsPlaying"))
+            {
+                return false;
+            }
+            return t.Running;
+        }
+
+        public static float Duration(this Tween t, bool includeLoops = true)
+        {
+            if (IsEmpty(t, "Duration"))
+            {
+                return 0f;
+            }
+            return t.duration;
+        }
+
+        public static float ElapsedPercentage(this Tween t, bool includeLoops = true)
+        {
+            if (IsEmpty(t, "ElapsedPercentage"))
+            {
+                return 0f;
+            }
+            if (t.duration <= 0f)
+            {
+                return t.complete ? 1f : 0f;
+            }
+            return Math.Min(1f, t.elapsed / t.duration);
+        }
+
+        /// <summary>True, after a warning, when the handle is empty.</summary>
+        static bool IsEmpty(Tween t, string call)
+        {
+            if (t != null)
+            {
+                return false;
+            }
+            UnityEngine.Debug.LogWarning("DOTween: " + call + " was called on an empty tween handle (null); nothing done.");
+            return true;
         }
     }
 }
