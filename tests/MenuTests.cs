@@ -325,6 +325,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void Job12_ResetPanelCancelAndConfirmEachCloseIt()
+    {
+        UISceneManager hub = BootSaved();
+        hub.onMainMenu();
+        var reset = Find(hub, "ResetSet").GetComponent<ResetSet>();
+
+        foreach (Action close in new Action[] { reset.CancelReset, reset.ConfirmReset })
+        {
+            reset.gameObject.SetActive(true);
+            close();
+            Assert.False(reset.gameObject.activeSelf);
+        }
+        Assert.True(Find(hub, "MainMenu").activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job13_CreditsShowTheirTextsAndHoldSpeedsTheRollUp()
     {
         UISceneManager hub = BootSaved();
@@ -521,6 +538,26 @@ public class MenuTests : GameTest
         Host.PressMouseButton(0);
         Host.Run(3);
         Assert.True(Host.QuitRequested);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job18_AClickReachesOnlyTheTopmostElementSoTheMainMenuStaysOpen()
+    {
+        UISceneManager hub = BootSaved();
+        Frames(4f);
+        Host.PressKey(KeyCode.Space);
+        Frames(4f);
+        Host.MousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+
+        Host.PressMouseButton(0);
+        Frames(1f);
+        Assert.True(Find(hub, "StageSelect").activeSelf);
+        hub.onMainMenu();
+        Host.PressMouseButton(0);
+        Frames(1f);
+
+        Assert.True(Find(hub, "MainMenu").activeSelf);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -18,6 +18,26 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void Job36_WithTheInGameMenuShownATapOnTheFloorWalksAndOneOnTheHintButtonDoesNot()
+    {
+        UISceneManager hub = StageUiTests.BootIntoStage();
+        Stage stage = StageBuilder.Last;
+        GameObject hint = Find(hub, "HintButton");
+        Assert.True(hint.activeInHierarchy);
+        Vector3 target = new Vector3(3f, 0f, 2f);
+
+        stage.Click(target);
+        Frames(3f);
+        Assert.True(Vector3.Distance(target, stage.PlayerCtrl.transform.position) < 0.1f);
+        Host.MousePosition = hint.transform.position;
+        Host.PressMouseButton(0);
+        Frames(3f);
+
+        Assert.True(Vector3.Distance(target, stage.PlayerCtrl.transform.position) < 0.1f);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job36_PadStickWalksThePlayerTheWayTheCameraFaces()
     {
         Stage stage = StageBuilder.Build(joypad: true);

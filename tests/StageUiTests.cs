@@ -45,6 +45,21 @@ public class StageUiTests : GameTest
     }
 
     [Fact]
+    public void Job19_HalfAPanelDragMovesToTheNextUnlockedStage()
+    {
+        UISceneManager hub = OpenStageSelect(StageNum.Stage2);
+        StageSwipe swipe = Find(hub, "FirstStage").GetComponent<StageSwipe>();
+
+        Drag(swipe, 1480f);
+        Assert.Equal(StageNum.Stage1, swipe.StageNumber);
+        Drag(swipe, -1480f);
+        Assert.Equal(StageNum.Stage2, swipe.StageNumber);
+        Assert.Equal(swipe.Anchor.transform.localPosition.x - 2 * 2960, swipe.transform.localPosition.x, 0);
+        Assert.True(swipe.Unlocked.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job20_StartButtonFadesThenLoadsTheChosenStage()
     {
         SaveProgress(StageNum.Stage1);
@@ -66,6 +81,25 @@ public class StageUiTests : GameTest
         Assert.Equal("Stage1", SceneManager.GetActiveScene().name);
         Assert.Equal(StageNum.Stage1, hub.ThisStage);
         Assert.Equal(1f, Get<float>(hub, "nexthintTime"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job20_TheStageShownLockedHidesTheStartButtonAndAClickThereLoadsNothing()
+    {
+        UISceneManager hub = OpenStageSelect(StageNum.Stage2);
+        StageSwipe swipe = Find(hub, "FirstStage").GetComponent<StageSwipe>();
+        GameObject start = Find(hub, "StageStart_Button");
+
+        Click(Find(hub, "RightClicked"));
+        Assert.Equal(StageNum.Stage3, swipe.StageNumber);
+        Assert.True(swipe.Locked.activeSelf);
+        Assert.False(start.activeInHierarchy);
+        Click(start);
+        Frames(2f);
+
+        Assert.Equal(FirstScene.Name, SceneManager.GetActiveScene().name);
+        Assert.True(Find(hub, "StageSelect").activeSelf);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -163,6 +197,18 @@ public class StageUiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    /// <summary>
+    /// Boots on a game saved at progress and opens stage select, as the title's start button does.
+    /// </summary>
+    static UISceneManager OpenStageSelect(StageNum progress)
+    {
+        SaveProgress(progress);
+        UISceneManager hub = Boot();
+        hub.loginCall();
+        Host.Step();
+        return hub;
+    }
+
     internal static void SaveProgress(StageNum stage)
     {
         ES2.Save(stage, GameData.oneStageLockOff);
@@ -183,6 +229,21 @@ public class StageUiTests : GameTest
     {
         Host.MousePosition = button.transform.position;
         Host.PressMouseButton(0);
+        Frames(2f);
+    }
+
+    /// <summary>
+    /// A drag on stage select away from its buttons: while the button is held, the strip moves by dx,
+    /// as the page's ScrollRect would move it.
+    /// </summary>
+    static void Drag(StageSwipe swipe, float dx)
+    {
+        Host.MousePosition = new Vector3(Screen.width * 0.3f, Screen.height / 2f, 0f);
+        Host.SetMouseButton(0, true);
+        Host.Step();
+        swipe.transform.localPosition += new Vector3(dx, 0f, 0f);
+        Host.Step();
+        Host.SetMouseButton(0, false);
         Frames(2f);
     }
 

@@ -54,6 +54,16 @@ namespace UnityEngine
             return m_Children[index];
         }
 
+        /// <summary>Moves this to the end of its parent's children, so it is drawn (and hit) above its siblings.</summary>
+        public void SetAsLastSibling()
+        {
+            if (m_Parent != null)
+            {
+                m_Parent.m_Children.Remove(this);
+                m_Parent.m_Children.Add(this);
+            }
+        }
+
         public void SetParent(Transform p)
         {
             SetParent(p, true);
