@@ -357,8 +357,7 @@ public class AiTests : GameTest
         Host.Step();
 
         Vector3 tap = new Vector3(-5, 0, 4);
-        Host.MousePosition = stage.ScreenPoint(tap);
-        Host.PressMouseButton(0);
+        stage.Click(tap);
         float nearA = 99, nearB = 99;
         for (int i = 0; i < 150; i++)
         {

@@ -9,8 +9,7 @@ public class PlayerTests : GameTest
         Stage stage = StageBuilder.Build();
         Host.Step();
         Vector3 target = new Vector3(3f, 0f, 2f);
-        Host.MousePosition = stage.ScreenPoint(target);
-        Host.PressMouseButton(0);
+        stage.Click(target);
         Frames(3f);
 
         Assert.True(Vector3.Distance(target, stage.PlayerCtrl.transform.position) < 0.1f);
@@ -81,8 +80,7 @@ public class PlayerTests : GameTest
 
         button.playerChange();
         Frames(2f);
-        Host.MousePosition = stage.ScreenPoint(new Vector3(5f, 0f, 3f));
-        Host.PressMouseButton(0);
+        stage.Click(new Vector3(5f, 0f, 3f));
         Frames(2f);
 
         Assert.Same(other, stage.MovePoint.ctrlPlayer);

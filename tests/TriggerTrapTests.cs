@@ -148,8 +148,7 @@ public class TriggerTrapTests : GameTest
         GimmickActionSet set = Get<GimmickActionSet>(altar.storyManager, "eventActionSet");
         set.gimmickSelectOn = wait;
 
-        Host.MousePosition = stage.ScreenPoint(gimmick.transform.position);
-        Host.PressMouseButton(0);
+        stage.Click(gimmick.transform.position);
         Frames(1f);
         Assert.Equal(0, Calls(selected));
         Frames(5f);
