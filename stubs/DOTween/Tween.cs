@@ -99,16 +99,6 @@ namespace DG.Tweening
             return this;
         }
 
-        public Tweener Play()
-        {
-            if (!killed && !complete)
-            {
-                playing = true;
-                DOTweenFrameRunner.Add(this);
-            }
-            return this;
-        }
-
         /// <summary>
         /// Gives the tween a new end value. The start value stays; the tween restarts from its beginning
         /// and keeps its play state. A tween whose value is not a Vector3 (or a look-at point) ignores it.
