@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// This class lacks [System.Serializable], so Unity does not show these fields in the inspector
+/// This class is marked [System.Serializable], so Unity shows these fields in the inspector
 /// when it is used as a field.
 /// </summary>
+[System.Serializable]
 public class AIActionSet
 {
     [Tooltip("대기")]
