@@ -696,7 +696,7 @@ public class AI_BigEagle : MonoBehaviour, TargetChanger
         // heading.
         if (currYangle.absFloat() > moveAngle.absFloat())
         {
-            currYangle = moveAngle;
+            currYangle = moveAngle.absFloat();
         }
         if (moveCenter.eulerAngles.y != angle)
             moveCenter.eulerAngles = new Vector3(0, moveCenter.eulerAngles.y + currYangle * angleType, 0);
@@ -864,11 +864,15 @@ public class AI_BigEagle : MonoBehaviour, TargetChanger
     public void playerChange(Transform target)
     {
         playerTran = target;
+        ScorpionCtrl ctrl = target != null ? target.GetComponent<ScorpionCtrl>() : null;
+        if (ctrl != null) scorpionCtrl = ctrl;
     }
 
     public void targetChange(Transform target)
     {
         playerTran = target;
+        ScorpionCtrl ctrl = target != null ? target.GetComponent<ScorpionCtrl>() : null;
+        if (ctrl != null) scorpionCtrl = ctrl;
     }
     #endregion
 }
