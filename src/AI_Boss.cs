@@ -306,9 +306,9 @@ public class AI_Boss : GameObjectParent, ResetActionTAG
 	/// </summary>
 	private void disCal()
 	{
-		// Both playerTran and chaseTran must be set, or this throws.
+		// playerTran must be set, or this throws; chaseTran is optional.
 		playerDis = Vector3.Distance( moveCenter.position, playerTran.position );
-		chaseDis = Vector3.Distance( moveCenter.position, chaseTran.position );
+		chaseDis = chaseTran != null ? Vector3.Distance( moveCenter.position, chaseTran.position ) : 0f;
 		etcTargetRange.Clear();
 	}
 
@@ -339,7 +339,7 @@ public class AI_Boss : GameObjectParent, ResetActionTAG
 				if( checkList[i].isOnlyTarget == false || targetTran == checkList[i].target ) {
 					// Player and chase entries also need their own check flag; any other target
 					// always passes.
-					if( (checkList[i].target == chaseTran ? isCheckChase :
+					if( (checkList[i].target == chaseTran ? isCheckChase && chaseTran != null :
 						checkList[i].target == playerTran ? isCheckPlayer : true) &&
 						solidTooth.checkRange( checkList[i].checkType, rangeCheck( checkList[i].target ), checkList[i].range, checkList[i].rangeMin ) ) {
 						checkList[i].isEnable = false;
@@ -563,7 +563,7 @@ public class AI_Boss : GameObjectParent, ResetActionTAG
 
 		// When this frame's step would go past the target, the step is clamped to what is left.
 		if( solidTooth.absFloat( applyRotate ) > solidTooth.absFloat( chaseRotate ) ) {
-			applyRotate = chaseRotate;
+			applyRotate = solidTooth.absFloat( chaseRotate );
 			if( moveCenter.eulerAngles.y != rotateToY ) {
 				moveCenter.eulerAngles = new Vector3( 0, moveCenter.eulerAngles.y + (applyRotate * tDir), 0 );
 				tempStop = true;
