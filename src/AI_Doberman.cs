@@ -169,7 +169,7 @@ public class AI_Doberman : MalbersAnimations.AnimalAIControl, ResetActionTAG , I
 	private void disCal()
 	{
 		playerDis = Vector3.Distance( _transform.position, playerTran.position );
-		targetDis = Vector3.Distance( _transform.position, chaseTran.position );
+		targetDis = chaseTran != null ? Vector3.Distance( _transform.position, chaseTran.position ) : 0f;
 		etcTargetRange.Clear();
 	}
 
@@ -196,7 +196,7 @@ public class AI_Doberman : MalbersAnimations.AnimalAIControl, ResetActionTAG , I
 			// Unlike AI_Boss, only entries marked isOnlyTarget and aimed at the current target are
 			// checked.
 			if( checkList[i].isEnable && checkList[i].isOnlyTarget && target == checkList[i].target ) {
-				if( (checkList[i].target == chaseTran ? isCheckChase :
+				if( (checkList[i].target == chaseTran ? isCheckChase && chaseTran != null :
 					checkList[i].target == playerTran ? isCheckPlayer : true) && 
 					checkRange( checkList[i].checkType, rangeCheck( checkList[i].target ), checkList[i].range, checkList[i].rangeMin ) ) {
 					checkList[i].isEnable = false;
@@ -340,12 +340,15 @@ public class AI_Doberman : MalbersAnimations.AnimalAIControl, ResetActionTAG , I
 	}
 
 	/// <summary>
-	/// Replaces the chase target and at once chases and looks at it; entries bound in Start keep
-	/// the old target.
+	/// Replaces the chase target and at once chases and looks at it; chase entries are rebound
+	/// to the new target.
 	/// </summary>
 	public void setTargetTran(Transform target)
 	{
 		chaseTran = target;
+		for( int i = 0; i < chaseList.Count; i++ ) {
+			chaseList[i].target = target;
+		}
 		setTargetTranLook();
 	}
 
