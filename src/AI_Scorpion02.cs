@@ -116,6 +116,7 @@ public class AI_SmallScorpion : GameObjectParent
     {
         usePatrolSetNum = rememberUsePatrolSetNum;
         read_PatrolNum = rememberRead_PatrolNum;
+        isPatrol = true;
 
         patrolStart();
     }
