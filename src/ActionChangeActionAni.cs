@@ -48,7 +48,7 @@ public class ActionChangeActionAni : ActionEvent
         }
         else
         {
-            isUseCheck = false;
+            isUseCheck = !isUseCheck;
             reCallnextAction();
         }
     }

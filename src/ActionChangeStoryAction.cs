@@ -71,7 +71,7 @@ public class ActionChangeStoryAction : ActionEvent
         }
         else
         {
-            isUseCheck = false;
+            isUseCheck = !isUseCheck;
             reCallnextAction();
         }
       
