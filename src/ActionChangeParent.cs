@@ -49,9 +49,10 @@ public class ActionChangeParent : ActionEvent
         {
             for (int i = 0; i < children.Count; i++)
             {
-                // Appends on every call and never clears, so a second run breaks the Count match
-                // that reset depends on and the restore is skipped.
-                rememberParent.Add(children[i].parent);
+                // Records only the first parent of each child, so later runs keep the Count match
+                // that reset depends on.
+                if (rememberParent.Count < children.Count)
+                    rememberParent.Add(children[i].parent);
                 if (parent != null)
                     children[i].SetParent(parent);
                 else
