@@ -84,13 +84,17 @@ public class ActionChangePoolingObject : ActionEvent
         }
 
         // When nothing is free and isAddCreate is true, the pool grows by one. When isAddCreate is
-        // false, i stays equal to list.Count and indexing throws.
+        // false, nothing is spawned.
         if(nowNum == -1 && isAddCreate)
         {
             var _ = Instantiate(target);
             _.transform.SetParent(poolParent);
             list.Add(_);
             i = list.Count-1;
+        }
+        else if (nowNum == -1)
+        {
+            return;
         }
         nowNum = i;
         // Positions the object before activating it so it appears at baseTran, not at its old
