@@ -79,7 +79,7 @@ public class ActionChangeTimeScale : ActionEvent, I_BalanceTagDelay
         float dis = Time.timeScale - endTimeValue;
         // The loop exits once the scale falls below endTimeValue. The next lines snap it back to
         // exactly endTimeValue.
-        while (isUseTimeCtrl && Time.timeScale >= endTimeValue)
+        while (isUseTimeCtrl && Time.timeScale >= endTimeValue && !isGameOver)
         {
             if (!isTimeStop)
             {
@@ -99,11 +99,12 @@ public class ActionChangeTimeScale : ActionEvent, I_BalanceTagDelay
                 timeStem += Time.unscaledDeltaTime;
             yield return wait;
         }
-        // isUseTimeCtrl is still true only if the wait ended without a clear, so that case counts
-        // as failure.
-        if (isUseTimeCtrl)
+        // isUseTimeCtrl is still true only if the wait ended without a clear. Without a game over,
+        // that case counts as failure.
+        if (isUseTimeCtrl && !isGameOver)
         {
             faileEventCall();
+            isUseTimer = true;
         }
         dis = 1 - Time.timeScale;
         // Runs until the scale passes 1 or game over. Line 107 then sets it to exactly 1.
@@ -120,6 +121,7 @@ public class ActionChangeTimeScale : ActionEvent, I_BalanceTagDelay
 
         GameOverCheck -= gameOverCheck;
         isUseTimeCtrl = false;
+        isUseTimer = isClear;
         GameManager.instens.bgmTimeSlowOff();
         Time.timeScale = 1;
         GameManager.instens.isTimeCtrl = false;
