@@ -669,12 +669,13 @@ public class ActionChangeTransform : ActionEvent
     }
     /// <summary>
     /// checkTran chooses the channel: 0 is position, 1 rotation, 2 scale. Each frame it rereads the
-    /// current vector so unflagged axes keep other changes, then writes the curve values for the
-    /// flagged axes.
+    /// current vector so unflagged axes keep other changes (rotation instead keeps the Euler angles it
+    /// last wrote), then writes the curve values for the flagged axes.
     /// </summary>
     IEnumerator changerAxis(ChangerXYZ list, XYZ axisCheck, float timeMax, int checkTran, bool isLocal)
     {
         Vector3 vec = Vector3.zero;
+        Vector3 rotVec = isLocal ? target.localEulerAngles : target.eulerAngles;
         float time = 0;
         while (time <= timeMax)
         {
@@ -688,10 +689,7 @@ public class ActionChangeTransform : ActionEvent
 
                     break;
                 case 1://Rot
-                    if (isLocal)
-                        vec = target.localEulerAngles;
-                    else
-                        vec = target.eulerAngles;
+                    vec = rotVec;
                     break;
                 case 2://Scale
                     vec = target.localScale;
@@ -721,6 +719,7 @@ public class ActionChangeTransform : ActionEvent
                         target.position = vec;
                     break;
                 case 1://Rot
+                    rotVec = vec;
                     if (isLocal)
                         target.localEulerAngles = vec;
                     else
@@ -749,10 +748,7 @@ public class ActionChangeTransform : ActionEvent
                     vec = target.position;
                 break;
             case 1://Rot
-                if (isLocal)
-                    vec = target.localEulerAngles;
-                else
-                    vec = target.eulerAngles;
+                vec = rotVec;
                 break;
             case 2://Scale
                 vec = target.localScale;
