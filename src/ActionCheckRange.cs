@@ -33,7 +33,10 @@ public class ActionCheckRange : ActionEvent {
         {
             if (checkList[keyList[i]].isEnable && !coroutineList.ContainsKey(keyList[i]))
             {
-                coroutineList.Add(keyList[i], StartCoroutine(checkRange(keyList[i], checkList[keyList[i]])));
+                coroutineList.Add(keyList[i], null);
+                Coroutine started = StartCoroutine(checkRange(keyList[i], checkList[keyList[i]]));
+                if (coroutineList.ContainsKey(keyList[i]))
+                    coroutineList[keyList[i]] = started;
             }
             else if (checkList[keyList[i]].isEnable)
             {
@@ -52,7 +55,8 @@ public class ActionCheckRange : ActionEvent {
         coroutineList.Keys.CopyTo(list, 0);
         for (int i = 0; i < list.Length; i++)
         {
-            StopCoroutine(coroutineList[list[i]]);
+            if (coroutineList[list[i]] != null)
+                StopCoroutine(coroutineList[list[i]]);
         }
         coroutineList.Clear();
     }
