@@ -399,6 +399,7 @@ public class ActionInputAniRotate : ActionEvent
 			yield return wait;
 			isRotating = false;
 			isFirstInput = false;
+			endRotateCor = null;
 			rotateAni.SetFloat(rotateAniTag, 0);
 
 			if (handleAni != null)
