@@ -39,6 +39,7 @@ public class ActionPlayerCeiling : ActionEvent
             else
             {
                 isUseCheck = false;
+                reCall = false;
                 reCallnextAction();
             }
         }
