@@ -139,6 +139,8 @@ public class ActionPlayerLookAt : ActionEvent
                     {
                         tweener.Goto(timer);
                         yield return wait;
+                        if (tweener == null)
+                            break;
                         lookPos = targetTran.position;
                         lookPos.y = playerTran.position.y;
                         tweener.ChangeEndValue(lookPos).Pause();
