@@ -118,9 +118,8 @@ public class ActionSetTransform : ActionEvent
 		if(pos_rot_scal.x)
 		{
 			var tempPos = baseTran.localPosition;
-			// Only the instant world path checks isSinkY; the local and tweened paths check
-			// isPlayer instead.
-			if(isPlayer)	tempPos.y = playerCtrl.transform.localPosition.y;
+			// As in the world path, isSinkY keeps the player's current height.
+			if(isSinkY)	tempPos.y = playerCtrl.transform.localPosition.y;
 			target.localPosition = tempPos;
 		}
 		if(pos_rot_scal.y)	target.localRotation = baseTran.localRotation;
@@ -141,7 +140,7 @@ public class ActionSetTransform : ActionEvent
 		if(pos_rot_scal.x)
 		{
 			var tempPos = baseTran.position;
-			if(isPlayer)	tempPos.y = playerCtrl.transform.position.y;
+			if(isSinkY)	tempPos.y = playerCtrl.transform.position.y;
 			target.DOMove( tempPos , delay);
 		}
 		if(pos_rot_scal.y)	target.DORotateQuaternion( baseTran.rotation , delay ) ;
@@ -153,11 +152,11 @@ public class ActionSetTransform : ActionEvent
 		if(pos_rot_scal.x)
 		{
 			var tempPos = baseTran.localPosition;
-			if(isPlayer)	tempPos.y = playerCtrl.transform.localPosition.y;
+			if(isSinkY)	tempPos.y = playerCtrl.transform.localPosition.y;
 			target.DOLocalMove( tempPos , delay);
 		}
-		// The target's local rotation is tweened toward baseTran's world rotation.
-		if(pos_rot_scal.y)	target.DOLocalRotateQuaternion( baseTran.rotation , delay) ;
+		// The target's local rotation is tweened toward baseTran's local rotation.
+		if(pos_rot_scal.y)	target.DOLocalRotateQuaternion( baseTran.localRotation , delay) ;
 		if(pos_rot_scal.z)	target.DOScale( baseTran.localScale , delay ) ;
 	}
 }
