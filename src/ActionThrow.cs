@@ -56,6 +56,11 @@ public class ActionThrow : ActionEvent
     private float dis;
     private Vector3 dir;
 
+    private bool isBaseSaved;
+    private float baseSpeed;
+    private float baseStart;
+    private float baseEnd;
+
     [SerializeField]
     private bool isDebug;
 
@@ -138,10 +143,18 @@ public class ActionThrow : ActionEvent
 
         if (isSpeedChanger)
         {
-            // The changer values are multiplied by speed and written back into the shared changer,
-            // so every further action call multiplies them again.
-            speedChanger.start = speed * speedChanger.start;
-            speedChanger.end = speed * speedChanger.end;
+            // The changer values are taken from the original values multiplied by the original speed,
+            // so every action call starts from the same values.
+            if (!isBaseSaved)
+            {
+                baseSpeed = speed;
+                baseStart = speedChanger.start;
+                baseEnd = speedChanger.end;
+                isBaseSaved = true;
+            }
+            speed = baseSpeed;
+            speedChanger.start = baseSpeed * baseStart;
+            speedChanger.end = baseSpeed * baseEnd;
             // The changer's time axis is the throw distance, matching the loop counter in throwGo.
             speedChanger.time = dis; //시간으로 하지 말고 던진 거리 기준으로 속력을 변경하자
         }
