@@ -136,9 +136,9 @@ public class ActionThrowBoomerang : ActionEvent
         point.LookAt(starter);
         if (targetCorrection != Vector3.zero)
         {
-            // The correction is converted through the point's inverse transform and the result is
-            // used as a world position.
-            point.position = point.InverseTransformPoint(targetCorrection);
+            // The correction is an offset in the point's local frame and is converted to a world
+            // position.
+            point.position = point.TransformPoint(targetCorrection);
         }
 
         if (rotateLook)
