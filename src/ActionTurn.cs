@@ -70,7 +70,7 @@ public class ActionTurn : ActionEvent
         {
             // Each frame, the offset from outside changes is recomputed, so rotation applied by
             // other code during the turn is kept.
-            startRotate.y = target.localEulerAngles.y - rotateNow.y;
+            startRotate.y += target.localEulerAngles.y - rotateNow.y;
             rotateNow.y = turnOption.changeValue(time) * (leftTurn ? -1 : 1) + startRotate.y;
             target.localEulerAngles = rotateNow;
             time += Time.deltaTime;
