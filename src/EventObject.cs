@@ -407,8 +407,11 @@ public abstract class EventObject : GameObjectParent, GetPlayerTran, CamRotate,J
         }
         else if (!nextGimmickEndAction && endGimmickActionChild(eventObject))
         {
-            // Unlike the overload without a parameter, this one does no null check on playerCtrl.
-            playerCtrl.rotationLockOff();
+            // Unlike the overload without a parameter, this one releases the input lock even without playerCtrl.
+            if (playerCtrl != null)
+            {
+                playerCtrl.rotationLockOff();
+            }
             MovePoint.instens.inputLockOff();
         }
         storyManager.gimmickEnd();        //다시 사용할 수 있도록
@@ -504,7 +507,10 @@ public abstract class EventObject : GameObjectParent, GetPlayerTran, CamRotate,J
             case JoyState.Idle:
                 // B from Idle stops the mover and releases follow; from the box and item states
                 // the cases fall through to relock joy movement onto the player.
-                mover.checkStop();
+                if (mover != null)
+                {
+                    mover.checkStop();
+                }
                 MovePoint.instens.joyMoveLockOff();
                 MovePoint.instens.followObjStop(true);
                 break;

@@ -333,7 +333,10 @@ public class EventObjectItem : EventObject , GetIsCheck
         switch (nowJoyState)
         {
             case JoyState.Idle:
-                mover.checkStop();
+                if (mover != null)
+                {
+                    mover.checkStop();
+                }
                 MovePoint.instens.joyMoveLockOff();
                 MovePoint.instens.followObjStop(true);
              
