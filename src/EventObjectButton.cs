@@ -274,7 +274,7 @@ public class EventObjectButton : EventObject, TargetChanger, ScorpionGimmick, Ri
             MovePoint.instens.inputLockOn();
             // The offset is taken before parenting, and Y is replaced by playerPosy to pin the
             // player's height on the model.
-            playerPos = model.transform.position - playerCtrl.transform.position;
+            playerPos = model.transform.InverseTransformPoint(playerCtrl.transform.position);
             playerPos.y = playerPosy;
             playerCtrl.rotationLockOn();
             // The player becomes a child of the model so it rides the tween; resetPlayerIK
