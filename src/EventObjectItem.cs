@@ -275,6 +275,7 @@ public class EventObjectItem : EventObject , GetIsCheck
         yield return new WaitForSeconds(0.07f);
         rigid.AddForce((playerCtrl.transform.forward + Vector3.up )*150);
         yield return new WaitForSeconds(2f);
+        Destroy(rigid);
         throwing = false;
         if (GetComponentInChildren<NavMeshObstacle>() != null)
         {
