@@ -136,6 +136,7 @@ public class EventObjectMoveGimmick : EventObject, MoveGimmic,TrapCatch {
 		{
 			plusPoint.x = movePoint.position.x;
 			float ramain = plusPoint.x % moveUnit;
+			if (ramain < 0) ramain += moveUnit;
 			// Rounds to the nearest grid step, then adds the spawn offset and the player offset.
 			// With moveUnit 0.5 and x 1.3, the remainder is 0.3, which is above 0.25, so x becomes
 			// 1.5 before the offsets are added.
@@ -145,12 +146,14 @@ public class EventObjectMoveGimmick : EventObject, MoveGimmic,TrapCatch {
 		{
 			plusPoint.y = movePoint.position.y;
 			float ramain = plusPoint.y % moveUnit;
+			if (ramain < 0) ramain += moveUnit;
 			plusPoint.y = plusPoint.y - ((ramain > moveUnit / 2) ? ramain - moveUnit : ramain) + rememberUnitPos.y + localPos.y; ;
 		}
 		if (useXYZ.z)
 		{
 			plusPoint.z = movePoint.position.z;
 			float ramain = plusPoint.z % moveUnit;
+			if (ramain < 0) ramain += moveUnit;
 			plusPoint.z = plusPoint.z - ((ramain > moveUnit / 2) ? ramain - moveUnit : ramain) + rememberUnitPos.z + localPos.z;
 		}
 		// Writes the snapped point back into the shared target transform before MovePoint is sent
