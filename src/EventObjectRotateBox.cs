@@ -457,14 +457,14 @@ public class EventObjectRotateBox : EventObject, MoveRotateGimmick
                 case GimmickRotateType.one:
                     // For type all only the first object decides angleNum and is re-snapped; the
                     // others keep the tweened value.
-                    angleNum = (int)((transform.localEulerAngles.y / standardAngle) % rotateNumStandard);
+                    angleNum = (int)(Mathf.Round(transform.localEulerAngles.y / standardAngle) % rotateNumStandard);
                     transform.localEulerAngles = Vector3.up * (angleNum * standardAngle);
                     break;
                 case GimmickRotateType.all:
                     if (rotateTrans.Count > 0)
                     {
                         float test = rotateTrans[0].localEulerAngles.y;
-                        angleNum = (int)((rotateTrans[0].localEulerAngles.y / standardAngle) % rotateNumStandard);
+                        angleNum = (int)(Mathf.Round(rotateTrans[0].localEulerAngles.y / standardAngle) % rotateNumStandard);
                         rotateTrans[0].localEulerAngles = Vector3.up * (angleNum * standardAngle);
                     }
                     break;
@@ -496,12 +496,12 @@ public class EventObjectRotateBox : EventObject, MoveRotateGimmick
     {
         // angleNum is read from the scene's starting angle, so a box placed at 180 with step 90
         // starts at step 2.
-        angleNum = (int)((transform.localEulerAngles.y / standardAngle) % (360 / standardAngle));
+        angleNum = (int)(Mathf.Round(transform.localEulerAngles.y / standardAngle) % (360 / standardAngle));
         if (type == GimmickRotateType.all && rotateTrans != null)
         {
             if(rotateTrans.Count > 0)
             {
-                angleNum = (int)((rotateTrans[0].localEulerAngles.y / standardAngle) % (360 / standardAngle));
+                angleNum = (int)(Mathf.Round(rotateTrans[0].localEulerAngles.y / standardAngle) % (360 / standardAngle));
                 // rotateTweeners is created only for type all with a non-empty list; other setups
                 // leave it null.
                 rotateTweeners = new List<Tweener>();
