@@ -45,7 +45,7 @@ public class EventObjectRotateBoxAuto : EventObject
     private void Awake()
     {
         // Quarter-turn index from the starting Y angle, 0 to 3.
-        angleNum = (int)((transform.localEulerAngles.y / 90) % 4);
+        angleNum = Mathf.RoundToInt(transform.localEulerAngles.y / 90) % 4;
         base.Awake();
     }
     void Start()
@@ -111,7 +111,11 @@ public class EventObjectRotateBoxAuto : EventObject
             yield return new WaitForEndOfFrame();
         }
 
-        angleNum = (int)((transform.localEulerAngles.y / 90) % 4);
+        if (rotating)
+        {
+            transform.localEulerAngles=localE+direction*totalRotate;
+        }
+        angleNum = Mathf.RoundToInt(transform.localEulerAngles.y / 90) % 4;
         if (rotating)
         {
             Debug.Log("회전 완료후 작동해야하는 기믹의 처리를 해야합니다. 끄거나 키거나");
