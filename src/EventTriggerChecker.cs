@@ -30,9 +30,9 @@ public class EventTriggerChecker : EventTrigger
     
     private void OnTriggerStay(Collider other)
     {
-        // player is only set on enter, so with enter off or before the first entry this line would
-        // dereference null.
-        if(other.tag == "PLAYER" && checkTriggers.stay && !player.onGround())
+        // player is only set on enter, so with enter off or before the first entry the collider's
+        // PlayerCtrl is used instead.
+        if(other.tag == "PLAYER" && checkTriggers.stay && !(player != null ? player : other.GetComponent<PlayerCtrl>()).onGround())
         {
             checkTriggers.actionStay.action();
         }
