@@ -59,6 +59,7 @@ public class EventTriggerGate : EventTrigger, GetPlayerTran
     {
         // Rearming restores the serialized open state, as Start does.
         isDoor = setDoorIs;
+        GetComponent<Collider>().enabled = true;
     }
 
     private void playerDragReset()
