@@ -38,9 +38,10 @@ public class EventTriggerMulti : MonoBehaviour
         }
         else if(isPlayerTarget && other.transform == GameManager.instens.getPlayerTran())
         {
-            // The player is registered without running the enter action; only its later exits and
-            // re-entries run actions.
+            // The player is registered on its first entry and runs the enter action like a listed
+            // target; its later exits and re-entries run actions too.
             checkCount.Add(o, 1);
+            enterAction.actionTarget(other.transform);
         }
     }
 
