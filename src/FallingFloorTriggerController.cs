@@ -46,7 +46,8 @@ public class FallingFloorTriggerController : MonoBehaviour
         {
             // Once the fall has started, every collider staying in the trigger has its
             // NavMeshAgent switched off.
-            other.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+            UnityEngine.AI.NavMeshAgent agent = other.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>();
+            if (agent != null) agent.enabled = false;
         }
     }
 
