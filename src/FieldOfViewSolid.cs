@@ -135,9 +135,10 @@ public class FieldOfViewSolid : TriggerEventBase
 		{
 			// A target is only remembered when visibleEnter is set, so with no enter callback,
 			// stay never fires either.
-			if (visibleStay != null && visibleTargetsRemember.IndexOf(visibleTargets[i]) >= 0)
+			if (visibleTargetsRemember.IndexOf(visibleTargets[i]) >= 0)
 			{
-				visibleStay(visibleTargets[i]);
+				if (visibleStay != null)
+					visibleStay(visibleTargets[i]);
 			}
 			else if (visibleEnter != null)
 			{
