@@ -401,7 +401,7 @@ public class FollowCam : GameObjectParent
             GameManager.instens.startTime();
         // Recomputed from the final angle, so the index stays right even if the turn overshot
         // slightly.
-        camRoatateNum = (int) (transform.localEulerAngles.y / 90.0f %4);
+        camRoatateNum = Mathf.RoundToInt(transform.localEulerAngles.y / 90.0f) % 4;
         camRotateNumSee = camRoatateNum;
 
         angleType = getAngleType();
