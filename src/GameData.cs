@@ -129,8 +129,8 @@ public class GameData : ScriptableObject
     public void changeLanguage(Language code)
     {
         LanguageCode = code;
-        // The value is saved as an int, while loadData reads it back as a Language.
-        ES2.Save<int>((int)LanguageCode, languageCode);
+        // The value is saved as a Language, the same type loadData reads it back as.
+        ES2.Save<Language>(LanguageCode, languageCode);
         switch (code)
         {
             case Language.KOR:
