@@ -500,12 +500,16 @@ public class GameManager : MonoBehaviour, GetPlayerTran {
         if (images != null && images.Length>0)
         {
             // Children start as fully transparent white and fade to opaque white over the same
-            // time; GetComponentsInChildren also returns fadeImage itself, so its tween gets
-            // replaced by this one.
+            // time; GetComponentsInChildren also returns fadeImage itself, which is skipped so
+            // its own color and tween are kept.
             Color child = Color.white;
             child.a = 0;
             for(int i = 0; i < images.Length; i++)
             {
+                if (images[i] == fadeImage)
+                {
+                    continue;
+                }
                 images[i].color = child;
                 images[i].DOColor(Color.white, time).SetUpdate(true);
             }           
