@@ -94,12 +94,12 @@ public class GameServicesSolid : MonoBehaviour , I_Init
         
     }
     /// <summary>
-    /// Stores the callback's result under the last requested key; a second unlock before the first
+    /// Stores a successful result under the last requested key; a second unlock before the first
     /// callback returns would overwrite saveTitle.
     /// </summary>
     private void callback(bool check)
     {
-        if(saveTitle != null && !saveTitle.Equals(string.Empty))
+        if(check && saveTitle != null && !saveTitle.Equals(string.Empty))
         {
             ES2.Save(check, saveTitle);
         }
