@@ -26,6 +26,7 @@ public class LanguageSet : MonoBehaviour {
         // Falls back to the ENG button when the saved language has no button, so languageObjs must
         // then hold an ENG entry.
         BeforeLanguage = UISceneManager.instens.GameDataManager().LanguageCode;
+        AfterLanguage = BeforeLanguage;
         
         if(languageObjs.ContainsKey(BeforeLanguage))
         {
