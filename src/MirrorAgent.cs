@@ -165,9 +165,9 @@ public class MirrorAgent : GameObjectParent
     Vector3 axisCheckRot(Vector3 local)
     {
 
-        // Example: with this object at yaw 90 and the source at yaw 30, the result is -30 + 180 +
-        // 180 = 330.
-        local.y = (local.y * -1f + 180f) + (transform.eulerAngles.y * 2);
+        // Example: with a z-axis mirror, this object at yaw 90 and the source at yaw 30, the result
+        // is -30 + 180 + 180 = 330.
+        local.y = (local.y * -1f + ((checkAxis.x && !checkAxis.z) ? 0f : 180f)) + (transform.eulerAngles.y * 2);
 
         return local;
     }
