@@ -61,11 +61,12 @@ public class MirrorCtrl : GameObjectParent
     Vector3 axisCheckRot(Vector3 local)
     {
 
-        // This object's own yaw isn't added here. A source yaw of 30 always gives 150, however the
-        // mirror is turned, while the position still follows its rotation.
-        local.y = local.y * -1f + 180f;
+        // Reflect the facing and up directions across the checked axes in this object's local space.
+        Quaternion rot = Quaternion.Euler(local);
+        Vector3 forward = _transform.TransformDirection(axisCheckPos(_transform.InverseTransformDirection(rot * Vector3.forward)));
+        Vector3 up = _transform.TransformDirection(axisCheckPos(_transform.InverseTransformDirection(rot * Vector3.up)));
 
-        return local;
+        return Quaternion.LookRotation(forward, up).eulerAngles;
     }
 
     public void OnTriggerEnter(Collider other)
