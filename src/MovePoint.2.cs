@@ -782,7 +782,7 @@ public class MovePoint : GameObjectParent
     {
         // The implicit bool conversion of a Unity object is false when the target is missing or
         // destroyed.
-        return outliner.target;
+        return outliner != null && outliner.target;
     }
 
     /// <summary>
@@ -791,6 +791,10 @@ public class MovePoint : GameObjectParent
     public void outLineActionCall()
     {
 
+        if (outliner == null)
+        {
+            return;
+        }
         checkMoveState(outliner.target.transform,false);
     }
     public void joyCheckState(Transform target)
@@ -870,7 +874,7 @@ public class MovePoint : GameObjectParent
     {
         // Drag updates carry the coordinate space each sType expects, the same as the release in
         // inputMouseControl.
-        if(drag)
+        if(drag && ctrlSolidGimmic != null)
         {
             switch(ctrlSolidGimmic.sType)
             {
@@ -1281,7 +1285,7 @@ public class MovePoint : GameObjectParent
         outLineOff();
         if (pointState != pState)
         {
-            if (ctrlGimmic == gimmickTran.GetComponent<EventObject>() || ctrlSolidGimmic.transform==gimmickTran.GetComponent<SEventObject>())
+            if (ctrlGimmic == gimmickTran.GetComponent<EventObject>() || (ctrlSolidGimmic != null && ctrlSolidGimmic == gimmickTran.GetComponent<SEventObject>()))
             {
                 pointState = pState;
                 joyState = jState;
@@ -1534,7 +1538,7 @@ public class MovePoint : GameObjectParent
     //기믹 종류에 상관없이 소유하고 있는 gimmicTran이 맞으면 플레이어 반환
     public Transform getPlayer(Transform gimmicTran)
     {
-        if(ctrlGimmic==gimmicTran)
+        if(ctrlGimmic != null && ctrlGimmic.transform==gimmicTran)
         {
             return ctrlPlayer.agent.transform;
         }
