@@ -121,8 +121,8 @@ public class DialogueMessage : MonoBehaviour, I_Init
 
     public void TextLoading()
     {
-        // A row whose Kor text is the literal "Null" marks the end of the sequence.
-        if (_Dialogue.dataArray[_Number].Kor == "Null")
+        // A row whose Kor text is the literal "Null", or the table's end, marks the end of the sequence.
+        if (_Number >= _Dialogue.dataArray.Length || _Dialogue.dataArray[_Number].Kor == "Null")
         {
             EndOfMessage();
             return;

@@ -119,7 +119,7 @@ public class NarrationMessage : MonoBehaviour,I_Init
     void TextLoading()
     {
 
-        if (_Number < 0)
+        if (_Number < 0 || _Number >= _Narration.dataArray.Length)
         {
             EndOfMessage();
             return;
@@ -171,8 +171,7 @@ public class NarrationMessage : MonoBehaviour,I_Init
             messageText.color = new Color(messageText.color.r, messageText.color.g, messageText.color.b, messageText.color.a - Time.deltaTime / FadeTime);
             yield return wait;
         }
-        // Moves to the next row. When the index passes the array end, the lookup goes out of
-        // bounds.
+        // Moves to the next row. When the index passes the array end, the narration ends.
         _Number++;
         TextFadeIn();
 

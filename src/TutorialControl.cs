@@ -125,8 +125,8 @@ public class TutorialControl : InGame_Fade, I_Init
 
     void TutorialMessage()
     {
-        // The literal string "Null" in the Eng column marks the end of a dialogue sequence.
-        if (_Tutorial.dataArray[_Number].Eng == "Null")
+        // The literal string "Null" in the Eng column, or the table's end, marks the end of a dialogue sequence.
+        if (_Number >= _Tutorial.dataArray.Length || _Tutorial.dataArray[_Number].Eng == "Null")
         {
             StartCoroutine("BGIFadeOut");
             return;
