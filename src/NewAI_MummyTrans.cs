@@ -327,7 +327,7 @@ public class NewAI_MummyTrans : NewAI_TransMove, I_BalanceTagDelay
                 firePivot.localEulerAngles = fireEulerAngle;
                 // Shots are spaced fireCreateDelay apart, starting with one at time 0, so fireSize
                 // shots span fireTime.
-                if (timeTemp > fireCount * fireCreateDelay)
+                if (fireCount < fireSize && timeTemp > fireCount * fireCreateDelay)
                 {
                     fireCount++;
                     fireCreateAction.action();
@@ -400,8 +400,8 @@ public class NewAI_MummyTrans : NewAI_TransMove, I_BalanceTagDelay
                     fireCount = 0;
                     fireTargetPivot.localPosition = new Vector3(0, 0, fireRange);
                     // fireSize - 1 gaps between shots, so both ends of the fan get one; fireSize 5
-                    // over 3 seconds gives 0.75. A fireSize of 1 divides by zero.
-                    fireCreateDelay = fireTime / (fireSize - 1);
+                    // over 3 seconds gives 0.75. A fireSize of 1 fires once at the start.
+                    fireCreateDelay = fireSize > 1 ? fireTime / (fireSize - 1) : float.MaxValue;
                     realCurveValue.changeCurve = fireCurve;
                     // The sweep is centred on facing: fireAngle 90 runs from -45 to 45 degrees.
                     realCurveValue.start = fireAngle * -0.5f;
