@@ -171,7 +171,7 @@ public class NewAI_SpiderBabyRoot : NewAI_RootMotion,I_PatrolSet,TrapCatch,I_Bal
                         GetComponent<Collider>().enabled = false;
                         nav_.RealNavAgent.enabled = false;
                         changeState(M_SpiderBabyState.None);
-                        Destroy(gameObject,7f);
+                        Invoke(nameof(exitDestroy), 7f);
                     }
                     ani_.SetTrigger("JumpOff");
                 }
@@ -322,12 +322,18 @@ public class NewAI_SpiderBabyRoot : NewAI_RootMotion,I_PatrolSet,TrapCatch,I_Bal
     {
         // Landing undoes the exit setup by turning gravity off and navigation back on, then goes
         // back to chasing the player.
+        CancelInvoke(nameof(exitDestroy));
         GetComponent<Rigidbody>().useGravity = false;
         nav_.RealNavAgent.enabled = true;
         isExit = false;
 
         playerSet(GameManager.instens.getPlayerTran());
         changeState(M_SpiderBabyState.Move);
+    }
+
+    private void exitDestroy()
+    {
+        Destroy(gameObject);
     }
 
     public void trapCatchAction(GameOverType tag, Transform dirForceTran = null)
