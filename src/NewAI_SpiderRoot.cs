@@ -122,7 +122,7 @@ public class NewAI_SpiderRoot : NewAI_RootMotion,I_PatrolSet, I_BalanceTagDelay/
                     // Scales speed by 2 while chasing.
                     moveSpeeder(2f);
                     //근방에 도착샷일 경우
-                    if (solidTooth.absFloat(Mathf.DeltaAngle(tran_.eulerAngles.y, targetDir)) < attackAngle) //?! 사이에 도착했을때
+                    if (targetDis <= attackRange && solidTooth.absFloat(Mathf.DeltaAngle(tran_.eulerAngles.y, targetDir)) < attackAngle) //?! 사이에 도착했을때
                     {
                         changeState(Boss_SpiderState.Attack);
                     }
