@@ -235,12 +235,13 @@ public class NewSpiderRayder_Section01 : MonoBehaviour , I_PatrolSet , I_Balance
         switch (tagSplit[1])
         {
             case "Time":
-                // midAngle is only derived in Start, so a new angle here leaves the sweep width
-                // unchanged.
                 rotateSet[index].rotateTime = delay;
                 break;
             case "Angle":
+                // midAngle is derived from the angle, so a new angle here also updates the sweep
+                // width.
                 rotateSet[index].rotateAngle = delay;
+                rotateSet[index].midAngle = rotateSet[index].rotateAngle * 2;
                 break;
             default:
                 break;
