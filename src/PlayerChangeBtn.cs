@@ -174,7 +174,7 @@ public class PlayerChangeBtn : MonoBehaviour
             isChangeLock = true;
         }
         //기믹 선택시 무조건 멈추게 됨
-        else if (MovePoint.isGimmickSelect && !isChangeLock)
+        else if (MovePoint.isGimmickSelect)
         {
             btnImage.enabled = false;
             isChangeLock = true;
