@@ -800,7 +800,7 @@ public class PlayerCtrl : GameObjectParent, TrapCatch, SMove
     }
     /// <summary>
     /// Scales the reduction linearly down to 0 over smooth seconds, then removes it. This writes to
-    /// the SpeedReduction instance itself, so its original value is not kept.
+    /// the SpeedReduction instance itself, and its original value is restored after removal.
     /// </summary>
     private IEnumerator reductionRemoveSmooth(SpeedReduction reduction, float smooth)
     {
@@ -817,6 +817,7 @@ public class PlayerCtrl : GameObjectParent, TrapCatch, SMove
             yield return wait;
         }
         speedReductions.Remove(reduction);
+        reduction.reductionSpeed = speed;
         reductionCalculation();
     }
     public void playerSpeedChange(float speed)
@@ -1053,13 +1054,12 @@ public class PlayerCtrl : GameObjectParent, TrapCatch, SMove
     {
         for (int i = 0; i < actionList.Count; i++)
         {
-            // The comparison uses the component's own tag, not the action's. On a match that tag
-            // is extended with the index and written to the entry.
-            if (actionList[i].tag == tag)
+            // The comparison uses the new action's tag. On a match that tag is extended with the
+            // index and written to the existing entry.
+            if (actionList[i] != action && actionList[i].tag == action.tag)
             {
-                Debug.Log("타겟이 중복값이 있습니다."+ tag+" 변경하겠습니다"+ tag+i);
-                tag += i;
-                actionList[i].tag = tag;
+                Debug.Log("타겟이 중복값이 있습니다."+ action.tag+" 변경하겠습니다"+ action.tag+i);
+                actionList[i].tag = action.tag + i;
             }
         }
         actionList.Add(action);
