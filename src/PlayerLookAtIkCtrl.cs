@@ -129,7 +129,8 @@ public class PlayerLookAtIkCtrl : MonoBehaviour
         playerheadLookAt.solver.clampSmoothing = clamp_SmoothingRmb;
         playerheadLookAt.solver.spineWeightCurve = spineWeightCurveRmb;
         // The restored target is re-parented under the player's transform.
-        playerheadLookAt.solver.target.SetParent(player.transform);
+        if (playerheadLookAt.solver.target != null)
+            playerheadLookAt.solver.target.SetParent(player.transform);
         player.setFocus(null, "HeadIK", 0f);
     }
 }
