@@ -476,8 +476,11 @@ public class SEventItemGrab : ActionEvent, Item
     {
         float time = 0;
 
-        focusCenterTran.DOLocalRotate(rememberCenterLocalRotate, 0.3f, RotateMode.Fast);
-        focusCenterTran.DOLocalMove(rememberCenterLocalPosition, 0.3f);
+        if (!notCenterPlayer)
+        {
+            focusCenterTran.DOLocalRotate(rememberCenterLocalRotate, 0.3f, RotateMode.Fast);
+            focusCenterTran.DOLocalMove(rememberCenterLocalPosition, 0.3f);
+        }
 
         // Waits out the tween time, then snaps exactly, since the tween may end slightly off.
         while (time < 0.3f)
@@ -486,9 +489,12 @@ public class SEventItemGrab : ActionEvent, Item
             yield return wait;
         }
 
-        focusCenterTran.localEulerAngles = rememberCenterLocalRotate;
-        focusCenterTran.localPosition = rememberCenterLocalPosition;
-        focusCenterTran.SetParent(rememberParent);
+        if (!notCenterPlayer)
+        {
+            focusCenterTran.localEulerAngles = rememberCenterLocalRotate;
+            focusCenterTran.localPosition = rememberCenterLocalPosition;
+            focusCenterTran.SetParent(rememberParent);
+        }
         MovePoint.instens.resetPlayer(-1);
     }
 
