@@ -741,6 +741,8 @@ public class SEventMoveBox : ActionEvent, SMove
             if (moveChecker != null)
             {
                 StopCoroutine(moveChecker);
+                moveReset();
+                isChecking = false;
                 if (anyAction)
                 {
                     anyAction.action();
