@@ -106,9 +106,9 @@ public class BoxChildSet
                     Debug.Log("포인트 확인 양수" + i);
                     // Each hit lowers pointReturn, so the loop ends at the nearest block whatever
                     // order the keys come in.
-                    if (nowPoint < i && i <= pointReturn)
+                    if (nowPoint < i && i <= goPoint)
                     {
-                        pointReturn = i - 1 - weight.y;
+                        pointReturn = Mathf.Min(pointReturn, i - 1 - weight.y);
                         Debug.Log("블럭이 있음 " + i + "- 1  - " + weight.y);
                     }
                 }
@@ -118,9 +118,9 @@ public class BoxChildSet
                 foreach (int i in key)
                 {
                     Debug.Log("포인트 확인 음수" + i);
-                    if (nowPoint > i && i >= pointReturn)
+                    if (nowPoint > i && i >= goPoint)
                     {
-                        pointReturn = i + 1 + weight.x;
+                        pointReturn = Mathf.Max(pointReturn, i + 1 + weight.x);
                         Debug.Log("블럭이 있음 " + i + " + 1 + " + weight.x);
                     }
                 }
