@@ -149,6 +149,7 @@ public class ScriptReaderManager : MonoBehaviour
         if (afterScodeSet == null)
         {
             Debug.Log("코드에 맞는 읽을것이 없습니다 " + sCode);
+            isReading = false;
             return;
         }
         // A multi-line set is read one line per call. A 3-line set needs three calls, and only the
@@ -239,7 +240,7 @@ public class ScriptReaderManager : MonoBehaviour
     {
         scriptReadNum++;
         scriptsCount = 0;
-        if (scriptReadNum < sectionScodeRead[sectionCode[sectionReadNum]].Count)
+        if (sectionCode.Length <= sectionReadNum || scriptReadNum < sectionScodeRead[sectionCode[sectionReadNum]].Count)
         {
             return;
         }
