@@ -211,12 +211,12 @@ public class ScriptReaderManagerPrevious : MonoBehaviour
     /// and when no kinds remain it fires the pack action once and clears the pack.
     /// </summary>
     public void textClick(){
-        if(!scriptTextReading()){
+        if(!scriptTextReading() && readerPack != null){
             if(!readingCheck()){
                 if(readerPack.action != null){
                     readerPack.action.action();
                 }
-                // After this, a further tap dereferences a null readerPack inside readingCheck.
+                // After this, a further tap skips the pack handling.
                 readerPack = null;
             }
         }
@@ -273,7 +273,6 @@ public class ScriptReaderManagerPrevious : MonoBehaviour
         // A Key of -1 marks the end of one turn of dialogue; the marker row is skipped by
         // advancing the counter.
         if(readText.dataArray[readNum].Key == -1){
-            readingCheck();
             Debug.Log("한턴의 대사가 끝남 다음 동작");
             this.imageView.gameObject.SetActive(false);
             readNumUP();
