@@ -49,9 +49,10 @@ public abstract class SerializableDictionaryBase<TKey, TValue, TValueStorage> :
     {
         // We don't have to take stored m_hashCodes in to account, since they
         // were calculated by the same string.GetHashCode function.
+        Clear();
         int n = m_keys.Length;
         // Uses the indexer, so a repeated key keeps the last value instead of throwing. Entries
-        // already present are overwritten, not cleared.
+        // already present are cleared first.
         for (int i = 0; i < n; ++i)
             this[m_keys[i]] = GetValue(m_values, i);
 
