@@ -96,7 +96,8 @@ public class StageSelectManager : MonoBehaviour, I_Init
 
     public void _BlinkStage()
     {
-        StartCoroutine(BlinkStage());
+        BlinkCoroutine = BlinkStage();
+        StartCoroutine(BlinkCoroutine);
     }
 
     public void _BlinkEnd(StageNum _StageNumber)
