@@ -145,6 +145,7 @@ public class StageSwipe : MonoBehaviour, I_Init
                     {
                         if (StageNumber == LastUnlockedStageNumber)
                         {
+                            Locked.SetActive(true);
                             StageMenu._LockedIn();
                         }
                         if (!StageSelectManager.isFade)
@@ -211,7 +212,7 @@ public class StageSwipe : MonoBehaviour, I_Init
             Locked.SetActive(true);
             StageMenu._LockedIn();
         }
-        else if((int)StageNumber > (int)LastUnlockedStageNumber)
+        else if((int)StageNumber >= (int)LastUnlockedStageNumber)
         {
             RightArrow.GetComponent<Image>().sprite = ArrowImage[3];
             Unlocked.SetActive(false);
@@ -246,7 +247,7 @@ public class StageSwipe : MonoBehaviour, I_Init
         if (!isMove)
         {
             // The button right move runs only from stages 0..5.
-            if ((int)StageNumber > -1 && (int)StageNumber < 6)
+            if ((int)StageNumber > -1 && (int)StageNumber < 6 && (int)StageNumber < (int)LastUnlockedStageNumber)
             {
                 _StageNumber = ((int)StageNumber + 1) * 2960;
                 StartCoroutine("MoveMenuRight");
@@ -258,7 +259,7 @@ public class StageSwipe : MonoBehaviour, I_Init
     {
         if (!isMove)
         {
-            if ((int)StageNumber > -1)
+            if ((int)StageNumber > 0)
             {
                 _StageNumber = ((int)StageNumber + 1) * 2960;
                 StartCoroutine("MoveMenuLeft");
