@@ -20,6 +20,8 @@ public class TestBalanceGUISolid : MonoBehaviour
         {
             balanceParents[a].targetComponent = list[a].targetComponent;
             balanceParents[a].I_target = list[a].targetComponent as I_BalanceTagDelay;
+            if (balanceParents[a].I_target == null)
+                continue;
 
             for (int b = 0; b < balanceParents[a].valueName.Count; b++)
             {
@@ -46,6 +48,8 @@ public class TestBalanceGUISolid : MonoBehaviour
         for (int a = 0; a < balanceParents.Count; a++)
         {
             balanceParents[a].I_target = balanceParents[a].targetComponent as I_BalanceTagDelay;
+            if (balanceParents[a].I_target == null)
+                continue;
 
             for (int b = 0; b < balanceParents[a].valueName.Count; b++)
             {
@@ -112,7 +116,9 @@ public class TestBalanceGUISolid : MonoBehaviour
                 style.fontSize = TestEnableObject.labelFontSize;
                 GUILayout.Label(balanceParents[choiceTarget].contents[a], GUILayout.Height((int)(TestEnableObject.Height * 0.5f)));
                 fieldStyle.fontSize = TestEnableObject.fieldFontSize;
-                balanceParents[choiceTarget].balanceValues[balanceParents[choiceTarget].valueName[a]] = float.Parse(GUILayout.TextField(balanceParents[choiceTarget].balanceValues[balanceParents[choiceTarget].valueName[a]].ToString(), GUILayout.Height((int)(TestEnableObject.Height * 0.5f))));
+                float parsed;
+                if (float.TryParse(GUILayout.TextField(balanceParents[choiceTarget].balanceValues[balanceParents[choiceTarget].valueName[a]].ToString(), GUILayout.Height((int)(TestEnableObject.Height * 0.5f))), out parsed))
+                    balanceParents[choiceTarget].balanceValues[balanceParents[choiceTarget].valueName[a]] = parsed;
             }
 
         }
