@@ -24,7 +24,7 @@ public class TestBalanceUI : MonoBehaviour
             balanceParents[i].targetComponent = list[i].targetComponent;
             // A component that does not implement BalaceListDelay yields null here.
             balanceParents[i].I_target = balanceParents[i].targetComponent as BalaceListDelay;
-            for (int j = 0; j < balanceParents[i].contents.Count; j++)
+            for (int j = 0; balanceParents[i].I_target != null && j < balanceParents[i].contents.Count; j++)
             {
                 balanceParents[i].I_target.setBalanceDelay(j, balanceParents[i].balanceValues[balanceParents[i].contents[j]]);
             }
@@ -53,7 +53,7 @@ public class TestBalanceUI : MonoBehaviour
             for (int i = 0; i < balanceParents.Count; i++)
             {
                 balanceParents[i].I_target = balanceParents[i].targetComponent as BalaceListDelay;
-                for (int j = 0; j < balanceParents[i].I_target.getListCount(); j++)
+                for (int j = 0; balanceParents[i].I_target != null && j < balanceParents[i].I_target.getListCount(); j++)
                 {
                     if (j >= balanceParents[i].contents.Count)
                     {
