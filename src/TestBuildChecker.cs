@@ -37,6 +37,13 @@ public class TestBuildChecker : MonoBehaviour
 
             Debug.Log("Index : " + version);
 
+            if (version < 0)
+            {
+                Debug.LogWarning("Version marker not found");
+                consoleTxt.text = "Version marker not found";
+                yield break;
+            }
+
             // Takes 30 characters starting 90 past the marker; Substring throws if the page is
             // shorter than that.
             var versionTxt = www.text.Substring(version + 90, 30);
@@ -44,6 +51,13 @@ public class TestBuildChecker : MonoBehaviour
             Debug.Log(versionTxt);
 
             var versionStart = versionTxt.IndexOf("M\",\"");
+
+            if (versionStart < 0 || versionStart + 4 + Application.version.Length > versionTxt.Length)
+            {
+                Debug.LogWarning("Version text not found : " + versionTxt);
+                consoleTxt.text = "Version text not found\n" + versionTxt;
+                yield break;
+            }
 
             // Reads exactly as many characters as the local version string has, so a store version
             // of different length compares unequal.
