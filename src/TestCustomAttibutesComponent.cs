@@ -76,7 +76,8 @@ public class TestCustomAttibutesComponent : MonoBehaviour
     {
         Debug.Log(testStringSolidName);
         Debug.Log(testFloatSolidNameRange + 3);
-        // Throws every frame while objName is unassigned.
-        Debug.Log(objName.name);
+        // Logs the name only while objName is assigned.
+        if (objName != null)
+            Debug.Log(objName.name);
     }
 }
