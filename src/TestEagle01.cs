@@ -142,7 +142,7 @@ public class TestEagle01 : MonoBehaviour
 
         if (playerMoveIs)
         {
-            player.Translate(player.forward * Time.deltaTime * 4f);
+            player.Translate(player.forward * Time.deltaTime * 4f, Space.World);
         }
         else
         {

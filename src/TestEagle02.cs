@@ -109,7 +109,7 @@ public class TestEagle02 : MonoBehaviour
 
         if (playerMoveIs)
         {
-            player.Translate(player.forward * Time.deltaTime * 4f);
+            player.Translate(player.forward * Time.deltaTime * 4f, Space.World);
         }
         else
         {

@@ -136,7 +136,7 @@ public class TestEagle03 : MonoBehaviour
             // Unlike the other prototypes, moving forces pursuit regardless of the 22 unit
             // distance check; stopping returns to idle.
             targetIs = true;
-            player.Translate(player.forward * Time.deltaTime * 4f);
+            player.Translate(player.forward * Time.deltaTime * 4f, Space.World);
         }
         else
         {
