@@ -34,6 +34,11 @@ public class TestImageActionCall : MonoBehaviour
         {
             image.Add(GetComponent<Image>());
         }
+        for (int a = 0; a < image.Count; a++)
+        {
+            if (!rem_ImageList.ContainsKey(image[a]))
+                rem_ImageList.Add(image[a], image[a].color);
+        }
     }
 
     public void OnEnable()
@@ -42,7 +47,7 @@ public class TestImageActionCall : MonoBehaviour
         {
             for (int a = 0; a < image.Count; a++)
             {
-                // Only the first enable records the color, so a later enable after a fade-out
+                // The color is recorded only once, so a later enable after a fade-out
                 // keeps the original alpha instead of the zero left behind.
                 if (!rem_ImageList.ContainsKey(image[a]))
                     rem_ImageList.Add(image[a], image[a].color);
@@ -114,8 +119,7 @@ public class TestImageActionCall : MonoBehaviour
         for (int a = 0; a < image.Count; a++)
         {
             rememberColor.Add(image[a], new Color(image[a].color.r, image[a].color.g, image[a].color.b, image[a].color.a));
-            // Fade-in looks up the remembered color, which is only filled in OnEnable when isAuto
-            // is set.
+            // Fade-in looks up the remembered color, which is filled in Awake and OnEnable.
             changeColor.Add(image[a], new Color(image[a].color.r, image[a].color.g, image[a].color.b, fadeIn ? rem_ImageList[image[a]].a : 0));
         }
         var wait = new WaitForEndOfFrame();
