@@ -15,9 +15,8 @@ public class TestRotateAround : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The target's world position is converted as a direction, ignoring this object's
-        // position, and the result is used as the pivot point.
-        nomal = transform.InverseTransformDirection(vector.position);
+        // The target's world position is used as the pivot point.
+        nomal = vector.position;
         // Rotates by angle degrees per second, independent of frame rate.
         transform.RotateAround(nomal,axis, angle * Time.deltaTime); 
     }
