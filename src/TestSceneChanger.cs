@@ -37,9 +37,9 @@ public class TestSceneChanger : MonoBehaviour
     {
         // Loading starts 20 seconds after Start.
         yield return new WaitForSeconds(20);
-        Debug.Log("씬을 불러올것 " + name);
-        // The scene loaded is named after this object, not after nextSceneName.
-        AsyncOperation asy = SceneManager.LoadSceneAsync(name);
+        Debug.Log("씬을 불러올것 " + nextSceneName);
+        // The scene loaded is the one named by nextSceneName.
+        AsyncOperation asy = SceneManager.LoadSceneAsync(nextSceneName);
         // Activation is held back; Unity's loading progress stops at 0.9 until
         // allowSceneActivation is set to true.
         asy.allowSceneActivation = false;
