@@ -239,14 +239,14 @@ public class EventTriggerDoor : EventTrigger,GetPlayerTran
     }
 
     /// <summary>
-    /// Only defined for the auto-player case, where the first target is expected to be the player;
-    /// otherwise null.
+    /// Only defined for the auto-player case, where it returns the GameManager's player; otherwise
+    /// null.
     /// </summary>
     public Transform getPlayerTrans(Transform gimmick)
     {
         if(autoPlayerTargetsAdd)
         {
-            return targets[0];
+            return GameManager.instens.getPlayerTran();
         }
         return null;
     }

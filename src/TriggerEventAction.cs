@@ -243,9 +243,9 @@ public class TriggerEventAction : TriggerEventBase , GetPlayerTran
     public Transform getPlayerTrans(Transform gimmick) {
         if (autoPlayerTargetsAdd)
         {
-            // Assumes the player is at targets[0] whenever autoPlayerTargetsAdd is on; the gimmick
+            // Returns the player from the GameManager whenever autoPlayerTargetsAdd is on; the gimmick
             // argument is not used.
-            return targets[0];
+            return GameManager.instens.getPlayerTran();
         }
 
         return null;
