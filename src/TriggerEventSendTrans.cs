@@ -4,18 +4,18 @@ public class TriggerEventSendTrans : TriggerEventBase
 {
     public void OnTriggerEnter(Collider other)
     {
-        visibleEnter.Invoke(other.transform);
+        visibleEnter?.Invoke(other.transform);
     }
 
     public void OnTriggerStay(Collider other)
     {
-        visibleStay.Invoke(other.transform);
+        visibleStay?.Invoke(other.transform);
 
     }
 
     public void OnTriggerExit(Collider other)
     {
-        // Exit also fires the stay event, so listeners cannot tell exit from stay.
-        visibleStay.Invoke(other.transform);
+        // Exit fires the exit event.
+        visibleExit?.Invoke(other.transform);
     }
 }
