@@ -89,6 +89,8 @@ public class TutorialControl : InGame_Fade, I_Init
                 break;
             }
         }
+        if (MessageNumber < 0 && outEnd != null)
+            this.fadeOutEnd += outEnd;
     }
 
     private void OnEnable()
