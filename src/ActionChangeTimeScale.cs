@@ -107,7 +107,7 @@ public class ActionChangeTimeScale : ActionEvent, I_BalanceTagDelay
             isUseTimer = true;
         }
         dis = 1 - Time.timeScale;
-        // Runs until the scale passes 1 or game over. Line 107 then sets it to exactly 1.
+        // Runs until the scale passes 1 or game over. The end of the coroutine then sets it to exactly 1.
         while (Time.timeScale <= 1f && !isGameOver)
         {
             if (!isTimeStop)
