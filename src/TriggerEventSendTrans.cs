@@ -15,7 +15,6 @@ public class TriggerEventSendTrans : TriggerEventBase
 
     public void OnTriggerExit(Collider other)
     {
-        // Exit fires the exit event.
         visibleExit?.Invoke(other.transform);
     }
 }
