@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -112,6 +113,28 @@ public class ActionChainTests : GameTest
     }
 
     [Fact]
+    public void Job48_ActionAniSwapAlternatesOnEveryCall()
+    {
+        var holder = new GameObject("animated");
+        holder.SetActive(false);
+        holder.AddComponent<AnimationManager>();
+        var swap = holder.AddComponent<ActionChangeActionAni>();
+        ActionCallWait before = Counter(), after = Counter();
+        Set(swap, "changeActions", new List<ActionChangeAni> { new ActionChangeAni { tag = "idle", beforeAction = before, afterAction = after } });
+        holder.SetActive(true);
+
+        var afterInstalled = new List<bool>();
+        for (int i = 0; i < 4; i++)
+        {
+            swap.action();
+            afterInstalled.Add(after.enabled);
+        }
+
+        Assert.Equal(new[] { true, false, true, false }, afterInstalled);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job48_FlowWaitThenCountedCallThenEnable()
     {
         var door = new GameObject("door");
@@ -182,6 +205,39 @@ public class ActionChainTests : GameTest
         Frames(0.2f);
 
         Assert.True(door == null);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job48_ParentChangedTwiceIsRestoredByReset()
+    {
+        Transform home = new GameObject("home").transform, platform = new GameObject("platform").transform;
+        Transform child = new GameObject("child").transform;
+        child.SetParent(home);
+        var move = Node<ActionChangeParent>(NextActionStyle.none, null, ("parent", platform), ("children", new List<Transform> { child }));
+
+        move.action();
+        move.action();
+        move.reset();
+
+        Assert.Same(home, child.parent);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job48_FullPoolWithoutGrowthSpawnsNothing()
+    {
+        var shot = new GameObject("shot");
+        shot.SetActive(false);
+        ActionCallWait spawned = Counter();
+        var pool = Node<ActionChangePoolingObject>(NextActionStyle.none, Next(spawned), ("target", shot), ("baseSize", 1),
+            ("isAddCreate", false), ("baseTran", new GameObject("muzzle").transform));
+
+        pool.action();
+        pool.action();
+
+        Assert.Single(Get<List<GameObject>>(pool, "list"));
+        Assert.Equal(1, Calls(spawned));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -287,6 +343,27 @@ public class ActionChainTests : GameTest
     }
 
     [Fact]
+    public void Job48_PlayerLookAtStoppedMidTurnStillFacesTheTargetAndGoesOn()
+    {
+        Stage stage = StageBuilder.Build();
+        Frames(0.2f);
+        var statue = new GameObject("statue").transform;
+        statue.position = new Vector3(5f, 0f, -5f);
+        ActionCallWait turned = Counter();
+        var look = Node<ActionPlayerLookAt>(NextActionStyle.none, Next(turned), ("targetTran", statue), ("isTween", true),
+            ("isRealPos", true), ("tweenerSet", new DoTweenSet { delayTime = 1f }));
+
+        look.action();
+        Frames(0.3f);
+        look.actionStop();
+        Frames(0.5f);
+
+        Assert.Equal(1, Calls(turned));
+        Assert.Equal(135f, stage.PlayerCtrl.transform.eulerAngles.y, 1);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job48_CameraFollowsATargetThenGoesOnOnArrival()
     {
         Stage stage = StageBuilder.Build();
@@ -336,6 +413,33 @@ public class ActionChainTests : GameTest
             Assert.Equal(1f, Time.timeScale);
             Assert.False(stage.GameManager.isTimeCtrl);
         }
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job48_TimeSlowMotionCalledWhileRestoringAfterAFailDoesNotClearAndALaterCallFailsAgain()
+    {
+        StageBuilder.Build();
+        Frames(0.2f);
+        ActionCallWait clear = Counter(), fail = Counter();
+        var slow = Node<ActionChangeTimeScale>(NextActionStyle.none, null, ("slowDelayTime", 0.5f),
+            ("midDelayTime", 1f), ("clearEvent", clear), ("faileEvent", fail));
+
+        slow.action();
+        for (int i = 0; i < 90 && Calls(fail) == 0; i++)
+        {
+            Host.Step();
+        }
+        Assert.True(Time.timeScale < 1f);                 // still restoring
+        slow.action();
+        Frames(1f);
+        Assert.Equal((0, 1), (Calls(clear), Calls(fail)));
+
+        slow.action();
+        Frames(2f);
+
+        Assert.Equal((0, 2), (Calls(clear), Calls(fail)));
+        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Host.Exceptions);
     }
 

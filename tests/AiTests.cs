@@ -255,6 +255,38 @@ public class AiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void Job60_MummyWithAFireSizeOfOneFiresOnce()
+    {
+        List<string> log = new List<string>();
+        NewAI_MummyTrans mummy = Inactive<NewAI_MummyTrans>("Mummy", Vector3.zero);
+        mummy.gameObject.AddComponent<Animator>();
+        GameObject stomp = new GameObject("Stomp");
+        stomp.transform.SetParent(mummy.transform, false);
+        GameObject dashUI = new GameObject("DashUI");
+        new GameObject("Projector").AddComponent<Projector>().transform.SetParent(dashUI.transform, false);
+        Set(mummy, "stompAni", stomp.AddComponent<Animator>());
+        Set(mummy, "stompTrigger", stomp.AddComponent<SphereCollider>());
+        Set(mummy, "runTrigger", mummy.gameObject.AddComponent<BoxCollider>());
+        Set(mummy, "dashUITran", dashUI.transform);
+        Set(mummy, "firePivot", new GameObject("FirePivot").transform);
+        Set(mummy, "fireTargetPivot", new GameObject("FireTarget").transform);
+        Set(mummy, "fireCreateAction", Probe(log, "fire"));
+        Set(mummy, "searchWaitTime", 10f);
+        Set(mummy, "idleWaitTime", 10f);
+        Set(mummy, "fireSize", 1);
+        mummy.gameObject.SetActive(true);
+        Host.Step();
+
+        mummy.lifeStart();
+        mummy.changeState("FireRD");                      // as after a dash
+        Frames(5f);
+
+        Assert.Equal(new[] { "fire" }, log);
+        Assert.Equal(Boss_MummyState.Idle, Get<Boss_MummyState>(mummy, "nowState"));
+        Assert.Empty(Host.Exceptions);
+    }
+
     // ---- 53 giant eagle (new) / 58 rideable scorpion ----
 
     /// <summary>The new rideable scorpion (Animator, Rigidbody, collider), mounted through SetRideNew as its ride button does.</summary>
@@ -426,6 +458,41 @@ public class AiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void Job54_BossWithoutAChaseTargetChasesThePlayerAndPunchesInRange()
+    {
+        BarePlayer(Vector3.zero);
+        List<string> log = new List<string>();
+        AI_Boss boss = Inactive<AI_Boss>("Boss", Vector3.zero);
+        GameObject model = new GameObject("Model");
+        model.transform.SetParent(boss.transform, false);
+        model.transform.position = new Vector3(0, 0, -10);
+        Animator ani = model.AddComponent<Animator>();
+        model.AddComponent<AnimationManager>();
+        GameObject agent = new GameObject("Agent");
+        agent.transform.SetParent(boss.transform, false);
+        agent.transform.position = model.transform.position;
+        agent.AddComponent<NavAgent>();
+        Set(boss, "modelTran", model.transform);
+        Set(boss, "moveSpeed", 3f);
+        Set(boss, "isCheckPlayer", true);
+        Set(boss, "playerList", new List<DisCheckAction_Mummy> { new DisCheckAction_Mummy {
+            tag = "punch", checkType = CheckType.DOWN, range = 3f, isEnable = true,
+            state = BossState.Attack, action = Probe(log, "punch") } });
+        ani.SetStateTag("Walk", "BossIdle");
+        ani.Play("Walk");
+        boss.gameObject.SetActive(true);
+        Host.Step();
+
+        boss.targetPlayer();
+        boss.lifeOn();
+        Frames(4f);
+
+        Assert.InRange(model.transform.position.z, -3.2f, -2.8f);
+        Assert.Equal(new[] { "punch" }, log);
+        Assert.Empty(Host.Exceptions);
+    }
+
     // ---- 57 gorilla ----
 
     [Fact]
@@ -525,6 +592,32 @@ public class AiTests : GameTest
         Assert.True(dog.animal.Attack1);
         Assert.Equal(new[] { "bone", "bone" }, log);
         Assert.Same(bone, looker.Target);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job56_DobermanWithoutAChaseTargetBitesThePlayerThenFiresTheEventsOfANewChaseTarget()
+    {
+        BarePlayer(new Vector3(0, 0, 2));
+        List<string> log = new List<string>();
+        Transform bone = new GameObject("Bone").transform;
+        bone.position = new Vector3(0, 0, 4);
+        AI_Doberman dog = Inactive<AI_Doberman>("Doberman", Vector3.zero);
+        Set(dog, "chaseList", new List<DisCheckAction> { new DisCheckAction {
+            tag = "bone", checkType = CheckType.DOWN, range = 5f, isEnable = true, isOnlyTarget = true, action = Probe(log, "bone") } });
+        Set(dog, "playerList", new List<DisCheckAction> { new DisCheckAction {
+            tag = "bite", checkType = CheckType.DOWN, range = 3f, isEnable = true, isOnlyTarget = true, action = Probe(log, "bite") } });
+        dog.gameObject.SetActive(true);
+        Host.Step();
+
+        dog.setPlayerTranLook();
+        dog.playerActionOn();
+        Frames(0.2f);
+        dog.targetActionOn();
+        dog.setTargetTran(bone);                          // the chase entries follow the new target
+        Frames(0.2f);
+
+        Assert.Equal(new[] { "bite", "bone" }, log);
         Assert.Empty(Host.Exceptions);
     }
 
