@@ -99,6 +99,51 @@ public class GimmickTests : GameTest
     }
 
     [Fact]
+    public void Job37_PieceDraggedToANegativeCoordinateSnapsToTheNearestStep()
+    {
+        Stage stage = StageBuilder.Build();
+        var piece = Worked<EventObjectMoveGimmick>("Piece", new Vector3(0f, 0f, 3f), "MOVEGIMMICK", PointState.MoveGimmick);
+        Set(piece, "useXYZ", new XYZ { z = true });
+        Set(piece, "moveUnit", 0.5f);
+        piece.gameObject.SetActive(true);
+        Host.Step();
+
+        Push(stage, new Vector3(0f, 0f, -1.4f));
+        Frames(3f);
+
+        Assert.Equal(-1.5f, piece.transform.position.z, 1);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job37_PieceTakenAgainAfterASmoothReleaseSlowsThePlayerAgain()
+    {
+        Stage stage = StageBuilder.Build();
+        var piece = Worked<EventObjectMoveGimmick>("Piece", new Vector3(0f, 0f, 3f), "MOVEGIMMICK", PointState.MoveGimmick);
+        var slow = new SpeedReduction { reductionSpeed = 0.4f };
+        Set(piece, "useXYZ", new XYZ { z = true });
+        Set(piece, "moveUnit", 0.5f);
+        Set(piece, "speedReduction", slow);
+        piece.gameObject.SetActive(true);
+        Host.Step();
+
+        stage.Click(new Vector3(0f, 0.5f, 3f));
+        Frames(3f);
+        Assert.Equal(0.6f, Get<float>(stage.PlayerCtrl, "playerSpeed"), 3);
+        piece.selectCancle(false);                                         // the slow-down fades out over 2 s
+        Frames(2.5f);
+        stage.Click(stage.PlayerCtrl.transform.position + Vector3.up);   // a tap on the player lets go of the piece
+        Frames(1f);
+        stage.Click(new Vector3(0f, 0.5f, 3f));
+        Frames(3f);
+
+        Assert.Equal(PointState.MoveGimmick, stage.MovePoint.PointState);
+        Assert.Equal(0.6f, Get<float>(stage.PlayerCtrl, "playerSpeed"), 3);
+        Assert.Equal(0.4f, slow.reductionSpeed, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job37_PushedCrateSlidesToTheChosenPointCarryingThePlayer()
     {
         Stage stage = StageBuilder.Build();
@@ -189,6 +234,63 @@ public class GimmickTests : GameTest
 
         Assert.Equal(1, ring.angleNum);
         Assert.Equal(90f, ring.transform.localEulerAngles.y, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job38_EighthStepRingSettlesOnTheStepItReadsBackJustUnder()
+    {
+        Stage stage = StageBuilder.Build();
+        var dial = Gimmick<EventObjectRotateParant>("Dial", new Vector3(0f, 0f, 3f));
+        var ring = Gimmick<EventObjectRotateBox>("Ring", Vector3.zero);
+        ring.transform.SetParent(dial.transform, false);
+        ring.transform.localEulerAngles = new Vector3(0f, 220f, 0f);
+        Set(ring, "standardAngle", 45f);
+        Set(dial, "rotateObj", new[] { ring });
+        var handle = Gimmick<EventObjectButton>("Handle", new Vector3(0f, 0f, 2f));
+        Set(handle, "nextGimmick", ring);
+        Set(handle, "playerCtrl", stage.PlayerCtrl);
+        ring.gameObject.SetActive(true);
+        dial.gameObject.SetActive(true);
+        handle.gameObject.SetActive(true);
+        Host.Step();
+        ring.nextGimmickReady(handle);
+
+        stage.Click(new Vector3(-3f, 0f, -2f));                            // a tap: the ring settles on its nearest step
+        Frames(3f);
+
+        Assert.Equal(5, ring.angleNum);
+        Assert.Equal(225f, ring.transform.localEulerAngles.y, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job38_AutoBoxTurnsAWholeQuarterAndCountsIt()
+    {
+        StageBuilder.Build();
+        var box = Gimmick<EventObjectRotateBoxAuto>("AutoBox", new Vector3(0f, 0f, 3f));
+        Set(box, "rotateRock", new XYZ { y = true });
+        box.angleCount = 1;
+        box.gameObject.SetActive(true);
+        Host.Step();
+
+        box.autoRotateBox();
+        Frames(2f);
+
+        Assert.Equal(1, box.angleNum);
+        Assert.Equal(90f, box.transform.localEulerAngles.y, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job44_PadBOnAGimmickWithoutAStandLeavesThePadIdle()
+    {
+        StageBuilder.Build(joypad: true);
+        var button = Gimmick<EventObjectButton>("Button", new Vector3(0f, 0f, 3f), "TRIGGER_ON");
+        button.gameObject.SetActive(true);
+        Host.Step();
+
+        Assert.Equal(JoyState.Idle, button.inputJoyBtn(BtnType.B, JoyState.Idle));
         Assert.Empty(Host.Exceptions);
     }
 

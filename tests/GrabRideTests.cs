@@ -107,6 +107,7 @@ public class GrabRideTests : GameTest
         Assert.Equal(PointState.Player, stage.MovePoint.getPointState());
         Frames(2f);
         Assert.Equal(1, thrown.Calls);
+        Assert.Null(rock.GetComponent<Rigidbody>());
         Assert.Empty(Host.Exceptions);
     }
 

@@ -140,6 +140,30 @@ public class GrabThrowTests : GameTest
     }
 
     [Fact]
+    public void Job40_PadAWithAnItemHeldAndNothingOutlinedKeepsTheItem()
+    {
+        Stage stage = StageBuilder.Build(joypad: true);
+        GameObject rock = GrabRideTests.Body("Rock", new Vector3(0f, 0.25f, 3f), "TRIGGER_ON");
+        Stand(rock.transform, new Vector3(0f, -0.25f, -1f));
+        var item = rock.AddComponent<EventObjectItem>();
+        Set(item, "pointState", PointState.ItemGimmick);
+        Set(item, "upType", UP_PosType.TwoHand);
+        Set(item, "headFocusOff", true);
+        rock.SetActive(true);
+        Host.Step();
+        stage.MovePoint.joyCheckState(rock.transform);
+        Frames(4f);
+        Assert.Equal(JoyState.Item, stage.MovePoint.getJoyState());
+
+        Rewired.ReInput.players.GetPlayer("Player0").SetButton("BtnA", true);
+        Host.Step();
+
+        Assert.Same(stage.PlayerCtrl.transform, rock.transform.parent);
+        Assert.Empty(Host.Exceptions);
+        Assert.False(stage.MovePoint.isOutlineObj());
+    }
+
+    [Fact]
     public void Job42_TappedGorillaCallsThePlayerToItsSpotAndGetsHungryWithoutFood()
     {
         Stage stage = StageBuilder.Build();

@@ -124,6 +124,28 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void Job46_AnActionGivenTwiceKeepsItsTagAndANewOneWithThatTagRenamesTheOld()
+    {
+        Stage stage = StageBuilder.Build();
+        PlayerCtrl player = stage.PlayerCtrl;
+        var first = player.gameObject.AddComponent<GimmickTests.Probe>();
+        var second = player.gameObject.AddComponent<GimmickTests.Probe>();
+        var old = new STargetAction { tag = "Jump", action = first };
+        Host.Step();
+
+        player.setAction(old);
+        player.setAction(old);
+        player.actionCall("Jump");
+        Assert.Equal(1, first.Calls);
+        player.setAction(new STargetAction { tag = "Jump", action = second });
+        player.actionCall("Jump");
+
+        Assert.Equal(1, second.Calls);
+        Assert.Equal("Jump0", old.tag);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job43_MirrorDoubleReflectsThePlayerAndTakesControlAtTheMirror()
     {
         Stage stage = StageBuilder.Build();

@@ -60,6 +60,21 @@ public class StageUiTests : GameTest
     }
 
     [Fact]
+    public void Job19_ARefusedDragOnTheLockedStageShowsItsLockAgain()
+    {
+        UISceneManager hub = OpenStageSelect(StageNum.Stage1);
+        StageSwipe swipe = Find(hub, "FirstStage").GetComponent<StageSwipe>();
+        Click(Find(hub, "RightClicked"));
+        Assert.Equal(StageNum.Stage2, swipe.StageNumber);
+
+        Drag(swipe, -1480f);
+
+        Assert.Equal(StageNum.Stage2, swipe.StageNumber);
+        Assert.True(swipe.Locked.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job20_StartButtonFadesThenLoadsTheChosenStage()
     {
         SaveProgress(StageNum.Stage1);
