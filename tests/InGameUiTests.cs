@@ -106,6 +106,29 @@ public class InGameUiTests : GameTest
     }
 
     [Fact]
+    public void Job27_NarrationWithoutAFinalNullRowEndsAtTheTableEnd()
+    {
+        UISceneManager hub = Boot();
+        var call = new GameObject("NarrationCall").AddComponent<ActionUINarrationCall>();
+        Set(call, "scriptData", 1);
+        Set(call, "callBackActionFadeOutEnd", Mark("NarrationEnd"));
+        var narration = Find(hub, "Narration").GetComponent<NarrationMessage>();
+        Narration table = UISceneManager.DataNarration;
+        table.dataArray = table.dataArray[..^1];  // narration 1 is the last block
+
+        call.action();
+        Frames(2.5f);
+        Host.PressKey(KeyCode.Space);
+        Frames(2.5f);
+        Host.PressKey(KeyCode.Space);
+        Frames(2.5f);
+
+        Assert.Equal("NarrationEnd", GameManager.sectionTag);
+        Assert.False(narration.gameObject.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job28_TutorialCardsAdvanceOnClicksThenReturnToTheInGameMenu()
     {
         UISceneManager hub = Boot();
@@ -126,6 +149,22 @@ public class InGameUiTests : GameTest
         Assert.Equal("TutorialEnd", GameManager.sectionTag);
         Assert.False(tutorial.gameObject.activeSelf);
         Assert.True(Find(hub, "InGameMenu").activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job28_TutorialWithNoRowForItsNumberClosesAndRunsTheCallersEnd()
+    {
+        UISceneManager hub = Boot();
+        var call = new GameObject("TutorialCall").AddComponent<ActionUITutorialCall>();
+        Set(call, "callNum", 999);
+        Set(call, "OutEnd", Mark("TutorialEnd"));
+
+        call.action();
+        Frames(0.5f);
+
+        Assert.Equal("TutorialEnd", GameManager.sectionTag);
+        Assert.False(Find(hub, "Tutorial").activeSelf);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -276,6 +276,25 @@ public class MenuTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void Job10_ConfirmWithoutAChoiceThenCancelKeepsTheSavedLanguage()
+    {
+        Seed(StageNum.Stage1, Language.JPN);
+        UISceneManager hub = Boot();
+        var set = hub.GetComponentInChildren<LanguageSet>(true);
+        Language_Button korean = Array.Find(set.GetComponentsInChildren<Language_Button>(true), b => b.ButtonNumber == Language.KOR);
+        hub.onMainMenu();
+        set.gameObject.SetActive(true);
+        Host.Step();
+
+        set.ConfirmLanguage();
+        korean.ButtonClickUp();
+        set.CancelLanguage();
+
+        Assert.Equal(Language.JPN, hub.GameDataManager().LanguageCode);
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Theory]
     [InlineData(Language.KOR, "kor")]
     [InlineData(Language.CHI_1, "chi1")]

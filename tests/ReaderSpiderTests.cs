@@ -51,6 +51,36 @@ public class ReaderSpiderTests : GameTest
     }
 
     [Fact]
+    public void Job50_SceneReaderGoesOnAfterAMissingCodeAndReadsACodeAfterTheLastSection()
+    {
+        ScriptReaderManager.languageEnum = LanguageKind.KOR;
+        ScriptReaderManager.stageEnum = StageKind.TUTORIAL;
+        var line = new GameObject("Line").AddComponent<Text>();
+        var holder = new GameObject("ScriptReader");
+        holder.SetActive(false);
+        var reader = holder.AddComponent<ScriptReaderManager>();
+        Set(reader, "languageScriptZip", new List<TADScriptData> { Bundle("KOR", "K") });
+        reader.uiTag.Add("CA", new UISet { textUI = line });
+        var sections = Get<StringLIstStringDictionary>(reader, "sectionScodeRead");
+        sections.Add("T1", new List<string> { "T1CA0009" });  // a code the bundle has no set for
+        sections.Add("T2", new List<string> { "T2CA0001" });
+        holder.SetActive(true);
+
+        Host.PressKey(KeyCode.X);
+        Host.Run(4);
+        reader.sectionChange(1);
+        Host.PressKey(KeyCode.X);
+        Host.Run(4);
+        Assert.Equal("K: Out!", line.text);
+
+        // Every section is read now; a code read straight (the D key's way) still shows.
+        reader.readScodeScript("T1CA0002");
+        Host.Run(4);
+        Assert.Equal("K: A door!", line.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job59_SleepingSpiderWakesForThePlayerTurnsWithoutWalkingAndAttacksOnceFacingThem()
     {
         Stage stage = StageBuilder.Build();

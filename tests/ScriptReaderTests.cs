@@ -91,6 +91,34 @@ public class ScriptReaderTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void Job50_APackOfMonologueAndScriptShowsBothKindsThenFiresItsActionOnce()
+    {
+        ScriptReaderManagerPrevious reader = MonologueReader(out _, out _);
+        var script = ScriptableObject.CreateInstance<TextBase>();
+        script.dataArray = new[] { Row(1, "Who's there?"), Row(-1) };
+        var scriptLine = new GameObject("ScriptLine").AddComponent<Text>();
+        Set(reader, "scriptText", script);
+        Set(reader, "scriptUIText", scriptLine);
+        var done = new GameObject("done").AddComponent<ActionCallWait>();
+        ActionCallScriptReader call = Call(new ReaderPack { callMonologue = true, callScript = true, action = done });
+        Host.Step();
+
+        call.action();
+        for (int click = 0; click < 3; click++)
+        {
+            reader.textClick();
+        }
+        Assert.Equal(0, Get<int>(done, "callCount"));  // the monologue turn is over, the script's is next
+        reader.textClick();
+        Assert.Equal("Who's there?", scriptLine.text);
+        reader.textClick();
+        Assert.Equal(1, Get<int>(done, "callCount"));
+        reader.textClick();
+        Assert.Equal(1, Get<int>(done, "callCount"));
+        Assert.Empty(Host.Exceptions);
+    }
+
     /// <summary>An entry of a [Serializable] list whose element class is internal to the game.</summary>
     static object Entry(System.Collections.IList list, params (string field, object value)[] fields)
     {

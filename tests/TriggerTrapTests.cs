@@ -97,6 +97,46 @@ public class TriggerTrapTests : GameTest
     }
 
     [Fact]
+    public void Job49_PlayerTriggersFindTheStagePlayerWithoutAListedTarget()
+    {
+        Stage stage = StageBuilder.Build();
+        Collider player = stage.PlayerCtrl.GetComponent<Collider>();
+        ActionCallWait midAir = Counter(), entered = Counter();
+        var checker = Part<EventTriggerChecker>("checker", Vector3.zero,
+            ("checkTriggers", new checkTriggerType { stay = true, actionStay = midAir }));
+        var multi = Part<EventTriggerMulti>("multi", Vector3.zero, ("targets", new GameObject[0]), ("isPlayerTarget", true),
+            ("enterAction", entered), ("exitAction", Counter()));
+        var zone = Part<TriggerEventAction>("zone", Vector3.zero, ("autoPlayerTargetsAdd", true));
+        var door = Part<EventTriggerDoor>("door", Vector3.zero, ("autoPlayerTargetsAdd", true));
+        Host.Step();
+
+        stage.PlayerCtrl.thirdPersonChar.m_IsGrounded = false;
+        checker.SendMessage("OnTriggerStay", player);
+        multi.SendMessage("OnTriggerEnter", player);
+
+        Assert.Equal((1, 1), (Calls(midAir), Calls(entered)));
+        Assert.Same(stage.PlayerCtrl.transform, zone.getPlayerTrans(zone.transform));
+        Assert.Same(stage.PlayerCtrl.transform, door.getPlayerTrans(door.transform));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void Job49_SendTransRelaysEnterAndExitWithoutAStayListener()
+    {
+        var relay = Part<TriggerEventSendTrans>("relay", Vector3.zero);
+        int enter = 0, exit = 0;
+        relay.setTriggerESE(t => enter++, null, t => exit++);
+        Collider bat = Body("bat");
+
+        relay.SendMessage("OnTriggerEnter", bat);
+        relay.SendMessage("OnTriggerStay", bat);
+        relay.SendMessage("OnTriggerExit", bat);
+
+        Assert.Equal((1, 1), (enter, exit));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job49_FieldOfViewSeesATargetInItsConeAndLosesItBehindAWall()
     {
         var eye = new GameObject("eye");
@@ -305,6 +345,7 @@ public class TriggerTrapTests : GameTest
         Host.Step();
 
         trigger.SendMessage("OnTriggerEnter", player);
+        trigger.SendMessage("OnTriggerStay", Body("box"));  // a box without a NavMeshAgent
         Frames(0.7f);
         Assert.True(ani.GetBool("Shaking"));
         Assert.True(ground.activeSelf);
