@@ -410,8 +410,10 @@ public class AiTests : GameTest
 
     // ---- 54 boss ----
 
-    [Fact]
-    public void Job54_BossChasesThePlayerPunchesInRangeAndIsReArmedBySendTag()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]                                   // the chase target is optional
+    public void Job54_BossChasesThePlayerPunchesInRangeAndIsReArmedBySendTag(bool withChaseTarget)
     {
         GameObject player = BarePlayer(Vector3.zero);
         List<string> log = new List<string>();
@@ -426,7 +428,8 @@ public class AiTests : GameTest
         agent.transform.position = model.transform.position;
         agent.AddComponent<NavAgent>();
         Set(boss, "modelTran", model.transform);
-        Set(boss, "chaseTran", new GameObject("Chase").transform);
+        if (withChaseTarget)
+            Set(boss, "chaseTran", new GameObject("Chase").transform);
         Set(boss, "moveSpeed", 3f);
         Set(boss, "rotateSpeed", 180f);
         Set(boss, "isCheckPlayer", true);
@@ -455,41 +458,6 @@ public class AiTests : GameTest
         Assert.Equal(1, whilePunching);
         Assert.Equal(new[] { "punch", "punch" }, log);
         Assert.Equal(BossState.Attack, Get<BossState>(boss, "bossState"));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void Job54_BossWithoutAChaseTargetChasesThePlayerAndPunchesInRange()
-    {
-        BarePlayer(Vector3.zero);
-        List<string> log = new List<string>();
-        AI_Boss boss = Inactive<AI_Boss>("Boss", Vector3.zero);
-        GameObject model = new GameObject("Model");
-        model.transform.SetParent(boss.transform, false);
-        model.transform.position = new Vector3(0, 0, -10);
-        Animator ani = model.AddComponent<Animator>();
-        model.AddComponent<AnimationManager>();
-        GameObject agent = new GameObject("Agent");
-        agent.transform.SetParent(boss.transform, false);
-        agent.transform.position = model.transform.position;
-        agent.AddComponent<NavAgent>();
-        Set(boss, "modelTran", model.transform);
-        Set(boss, "moveSpeed", 3f);
-        Set(boss, "isCheckPlayer", true);
-        Set(boss, "playerList", new List<DisCheckAction_Mummy> { new DisCheckAction_Mummy {
-            tag = "punch", checkType = CheckType.DOWN, range = 3f, isEnable = true,
-            state = BossState.Attack, action = Probe(log, "punch") } });
-        ani.SetStateTag("Walk", "BossIdle");
-        ani.Play("Walk");
-        boss.gameObject.SetActive(true);
-        Host.Step();
-
-        boss.targetPlayer();
-        boss.lifeOn();
-        Frames(4f);
-
-        Assert.InRange(model.transform.position.z, -3.2f, -2.8f);
-        Assert.Equal(new[] { "punch" }, log);
         Assert.Empty(Host.Exceptions);
     }
 

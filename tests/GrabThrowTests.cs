@@ -100,16 +100,24 @@ public class GrabThrowTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact]
-    public void Job40_ItemBroughtToTheAltarIsSetOnItsPivotAndStartsBothStories()
+    // A two-handed item lying 3 m ahead of the player, its stand a metre before it.
+    static EventObjectItem Rock()
     {
-        Stage stage = StageBuilder.Build();
         GameObject rock = GrabRideTests.Body("Rock", new Vector3(0f, 0.25f, 3f), "TRIGGER_ON");
         Stand(rock.transform, new Vector3(0f, -0.25f, -1f));
         var item = rock.AddComponent<EventObjectItem>();
         Set(item, "pointState", PointState.ItemGimmick);
         Set(item, "upType", UP_PosType.TwoHand);
         Set(item, "headFocusOff", true);
+        return item;
+    }
+
+    [Fact]
+    public void Job40_ItemBroughtToTheAltarIsSetOnItsPivotAndStartsBothStories()
+    {
+        Stage stage = StageBuilder.Build();
+        var item = Rock();
+        GameObject rock = item.gameObject;
         GameObject altarObject = GrabRideTests.Body("Altar", new Vector3(4f, 0.5f, 3f), "NPC");
         Stand(altarObject.transform, new Vector3(-1.5f, -0.5f, 0f));
         var pivot = new GameObject("Pivot").transform;
@@ -143,12 +151,7 @@ public class GrabThrowTests : GameTest
     public void Job40_PadAWithAnItemHeldAndNothingOutlinedKeepsTheItem()
     {
         Stage stage = StageBuilder.Build(joypad: true);
-        GameObject rock = GrabRideTests.Body("Rock", new Vector3(0f, 0.25f, 3f), "TRIGGER_ON");
-        Stand(rock.transform, new Vector3(0f, -0.25f, -1f));
-        var item = rock.AddComponent<EventObjectItem>();
-        Set(item, "pointState", PointState.ItemGimmick);
-        Set(item, "upType", UP_PosType.TwoHand);
-        Set(item, "headFocusOff", true);
+        GameObject rock = Rock().gameObject;
         rock.SetActive(true);
         Host.Step();
         stage.MovePoint.joyCheckState(rock.transform);

@@ -81,14 +81,18 @@ public class InGameUiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact]
-    public void Job27_NarrationRunsToTheNullRowOnKeysThenFadesOut()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]                                   // narration 1 is the table's last block
+    public void Job27_NarrationRunsToTheNullRowOrTheTableEndOnKeysThenFadesOut(bool finalNullRow)
     {
         UISceneManager hub = Boot();
         var call = new GameObject("NarrationCall").AddComponent<ActionUINarrationCall>();
         Set(call, "scriptData", 1);
         Set(call, "callBackActionFadeOutEnd", Mark("NarrationEnd"));
         var narration = Find(hub, "Narration").GetComponent<NarrationMessage>();
+        if (!finalNullRow)
+            UISceneManager.DataNarration.dataArray = UISceneManager.DataNarration.dataArray[..^1];
 
         call.action();
         Frames(2.5f);
@@ -97,29 +101,6 @@ public class InGameUiTests : GameTest
         Frames(2.5f);
         Assert.Equal("Narration 1 line 1 (eng)", narration.messageText.Text.text);
         Assert.Null(GameManager.sectionTag);
-        Host.PressKey(KeyCode.Space);
-        Frames(2.5f);
-
-        Assert.Equal("NarrationEnd", GameManager.sectionTag);
-        Assert.False(narration.gameObject.activeSelf);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void Job27_NarrationWithoutAFinalNullRowEndsAtTheTableEnd()
-    {
-        UISceneManager hub = Boot();
-        var call = new GameObject("NarrationCall").AddComponent<ActionUINarrationCall>();
-        Set(call, "scriptData", 1);
-        Set(call, "callBackActionFadeOutEnd", Mark("NarrationEnd"));
-        var narration = Find(hub, "Narration").GetComponent<NarrationMessage>();
-        Narration table = UISceneManager.DataNarration;
-        table.dataArray = table.dataArray[..^1];  // narration 1 is the last block
-
-        call.action();
-        Frames(2.5f);
-        Host.PressKey(KeyCode.Space);
-        Frames(2.5f);
         Host.PressKey(KeyCode.Space);
         Frames(2.5f);
 

@@ -19,21 +19,28 @@ public class ReaderSpiderTests : GameTest
         return data;
     }
 
+    // A scene reader showing section T1 (its codes given) and then T2CA0001 on line, from the bundles given.
+    static ScriptReaderManager SceneReader(Text line, List<string> firstSection, params TADScriptData[] bundles)
+    {
+        var holder = new GameObject("ScriptReader");
+        holder.SetActive(false);
+        var reader = holder.AddComponent<ScriptReaderManager>();
+        Set(reader, "languageScriptZip", new List<TADScriptData>(bundles));
+        reader.uiTag.Add("CA", new UISet { textUI = line });
+        var sections = Get<StringLIstStringDictionary>(reader, "sectionScodeRead");
+        sections.Add("T1", firstSection);
+        sections.Add("T2", new List<string> { "T2CA0001" });
+        holder.SetActive(true);
+        return reader;
+    }
+
     [Fact]
     public void Job50_SceneReaderShowsEachSectionLineByLineOnXAndSwitchesLanguageOnA()
     {
         ScriptReaderManager.languageEnum = LanguageKind.KOR;
         ScriptReaderManager.stageEnum = StageKind.TUTORIAL;
         var line = new GameObject("Line").AddComponent<Text>();
-        var holder = new GameObject("ScriptReader");
-        holder.SetActive(false);
-        var reader = holder.AddComponent<ScriptReaderManager>();
-        Set(reader, "languageScriptZip", new List<TADScriptData> { Bundle("KOR", "K"), Bundle("JAP", "J") });
-        reader.uiTag.Add("CA", new UISet { textUI = line });
-        var sections = Get<StringLIstStringDictionary>(reader, "sectionScodeRead");
-        sections.Add("T1", new List<string> { "T1CA0001", "T1CA0002" });
-        sections.Add("T2", new List<string> { "T2CA0001" });
-        holder.SetActive(true);
+        SceneReader(line, new List<string> { "T1CA0001", "T1CA0002" }, Bundle("KOR", "K"), Bundle("JAP", "J"));
 
         var shown = new List<string>();
         foreach (KeyCode key in new[] { KeyCode.X, KeyCode.X, KeyCode.X, KeyCode.A, KeyCode.X, KeyCode.X })
@@ -56,15 +63,7 @@ public class ReaderSpiderTests : GameTest
         ScriptReaderManager.languageEnum = LanguageKind.KOR;
         ScriptReaderManager.stageEnum = StageKind.TUTORIAL;
         var line = new GameObject("Line").AddComponent<Text>();
-        var holder = new GameObject("ScriptReader");
-        holder.SetActive(false);
-        var reader = holder.AddComponent<ScriptReaderManager>();
-        Set(reader, "languageScriptZip", new List<TADScriptData> { Bundle("KOR", "K") });
-        reader.uiTag.Add("CA", new UISet { textUI = line });
-        var sections = Get<StringLIstStringDictionary>(reader, "sectionScodeRead");
-        sections.Add("T1", new List<string> { "T1CA0009" });  // a code the bundle has no set for
-        sections.Add("T2", new List<string> { "T2CA0001" });
-        holder.SetActive(true);
+        var reader = SceneReader(line, new List<string> { "T1CA0009" }, Bundle("KOR", "K"));  // a code the bundle has no set for
 
         Host.PressKey(KeyCode.X);
         Host.Run(4);
