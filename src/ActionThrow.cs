@@ -56,11 +56,6 @@ public class ActionThrow : ActionEvent
     private float dis;
     private Vector3 dir;
 
-    private bool isBaseSaved;
-    private float baseSpeed;
-    private float baseStart;
-    private float baseEnd;
-
     [SerializeField]
     private bool isDebug;
 
@@ -87,23 +82,26 @@ public class ActionThrow : ActionEvent
         forwardFloat.y = 0;
 
         float time = 0f;
+        float nowSpeed = speed;
         // Time advances as deltaTime times speed, so the loop ends when the accumulated value
         // reaches the throw distance. Example: dis 10 at speed 2 takes about 5 seconds.
         while (time < dis)
         {
             // dir points from the target to the thrown object, so it is subtracted to move toward
             // the target.
-            changePos -= (dirNormal * Time.deltaTime * speed + forwardFloat*Time.deltaTime);
+            changePos -= (dirNormal * Time.deltaTime * nowSpeed + forwardFloat*Time.deltaTime);
             changePos.y += upFloat;
 
             if (isSpeedChanger)
             {
-                speed = speedChanger.changeValue(time);
-                if(speed <= 0)
+                // The changer gives a multiple of speed, so neither it nor speed is written and
+                // every throw starts from the same values.
+                nowSpeed = speed * speedChanger.changeValue(time);
+                if(nowSpeed <= 0)
                 {
                     // Speed is kept positive so that time keeps growing and the loop ends; zero or
                     // a negative value would stall the throw forever.
-                    speed = 0.1f;
+                    nowSpeed = 0.1f;
                 }
             }
 
@@ -118,7 +116,7 @@ public class ActionThrow : ActionEvent
             {
                 throwTran.Rotate(0,rotateSpeed*Time.deltaTime, 0);
             }
-            time += Time.deltaTime * speed;
+            time += Time.deltaTime * nowSpeed;
             yield return new WaitForEndOfFrame();
         }
 
@@ -143,18 +141,6 @@ public class ActionThrow : ActionEvent
 
         if (isSpeedChanger)
         {
-            // The changer values are taken from the original values multiplied by the original speed,
-            // so every action call starts from the same values.
-            if (!isBaseSaved)
-            {
-                baseSpeed = speed;
-                baseStart = speedChanger.start;
-                baseEnd = speedChanger.end;
-                isBaseSaved = true;
-            }
-            speed = baseSpeed;
-            speedChanger.start = baseSpeed * baseStart;
-            speedChanger.end = baseSpeed * baseEnd;
             // The changer's time axis is the throw distance, matching the loop counter in throwGo.
             speedChanger.time = dis; //시간으로 하지 말고 던진 거리 기준으로 속력을 변경하자
         }
