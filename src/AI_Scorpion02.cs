@@ -250,11 +250,11 @@ public class AI_SmallScorpion : GameObjectParent
                         if (isDebug)
                             Debug.Log("새로운 순찰지 배정중");
 
-                        nextPoint( patrolSet[usePatrolSetNum].patrolPoints[read_PatrolNum]);
+                        // Reaching a point whose event nextPoint hands on pauses patrol until
+                        // startPatrol or removePlayer clears it.
+                        isPause = patrolSet[usePatrolSetNum].patrolPoints[read_PatrolNum].actionEvent != null && patrolSet[usePatrolSetNum].patrolPoints[read_PatrolNum].enable;
 
-                        // Reaching a point with an event pauses patrol until startPatrol or
-                        // removePlayer clears it.
-                        isPause = patrolSet[usePatrolSetNum].patrolPoints[read_PatrolNum].actionEvent != null;
+                        nextPoint( patrolSet[usePatrolSetNum].patrolPoints[read_PatrolNum]);
 
                         ctrlModel.moveCheckStart();
                         // The index moves on before mover.action, so the next visit is already

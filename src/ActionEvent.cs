@@ -21,7 +21,7 @@ public abstract class ActionEvent : GameObjectParent, SendVector, MoveRotateGimm
 
     /// <summary>
     /// This is the index into wn used by the none and rotation styles. Only rotation advances it,
-    /// and reset() sets it back to 0.
+    /// and reset() or a replaced wn sets it back to 0.
     /// </summary>
     [SerializeField, Tooltip("수정 금지\n다음 실행할 NextAction IndexNum")]
     private int nextNum;
@@ -203,12 +203,10 @@ public abstract class ActionEvent : GameObjectParent, SendVector, MoveRotateGimm
         } 
     }
 
-    /// <summary>
-    /// Replacing wn does not reset nextNum, so a shorter array can leave nextNum out of range.
-    /// </summary>
     public void changeNextAction(ActionEvent[] changeActions)
     {
         wn = changeActions;
+        nextNum = 0;
     }
 
     public override void changeAction(string tag, ActionEvent action)
@@ -216,6 +214,7 @@ public abstract class ActionEvent : GameObjectParent, SendVector, MoveRotateGimm
         // Throws away every existing next action, and the tag is ignored.
         wn = new ActionEvent[1];
         wn[0] = action;
+        nextNum = 0;
     }
 
     public virtual JoyState inputJoyBtn(BtnType btn, JoyState nowJoyState, Transform option)

@@ -87,6 +87,16 @@ public class ActionChainTests : GameTest
         other.action();
         Assert.Equal((2, 0, 1), (Calls(a), Calls(b), Calls(c)));
 
+        // A rotation node past its first entry, once rewired, fires its new next node.
+        ActionCallWait x = Counter(), y = Counter(), z = Counter();
+        Action_Base turn = Node<Action_Base>(NextActionStyle.rotation, Next(x, y));
+        ActionChangeAction rewireTurn = Node<ActionChangeAction>(NextActionStyle.none, null);
+        AddEntry(rewireTurn, "list", ("tag", "any"), ("action", z), ("target", turn));
+        turn.action();
+        rewireTurn.action();
+        turn.action();
+        Assert.Equal((1, 0, 1), (Calls(x), Calls(y), Calls(z)));
+
         // waitAction: the next node fires after the clip's length in scaled time.
         ActionCallWait afterSound = Counter();
         Node<ActionSound>(NextActionStyle.none, Next(afterSound),

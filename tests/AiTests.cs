@@ -408,6 +408,46 @@ public class AiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void Job58_OneShotPatrolEventFiresOnceAndThePatrolGoesOnPastItsPoint()
+    {
+        StageBuilder.Build();
+        ScorpionCtrl body = ScorpionBody("SmallScorpion", new Vector3(10, 0, 10), false);
+        AI_SmallScorpion enemy = body.gameObject.AddComponent<AI_SmallScorpion>();
+        List<string> log = new List<string>();
+        TransformActionSet Point(string name, Vector3 position, bool isMany)
+        {
+            ActionCallSendFunction resume = new GameObject(name + "Resume").AddComponent<ActionCallSendFunction>();
+            Set(resume, "gameObject", body.gameObject);
+            Set(resume, "fuctionName", "startPatrol");
+            Set(resume, "wn", new ActionEvent[] { Probe(log, name) });
+            ActionWait wait = new GameObject(name + "Wait").AddComponent<ActionWait>();
+            Set(wait, "delayTime", 0.5f);
+            Set(wait, "wn", new ActionEvent[] { resume });
+            Transform target = new GameObject(name).transform;
+            target.position = position;
+            return new TransformActionSet { target = target, actionEvent = new ActionEvent[] { wait }, enable = true, isMany = isMany };
+        }
+        List<TransformActionSet> points = new List<TransformActionSet> {
+            Point("P1", new Vector3(10, 0, 14), false), Point("P2", new Vector3(14, 0, 14), true) };
+        Set(enemy, "patrolSet", new List<PatrolSet> { new PatrolSet { patrolPoints = points } });
+        body.gameObject.SetActive(true);
+
+        List<string> visits = new List<string>();
+        for (int i = 0; i < 15 * 30; i++)
+        {
+            Host.Step();
+            foreach (TransformActionSet point in points)
+                if (Vector3.Distance(point.target.position, enemy.transform.position) < 0.5f
+                    && (visits.Count == 0 || visits[visits.Count - 1] != point.target.name))
+                    visits.Add(point.target.name);
+        }
+
+        Assert.Equal(new[] { "P1", "P2", "P1", "P2", "P1" }, visits.GetRange(0, Mathf.Min(5, visits.Count)));
+        Assert.Single(log, "P1");
+        Assert.Empty(Host.Exceptions);
+    }
+
     // ---- 54 boss ----
 
     [Theory]
