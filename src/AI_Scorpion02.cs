@@ -156,12 +156,14 @@ public class AI_SmallScorpion : GameObjectParent
 
     public void partrolSetChanger(int num)
     {
-        // Only the upper bound is checked; a negative number throws. read_PatrolNum is not reset,
-        // so it must fit the new set.
+        // Only the upper bound is checked; a negative number throws. read_PatrolNum wraps to 0, as
+        // in getPatrolNum, when it does not fit the new set.
         if(num < read_MaxPatrolSet)
         {
             usePatrolSetNum = num;
             read_MaxPatrolNum = patrolSet[usePatrolSetNum].patrolPoints.Count;
+            if (read_PatrolNum >= read_MaxPatrolNum)
+                read_PatrolNum = 0;
         }
 
     }

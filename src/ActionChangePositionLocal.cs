@@ -144,8 +144,8 @@ public class ActionChangePositionLocal : ActionEvent
 
     }
     /// <summary>
-    /// Each axis curve is built only once and then cached, so its start and end come from the first
-    /// run. Later runs reuse those stale values.
+    /// Each axis curve is built only once and then cached; its start and end are taken again on
+    /// every run.
     /// </summary>
     void changerCheck()
     {
@@ -157,11 +157,11 @@ public class ActionChangePositionLocal : ActionEvent
                 correctionX = new ChangerFloat();
                 correctionX.changeCurve = changer.changeCurve;
                 correctionX.time = changer.time;
-                correctionX.start = targetTran.position.x;
-                // With isCorrectionLocal the axis end is relative to the center (center x 3,
-                // correction 2 gives 5); otherwise it is the world value 2.
-                correctionX.end = isCorrectionLocal ? centerTran.position.x + correctionPos.x : correctionPos.x;
             }
+            correctionX.start = targetTran.position.x;
+            // With isCorrectionLocal the axis end is relative to the center (center x 3,
+            // correction 2 gives 5); otherwise it is the world value 2.
+            correctionX.end = isCorrectionLocal ? centerTran.position.x + correctionPos.x : correctionPos.x;
         }
         if (corectionAxis.y)
         {
@@ -170,9 +170,9 @@ public class ActionChangePositionLocal : ActionEvent
                 correctionY = new ChangerFloat();
                 correctionY.changeCurve = changer.changeCurve;
                 correctionY.time = changer.time;
-                correctionY.start = targetTran.position.y;
-                correctionY.end = isCorrectionLocal ? centerTran.position.y + correctionPos.y : correctionPos.y;
             }
+            correctionY.start = targetTran.position.y;
+            correctionY.end = isCorrectionLocal ? centerTran.position.y + correctionPos.y : correctionPos.y;
         }
         if (corectionAxis.z)
         {
@@ -181,9 +181,9 @@ public class ActionChangePositionLocal : ActionEvent
                 correctionZ = new ChangerFloat();
                 correctionZ.changeCurve = changer.changeCurve;
                 correctionZ.time = changer.time;
-                correctionZ.start = targetTran.position.z;
-                correctionZ.end = isCorrectionLocal ? centerTran.position.z + correctionPos.z : correctionPos.z;
             }
+            correctionZ.start = targetTran.position.z;
+            correctionZ.end = isCorrectionLocal ? centerTran.position.z + correctionPos.z : correctionPos.z;
         }
     }
     /// <summary>

@@ -705,9 +705,8 @@ public class FollowCam : GameObjectParent
         while (isAngleReset && timeTemp < 1.0f)
         {
 
-            // The step scales with Time.unscaledTime, the total time since startup, not with the
-            // frame delta, so later resets finish in fewer frames.
-            timeTemp += Time.unscaledTime * speed * 0.001f;
+            // The step scales with the unscaled frame delta, so a reset takes 1 / speed seconds.
+            timeTemp += Time.unscaledDeltaTime * speed;
             transform.eulerAngles = Vector3.Lerp(agoAngle, nextAngle, timeTemp);
             yield return wait;
         }

@@ -79,9 +79,8 @@ public abstract class NewAI_TransMove : MonoBehaviour,I_Init, I_AIStateChange//o
         if (chaseTarget != null)
         {
             nextMoveDisDirCalc(chaseTarget.position);
+            nextMoveRotCalc(chaseTarget.position);
         }
-        // Runs even when chaseTarget is null, so calling this without a target throws.
-        nextMoveRotCalc(chaseTarget.position);
         moveRot();
         movePos();
     }

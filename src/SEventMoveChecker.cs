@@ -51,9 +51,11 @@ public class SEventMoveChecker : ActionEvent
                     boxList[a].myLine = (int)(rePos.x / unitM);
                     boxList[a].nowPoint = (int)(rePos.z / unitM);
                 }
-
-                // Passing true means every box also fires actionCall once while Start registers
-                // it.
+            }
+            // Registered only once every box has its line. Passing true means every box also fires
+            // actionCall once while Start registers it.
+            for (int a = 0; a < boxList.Count; a++)
+            {
                 moveEndBlockOn(boxList[a].target,true);
             }
         }
@@ -124,16 +126,16 @@ public class SEventMoveChecker : ActionEvent
             int lastTrueXpos = 0;
             if (nowBox.useAxis.x)
             {
-                lastTrueXpos = trueXpos + ((wei_dir < 0) ? nowBox.weightZ.x : nowBox.weightZ.y) + wei_dir;
-                for (int a = nowBox.weightX.x; a <= nowBox.weightX.y; a++)
+                lastTrueXpos = trueXpos + ((wei_dir < 0) ? nowBox.weightX.x : nowBox.weightX.y) + wei_dir;
+                for (int a = nowBox.weightZ.x; a <= nowBox.weightZ.y; a++)
                 {
                     lineBlock(lastTrueXpos, nowBox.myLine + a, nowBox);
                 }
             }
             else if (nowBox.useAxis.z)
             {
-                lastTrueXpos = trueXpos + ((wei_dir < 0) ? nowBox.weightX.x : nowBox.weightX.y) + wei_dir;
-                for (int a = nowBox.weightZ.x; a <= nowBox.weightZ.y; a++)
+                lastTrueXpos = trueXpos + ((wei_dir < 0) ? nowBox.weightZ.x : nowBox.weightZ.y) + wei_dir;
+                for (int a = nowBox.weightX.x; a <= nowBox.weightX.y; a++)
                 {
                     lineBlock(lastTrueXpos, nowBox.myLine + a, nowBox);
                 }
@@ -152,11 +154,11 @@ public class SEventMoveChecker : ActionEvent
             if (nowBox.useAxis.x)
             {
                 applyPos.x = crash;
-                applyPos.z = nowBox.myLine;
+                applyPos.z = nowBox.myLine * unitM;
             }
             else if (nowBox.useAxis.z)
             {
-                applyPos.x = nowBox.myLine;
+                applyPos.x = nowBox.myLine * unitM;
                 applyPos.z = crash;
             }
 
@@ -293,7 +295,7 @@ public class SEventMoveChecker : ActionEvent
 
         if (nowBox.useAxis.x)
         {
-            nowBox.nowPoint = (int)solidTooth.roundingOff(preMove.x,unitM);
+            nowBox.nowPoint = (int)(solidTooth.roundingOff(preMove.x,unitM) / unitM);
             moveValue.x = (int)(inputPos.x / unitM);
 
             // Clamp to moveRange, both ends inclusive.
@@ -305,7 +307,7 @@ public class SEventMoveChecker : ActionEvent
             {
                 moveValue.x = nowBox.moveRange.y;
             }
-            nowBox.goPoint = (int)(moveValue.x / unitM);
+            nowBox.goPoint = moveValue.x;
             // checkBlock returns the cell the box may actually reach, and that cell replaces the
             // clamped one.
             moveValue.x = nowBox.checkBlock();
@@ -323,7 +325,7 @@ public class SEventMoveChecker : ActionEvent
         // pass overwrites nowPoint and goPoint.
         if (nowBox.useAxis.z)
         {
-            nowBox.nowPoint = (int)solidTooth.roundingOff(preMove.z, unitM);
+            nowBox.nowPoint = (int)(solidTooth.roundingOff(preMove.z, unitM) / unitM);
             moveValue.z = (int)(inputPos.z / unitM);
 
             if (moveValue.z <= nowBox.moveRange.x)
@@ -334,7 +336,7 @@ public class SEventMoveChecker : ActionEvent
             {
                 moveValue.z = nowBox.moveRange.y;
             }
-            nowBox.goPoint = (int)(moveValue.z / unitM);
+            nowBox.goPoint = moveValue.z;
             moveValue.z = nowBox.checkBlock();
             inputPos.z = unitM * moveValue.z + playerRange;
 

@@ -184,9 +184,8 @@ public class SoundManagerDummy : GameObjectParent
                 }
                 else
                 {
-                    // Unlike the branch below, this does not wrap. A rotateCount larger than
-                    // clips.Length goes out of range here.
-                    useClip = multiSet.clips[count];
+                    // Wraps with modulo, as in the branch below.
+                    useClip = multiSet.clips[count % multiSet.clips.Length];
                 }
                 // remove is only passed on from the last clip index onward. Earlier clips keep the
                 // layer alive so the next one can reuse it.
@@ -234,13 +233,12 @@ public class SoundManagerDummy : GameObjectParent
                     playEffect(layer, multiSet.clips[0], changer, loop, rePlay, remove);
                 }
                 break;
-            // Each index gets its own layer key and always auto-removes. Every entry plays
-            // clips[0], not clips[count].
+            // Each index gets its own layer key, plays its own clip and always auto-removes.
             case multiClipType.All:
                 {
                     for (int count = 0; count < multiSet.clips.Length; count++)
                     {
-                        playEffect(layer * 100 + count, multiSet.clips[0], changer, loop, rePlay, true);
+                        playEffect(layer * 100 + count, multiSet.clips[count], changer, loop, rePlay, true);
                     }
                 }
                 break;
@@ -326,6 +324,8 @@ public class SoundManagerDummy : GameObjectParent
         else if (rePlay)
         {
             subSounds[layer].source.Stop();
+            // A new entry for the same source, so the last play's removal timer leaves it alone.
+            subSounds[layer] = new SubEffectSet(subSounds[layer].source);
         }
         else
         {
@@ -340,7 +340,7 @@ public class SoundManagerDummy : GameObjectParent
         // Removal waits 0.3 s past the clip length so the tail is not cut off.
         if (remove)
         {
-            StartCoroutine(soundRemove(clip.length + 0.3f, layer, subSounds[layer].source));
+            StartCoroutine(soundRemove(clip.length + 0.3f, layer, subSounds[layer]));
         }
     }
 
@@ -360,7 +360,7 @@ public class SoundManagerDummy : GameObjectParent
         }
 
         // This overload plays on a caller-owned source. If the layer held a different source, one
-        // created by this manager is destroyed, while a foreign one is replaced in the entry.
+        // created by this manager is destroyed, and the layer gets a new entry for audioSource.
         if (!subSounds.ContainsKey(layer))
         {
             subSounds.Add(layer, new SubEffectSet(audioSource));
@@ -372,14 +372,9 @@ public class SoundManagerDummy : GameObjectParent
             {
                 if(subSounds[layer].source.gameObject == gameObject)
                 {
-                    // After the Destroy, the entry keeps pointing at the destroyed source. Only
-                    // the else branch rebinds it to audioSource.
                     Destroy(subSounds[layer].source);
                 }
-                else
-                {
-                    subSounds[layer].source = audioSource;
-                }
+                subSounds[layer] = new SubEffectSet(audioSource);
             }
 
             if (rePlay)
@@ -413,21 +408,21 @@ public class SoundManagerDummy : GameObjectParent
     /// </summary>
     /// <param name="time"></param>
     /// <param name="layer"></param>
-    /// <param name="source"></param>
+    /// <param name="set"></param>
     /// <returns></returns>
-    private IEnumerator soundRemove(float time, int layer  ,AudioSource source)
+    private IEnumerator soundRemove(float time, int layer  ,SubEffectSet set)
     {
         yield return new WaitForSeconds(time);
-        // Skips the removal if the layer was rebound to another source during the wait, so a newer
+        // Skips the removal if the layer was replayed or rebound during the wait, so a newer
         // sound on the same layer survives.
-        if (subSounds.ContainsKey(layer) && subSounds[layer].source == source)
+        if (subSounds.ContainsKey(layer) && subSounds[layer] == set)
         {
             subSounds.Remove(layer);
             // Only sources created on this GameObject are destroyed. Sources owned by others are
             // left alone.
-            if (source.gameObject == gameObject)
+            if (set.source.gameObject == gameObject)
             {
-                Destroy(source);
+                Destroy(set.source);
             }
         }
     }

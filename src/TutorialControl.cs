@@ -137,9 +137,9 @@ public class TutorialControl : InGame_Fade, I_Init
         if (spriteList.ContainsKey(MessageNumber))
         {
             FadeImage[0].color = Color.white;
-            // spriteNum goes up once per step, so the sprite list for a message needs one entry
-            // for each dialogue row it shows.
-            FadeImage[0].sprite = spriteList[MessageNumber][spriteNum].sprite;
+            // spriteNum goes up once per step; a row past the end of the sprite list shows no
+            // sprite, as an empty list does in OnEnable.
+            FadeImage[0].sprite = spriteNum < spriteList[MessageNumber].Count ? spriteList[MessageNumber][spriteNum].sprite : null;
         }
         else
         {

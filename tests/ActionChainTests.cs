@@ -219,6 +219,27 @@ public class ActionChainTests : GameTest
     }
 
     [Fact]
+    public void Job48_LocalSlideWithAHeightCorrectionStartsEachRunWhereTheTargetIs()
+    {
+        Transform center = new GameObject("center").transform, target = new GameObject("target").transform;
+        target.position = new Vector3(0f, 0f, 4f);
+        var slide = Node<ActionChangePositionLocal>(NextActionStyle.none, null, ("changer", new ChangerFloat { end = 1f, time = 0.5f }),
+            ("targetTran", target), ("centerTran", center), ("correctionPos", new Vector3(0f, 2f, 0f)), ("corectionAxis", new XYZ { y = true }));
+        Host.Step();
+
+        slide.action();
+        Frames(1f);
+        Assert.Equal(new Vector3(0f, 2f, 1f), target.position);
+        target.position = new Vector3(0f, 5f, 4f);
+        slide.action();
+        Assert.Equal(5f, target.position.y, 3);
+        Frames(1f);
+
+        Assert.Equal(2f, target.position.y, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job48_ParentChangedTwiceIsRestoredByReset()
     {
         Transform home = new GameObject("home").transform, platform = new GameObject("platform").transform;
@@ -478,7 +499,7 @@ public class ActionChainTests : GameTest
         }
         float dragged = stage.FollowCam.transform.eulerAngles.y;
         handle.endPos(pointer);
-        Frames(12f); // the snap's step grows with Time.unscaledTime, slow this early after start
+        Frames(1f); // the snap takes at most 1 / endRotateSpeed (2) seconds
 
         Assert.InRange(dragged, 50f, 85f);
         Assert.Equal(90f, stage.FollowCam.transform.eulerAngles.y, 1);

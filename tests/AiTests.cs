@@ -448,6 +448,37 @@ public class AiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void Job58_PatrolSwitchedToASmallerSetGoesOnFromItsFirstPoint()
+    {
+        StageBuilder.Build();
+        ScorpionCtrl body = ScorpionBody("SmallScorpion", new Vector3(10, 0, 10), false);
+        AI_SmallScorpion enemy = body.gameObject.AddComponent<AI_SmallScorpion>();
+        Transform Point(string name, Vector3 position)
+        {
+            Transform target = new GameObject(name).transform;
+            target.position = position;
+            return target;
+        }
+        Transform a = Point("A", new Vector3(10, 0, 12)), b = Point("B", new Vector3(14, 0, 12)), d = Point("D", new Vector3(6, 0, 12));
+        Set(enemy, "patrolSet", new List<PatrolSet> {
+            new PatrolSet { patrolPoints = new List<TransformActionSet> { new TransformActionSet { target = a }, new TransformActionSet { target = b } } },
+            new PatrolSet { patrolPoints = new List<TransformActionSet> { new TransformActionSet { target = d } } } });
+        body.gameObject.SetActive(true);
+        Host.Step();
+
+        enemy.partrolSetChanger(1);                       // on its way to A, the next index is 1
+        float nearD = 99;
+        for (int i = 0; i < 6 * 30; i++)
+        {
+            Host.Step();
+            nearD = Mathf.Min(nearD, Vector3.Distance(d.position, enemy.transform.position));
+        }
+
+        Assert.True(nearD < 0.5f);
+        Assert.Empty(Host.Exceptions);
+    }
+
     // ---- 54 boss ----
 
     [Theory]

@@ -99,6 +99,38 @@ public class GimmickTests : GameTest
     }
 
     [Fact]
+    public void Job37_GridBoxesKeepTheirCellsAndStopBeforeTheBoxAcrossTheirTrack()
+    {
+        var board = new GameObject("Board");
+        board.SetActive(false);
+        var checker = board.AddComponent<SEventMoveChecker>();
+        BoxChildSet Box(string name, Vector3 at, bool alongX, Vector2Int weightX)
+        {
+            var box = new GameObject(name).transform;
+            box.SetParent(board.transform, false);
+            box.localPosition = at;
+            return new BoxChildSet { target = box, moveRange = new Vector2Int(0, 10), weightX = weightX, useAxis = new XYZ { x = alongX, z = !alongX } };
+        }
+        BoxChildSet across = Box("Across", new Vector3(12f, 0f, 4f), false, Vector2Int.zero);    // line x 6, cell z 2
+        BoxChildSet post = Box("Post", new Vector3(10f, 0f, 0f), false, Vector2Int.zero);        // line x 5, cell z 0
+        BoxChildSet crate = Box("Crate", new Vector3(6f, 0f, 4f), true, new Vector2Int(0, 1));  // cells x 3 and 4 on line z 2
+        Set(checker, "boxList", new System.Collections.Generic.List<BoxChildSet> { across, post, crate });
+        Set(checker, "unitM", 2f);
+        board.SetActive(true);
+        Host.Step();
+
+        Assert.Equal(new Vector3(6f, 0f, 4f), crate.target.localPosition);
+        Assert.Equal(new Vector3(12f, 0f, 4f), across.target.localPosition);
+        Vector3 to = checker.realPosCal(new Vector3(14.5f, 0f, 4f), crate.useAxis, 0f, crate.target, Vector3.zero);
+        Assert.Equal(8f, to.x);                           // cell 4, so that its far cell 5 stays short of cell 6
+        crate.target.localPosition = new Vector3(7f, 0f, 4f);
+        checker.movePause(crate.target);                  // stopped between cells: its far edge claims cell 5
+
+        Assert.Same(crate, post.block[2]);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void Job37_PieceDraggedToANegativeCoordinateSnapsToTheNearestStep()
     {
         Stage stage = StageBuilder.Build();

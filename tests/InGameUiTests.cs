@@ -109,23 +109,33 @@ public class InGameUiTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact]
-    public void Job28_TutorialCardsAdvanceOnClicksThenReturnToTheInGameMenu()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]                                    // with a one-card sprite list for two rows
+    public void Job28_TutorialCardsAdvanceOnClicksThenReturnToTheInGameMenu(bool withCard)
     {
         UISceneManager hub = Boot();
         var call = new GameObject("TutorialCall").AddComponent<ActionUITutorialCall>();
         Set(call, "callNum", 1);
         Set(call, "OutEnd", Mark("TutorialEnd"));
         var tutorial = Find(hub, "Tutorial").GetComponent<TutorialControl>();
+        Sprite card = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        if (withCard)
+        {
+            Get<IntListSpriteDictionary>(tutorial, "spriteList")[1] = new System.Collections.Generic.List<SpriteSet> { new SpriteSet { sprite = card } };
+            tutorial.FadeImage = new[] { new GameObject("Card").AddComponent<Image>() };
+        }
 
         call.action();
         Frames(2f);
         Assert.Equal("Tutorial 1 line 0 (eng)", tutorial.contentText.Text.text);
+        Assert.Equal(withCard, tutorial.FadeImage[0].sprite == card);
         Host.PressMouseButton(0);
         Frames(2.5f);
         Assert.Equal("Tutorial 1 line 1 (eng)", tutorial.contentText.Text.text);
+        Assert.Null(tutorial.FadeImage[0].sprite);
         Host.PressMouseButton(0);
-        Frames(2f);
+        Frames(3f);                                       // the text, then the background (kept shown by a card) fade out
 
         Assert.Equal("TutorialEnd", GameManager.sectionTag);
         Assert.False(tutorial.gameObject.activeSelf);

@@ -208,4 +208,37 @@ public class SoundSaveTests : GameTest
         Assert.Same(second, layer.clip);
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void Job63_SubLayersPlayEveryClipAndKeepTheirSourceThroughReplaysAndHandOvers()
+    {
+        var holder = new GameObject("SoundManager");
+        var sound = holder.AddComponent<SoundManagerDummy>();
+        AudioClip first = AudioClip.Create("first", 50, 1, 100, false), second = AudioClip.Create("second", 100, 1, 100, false);
+        var full = new ChangerFloat { end = 1f };
+        AudioSource speaker = new GameObject("Speaker").AddComponent<AudioSource>();
+        Host.Step();
+
+        sound.playEffect(1, new SubEffectMultiCallSet { type = multiClipType.All, clips = new[] { first, second } }, full, false, false, false);
+        AudioSource[] all = holder.GetComponents<AudioSource>();
+        Assert.Equal(new[] { first, second }, new[] { all[2].clip, all[3].clip });
+
+        sound.playEffect(5, first, full, false, true, true);           // removed 0.8 s on, unless replayed
+        AudioSource layer = holder.GetComponents<AudioSource>()[4];
+        Frames(0.4f);
+        sound.playEffect(5, second, full, false, true, true);
+        Frames(0.6f);
+        Assert.True(layer != null && layer.isPlaying && layer.clip == second);
+
+        sound.playEffect(5, first, full, false, true, false, speaker);   // the layer goes over to the caller's source
+        sound.soundSizeChanger(new ChangerFloat { start = 1f, end = 0.25f, time = 0.2f }, SoundType.SubEffect, false, 5);
+        Frames(0.5f);
+        Assert.True(layer == null);
+        Assert.Equal(0.25f, speaker.volume);
+
+        sound.playEffect(6, new SubEffectMultiCallSet { type = multiClipType.Rotate, rotateCount = 3, clips = new[] { first, second } }, full, false, true, false, speaker);
+        Frames(1.7f);
+        Assert.Same(first, speaker.clip);                                 // the third turn wraps to the first clip
+        Assert.Empty(Host.Exceptions);
+    }
 }
